@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Toggle that switches the background music and, after a delay, destroys an optional popup.
+/// </summary>
+public class ToggleGameMusic : MonoBehaviour
+{
+    /// <summary>
+    /// Static so the last toggle value outlives this object and is restored on the next OnEnable.
+    /// </summary>
+    public static bool toggleState = true;
+
+    public GameObject popup;
+    public float delay;
+
+    void OnEnable()
+    {
+        // The listener is added on every enable and never removed, so each re-enable adds one more
+        // call per change.
+        GetComponent<Toggle>().onValueChanged.AddListener(a => { valueChangeToggle(); });
+        // Setting isOn here fires the listener when the stored value differs from the current one.
+        GetComponent<Toggle>().isOn = ToggleGameMusic.toggleState;
+    }
+
+    void OnDisable()
+    {
+        ToggleGameMusic.toggleState = GetComponent<Toggle>().isOn;
+    }
+
+    public void valueChangeToggle()
+    {
+        PlayMusicBG.Instance.toggleBgMusic(GetComponent<Toggle>().isOn);
+
+        var gameMusic = FindObjectOfType(typeof(MusicHandler)) as MusicHandler;
+        var gameSound = FindObjectOfType(typeof(SFXHandler)) as SFXHandler;
+        // Stopping coroutines first means only one closePopup countdown is pending at a time.
+        var thisToggle = FindObjectOfType(typeof(ToggleGameMusic)) as ToggleGameMusic;
+        if (gameMusic)
+        {
+            gameMusic.stopAllCoroutines();
+        }
+        if (gameSound)
+        {
+            gameSound.stopAllCoroutines();
+        }
+        if (thisToggle)
+        {
+            thisToggle.stopAllCoroutines();
+        }
+        StartCoroutine(closePopup());
+    }
+
+    public void stopAllCoroutines()
+    {
+        StopAllCoroutines();
+    }
+
+    public IEnumerator closePopup()
+    {
+        yield return new WaitForSeconds(delay);
+        if (popup != null)
+        {
+            Destroy(popup);
+        }
+
+    }
+
+}
