@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using lib;
-using res.data;
-using res.events.elements;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

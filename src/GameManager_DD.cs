@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using DG.Tweening;
-using UI.Windows.Missions.Slider;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering.VirtualTexturing;

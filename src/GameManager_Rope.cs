@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using BezierSolution;
 using DG.Tweening;
-using UI.Windows.Missions.Slider;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

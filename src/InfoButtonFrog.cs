@@ -1,4 +1,3 @@
-using UI.Windows.Missions.Slider;
 using UnityEngine;
 using UnityEngine.UI;
 using Transform = UnityEngine.Transform;

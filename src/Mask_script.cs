@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UI.Windows.Missions.Slider;
 using UnityEngine;
 
 public class Mask_script : MonoBehaviour

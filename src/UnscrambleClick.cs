@@ -65,7 +65,7 @@ public class UnscrambleClick : MainManager
             // words. Empty entries are kept, so "a##b" yields an empty middle word.
             List<string> sentence = new List<string> ( Data.listOfSentences[i].Split(new string[] { "#" },System.StringSplitOptions.None) );
             sentenceCtrl.CreateSentenceWords(sentence);
-            sentenceCtrl.CreateClickWords(sentence);
+            sentenceCtrl.CreateClickWords(sentence, !Data.dontLowercaseFirst.Contains(i));
             sentenceCtrl.ShuffleClickWords();
 
             ActivityObjects.Add(card);

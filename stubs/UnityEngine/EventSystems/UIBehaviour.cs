@@ -1,0 +1,8 @@
+// Plain stand-in of Unity's UIBehaviour (namespace UnityEngine.EventSystems): the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+}
