@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     static readonly string[] Games = { "Duck", "Claw", "Kitty", "AirPlane", "Soccer", "Castle", "Basket", "Whack", "AirHockey" };
 
@@ -21,7 +21,10 @@ static class Program
         return go;
     }
 
-    static void Main()
+    /// <summary>
+    /// The main menu scene's objects under an inactive root, with the fields the scene sets.
+    /// </summary>
+    public static SceneManager_ BuildMenu()
     {
         var root = new GameObject("MainMenu");
         root.SetActive(false);
@@ -52,8 +55,14 @@ static class Program
         menu.loadingSlider = Add("LoadingSlider", menu.LoadingPanel.transform, typeof(Slider)).GetComponent<Slider>();
         menu.LoadingPanel.SetActive(false);
         menu.scrollbar = Add("Scrollbar", canvas, typeof(Scrollbar));
+        return menu;
+    }
 
-        root.SetActive(true);
+    static void Main()
+    {
+        var menu = BuildMenu();
+        var content = menu.VocabularyLabel.transform.parent;
+        menu.transform.root.gameObject.SetActive(true);
         Engine.Frames(2);
 
         var shown = new List<string>();

@@ -42,7 +42,8 @@ namespace lib
         /// </summary>
         public IEnumerator loadAssetAsync(string assetName, string bundlePath)
         {
-            if (!bundles.ContainsKey(bundlePath))
+            // A bundle unloaded since (or not found before) is loaded again.
+            if (!bundles.ContainsKey(bundlePath) || bundles[bundlePath] == null)
             {
                 bundles[bundlePath] = AssetBundle.LoadFromFile(bundlePath);
             }

@@ -53,7 +53,7 @@ namespace lib
 
         /// <summary>
         /// Handlers added during a dispatch wait for the next one; handlers removed during a
-        /// dispatch are not called any more.
+        /// dispatch are not called any more. Handlers of destroyed objects are dropped.
         /// </summary>
         public void Dispatch(CustomEvent e)
         {
@@ -62,6 +62,7 @@ namespace lib
                 return;
             }
             List<KeyValuePair<Delegate, Action<CustomEvent>>> current = listeners[e.GetType()];
+            current.RemoveAll(l => l.Key.Target is UnityEngine.Object o && o == null);
             foreach (var listener in current.ToArray())
             {
                 if (current.Contains(listener))
