@@ -120,9 +120,9 @@ public class AddWords : MonoBehaviour
             GameObject word = Instantiate(wordContainerPrefab, transform);
             word.name = LessonNumber + "W" + (i + 1);
             var comp = word.GetComponent<WordContainer>();
-            // A saved favourite matches on the raw XML English text and the current lesson id.
+            // A saved favourite matches on the English text as shown (real line breaks) and the lesson id.
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordEnglish").InnerText &&
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
                     comp.favourite.sprite = favouriteOn;
                     comp.isFavourite = true;
@@ -163,7 +163,7 @@ public class AddWords : MonoBehaviour
             word.name = LessonNumber + "GW" + (i + 1);
             var comp = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText &&
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
                     comp.favourite.sprite = favouriteOn;
                     comp.isFavourite = true;
@@ -245,7 +245,7 @@ public class AddWords : MonoBehaviour
             word.name = LessonNumber + "P" + (i + 1);
             var comp = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseEnglish").InnerText &&
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
                     comp.favourite.sprite = favouriteOn;
                     comp.isFavourite = true;
@@ -361,7 +361,7 @@ public class AddWords : MonoBehaviour
     /// switch does not restart playback.
     /// </summary>
     public void ShowPopUp(GameObject currentWordClicked) {
-        ExamplePopup Popup = examplePopUp.GetComponentInChildren<ExamplePopup>();
+        ExamplePopup Popup = examplePopUp.GetComponentInChildren<ExamplePopup>(true);
         PlayOneWord.PlayOneWordVars.ResetPreviousPlayingAudio();
         EmptyPlayAllList();
         playAllClicked = false;

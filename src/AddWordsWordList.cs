@@ -537,9 +537,9 @@ public class AddWordsWordList : MonoBehaviour
 
         SortList();
 
-        // Assumes a one-character prefix, so "L5" shows "LESSON 5"; an empty LessonNumber would
-        // throw here.
-        filterText.cText1.text = "LESSON " + LessonNumber.Substring(1, LessonNumber.Length - 1);
+        // Drops a leading 'L' as the rows do, so "L5" shows "LESSON 5" and "ChL" "LESSON ChL"; an
+        // empty LessonNumber would throw here.
+        filterText.cText1.text = "LESSON " + (LessonNumber[0] == 'L' ? LessonNumber.Substring(1, LessonNumber.Length - 1) : LessonNumber);
         filterText.cText3.text = "";
     }
 
@@ -626,13 +626,13 @@ public class AddWordsWordList : MonoBehaviour
 
         foreach (GameObject currentWord in CurrentSelectedCategoryList)
         {
-            // Throws on a row whose shown text is empty, and on "(" alone at the next line.
-            char firstLetterOfTheCurrentWord = char.ToUpper(currentWord.GetComponent<WordListIndex>().Word.text[0]); //To turn the string into the current word
+            // A row whose shown text is empty, or "(" alone, gets '\0' and matches no letter.
+            char firstLetterOfTheCurrentWord = char.ToUpper(currentWord.GetComponent<WordListIndex>().Word.text.ElementAtOrDefault(0)); //To turn the string into the current word
 
             //If the word has PARENTHESIS "(" 
             if (firstLetterOfTheCurrentWord == '(') 
             {
-                firstLetterOfTheCurrentWord = char.ToUpper(currentWord.GetComponent<WordListIndex>().Word.text[1]); //To turn the string into the current word
+                firstLetterOfTheCurrentWord = char.ToUpper(currentWord.GetComponent<WordListIndex>().Word.text.ElementAtOrDefault(1)); //To turn the string into the current word
             }
 
             // Greek letter buttons also match the accented capital of the same vowel, so a row

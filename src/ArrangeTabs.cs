@@ -30,7 +30,7 @@ public class ArrangeTabs : MonoBehaviour
         {
             if (AddWords.AddWordsVars.CurrentLesson.SelectNodes("phrase").Count == 1)
             {
-                tabButtons[1].GetComponentInChildren<TextMeshProUGUI>().text = "Oral\nPhrase";
+                tabButtons[1].GetComponentInChildren<TextMeshProUGUI>(true).text = "Oral\nPhrase";
                 tabButtons[3].GetComponentInChildren<TextMeshProUGUI>().text = "Oral\nPhrase";
             }
         }

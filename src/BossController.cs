@@ -226,7 +226,7 @@ public class BossController : MonoBehaviour
         {
             direction *= -1;
             // Turns delta around for this frame so the boss never steps past the limit.
-            delta *= direction;
+            delta *= -1;
         }
         transform.Translate(delta);
     }

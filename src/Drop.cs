@@ -38,6 +38,7 @@ public class Drop : MonoBehaviour, IDropHandler
                 Draggable_Item.draggedItem.GetComponent<Draggable_Item>().IsCorrect = true;
                 // Each correct drop adds one to the score, so a slot must score at most once.
                 GameManager_DD.MyVars.ScoreCount();
+                GameManager_DD.MyVars.GameCompleted();
                 Draggable_Item.draggedItem.GetComponent<Button>().interactable = false;
                 Perigrama.SetActive(false);
                 
@@ -65,10 +66,9 @@ public class Drop : MonoBehaviour, IDropHandler
                 {
                     yield return new WaitForSeconds(1f);
                     Check_img.SetActive(false);
-                    // The item is reparented first and then tweened back to FirstPosition taken
-                    // from the static Draggable_Item.MyVars, not from the dragged item itself.
+                    // The item is reparented first and then tweened back to its own FirstPosition.
                     dragged.transform.parent = dragged.FirstParent;
-                    dragged.GetComponent<RectTransform>().DOAnchorPos(Draggable_Item.MyVars.FirstPosition, 0.5f);
+                    dragged.GetComponent<RectTransform>().DOAnchorPos(dragged.FirstPosition, 0.5f);
                     Draggable_Item.draggedItem.GetComponent<Image>().color = Color.white;
                     Draggable_Item.draggedItem.GetComponent<Button>().interactable = true;
                     GameManager_DD.MyVars.Items_Interactable_True();

@@ -55,7 +55,6 @@ public class Drop_Witch : MonoBehaviour, IDropHandler
 
 
                 StartCoroutine(CorrectDelay(dragged));
-                StartCoroutine(CorrectDelay(dragged));
 
 
 

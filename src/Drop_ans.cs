@@ -108,12 +108,11 @@ public class Drop_ans : MonoBehaviour,IDropHandler
        
         yield return new WaitForSeconds(1f);
         dragged.transform.SetParent(dragged.FirstParent);
-        // Uses FirstPosition of the shared MyVars instance, not the dragged item's own value.
-        dragged.GetComponent<RectTransform>().DOAnchorPos((Vector2)Draggable_ans.MyVars.FirstPosition, 0.5f, false);
+        dragged.GetComponent<RectTransform>().DOAnchorPos((Vector2)dragged.FirstPosition, 0.5f, false);
         Draggable_ans.draggedItem.GetComponent<Image>().color = NormalColor;
         GameManager_DD_M.MyVars.Check_img.SetActive(false);
         Draggable_ans.draggedItem.GetComponent<Button>().interactable = true;
-        GameManager_DD_M.MyVars.Disable_Btns();
+        GameManager_DD_M.MyVars.Enable_Btns();
         GetComponent<CanvasGroup>().blocksRaycasts = true;
         for (int i = 0; i < 5; i++)
         {

@@ -64,7 +64,7 @@ public class GameManager_DD_M : MonoBehaviour
             // interactability, so the previous round's moved and tinted button is undone before
             // new text is assigned.
             Answer_btns[i].transform.SetParent(Slot_Answers[i].transform);
-            Answer_btns[i].GetComponentInChildren<Image>().color = NormalColor;
+            Answer_btns[i].GetComponentInChildren<Image>(true).color = NormalColor;
             Answer_btns[i].GetComponent<Button>().interactable = true;
             Answer_btns[i].gameObject.GetComponent<CanvasGroup>().interactable = true;
             Continue_btn.GetComponent<Button>().interactable = false;
@@ -289,8 +289,7 @@ public class GameManager_DD_M : MonoBehaviour
                 Answer_btns[i].GetComponent<Button>().interactable = false;
             }
             StartCoroutine(HighlightCorrect(btn));
-            // The score shows QIndex as written, not a running count of correct picks.
-            MyScore.GetComponent<Text>().text = (QIndex - 1 + 1).ToString() + "/5";
+            MyScore.GetComponent<Text>().text = (QIndex + 1).ToString() + "/5";
             Continue_btn.GetComponent<Button>().interactable = true;
         }
         else if (Answers_txt[btn].text != splitAnswersArray[0])

@@ -157,7 +157,7 @@ public class GameManager_Multiple : MonoBehaviour
 
         for (int i = 0; i < 5; i++)
         {
-            Answer_btns[i].GetComponentInChildren<Image>().color = NormalColor;
+            Answer_btns[i].GetComponentInChildren<Image>(true).color = NormalColor;
             Answer_btns[i].GetComponent<Button>().interactable = true;
             Continue_btn.GetComponent<Button>().interactable = false;
         }
@@ -227,8 +227,7 @@ public class GameManager_Multiple : MonoBehaviour
                 Answer_btns[i].GetComponent<Button>().interactable = false;
             }
 
-            // Shows QIndex, one less than the number displayed beside the question.
-            MyScore.GetComponent<Text>().text = (QIndex - 1 + 1) + "/5";
+            MyScore.GetComponent<Text>().text = (QIndex + 1) + "/5";
             Continue_btn.GetComponent<Button>().interactable = true;
         }
 
@@ -259,9 +258,8 @@ public class GameManager_Multiple : MonoBehaviour
     #region ContinueButton
     public void CheckGameCompleted()
     {
-        // Only true once QIndex passes TotalQuestion, so the first call past the last question
-        // shows nothing and a further Continue is needed.
-        if (QIndex > TotalQuestion)
+        // True on the Continue after the last question.
+        if (QIndex >= TotalQuestion)
         {
             CompleteContainer.SetActive(true);
         }

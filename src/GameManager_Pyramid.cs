@@ -87,6 +87,7 @@ public class GameManager_Pyramid : MonoBehaviour
         {
             QuestionText_Final[z].text =  QuestionArray[z].ToString() ;
         }
+        ConstructQnA();
 
 
         // A saved score of 5 or more skips the quiz and jumps straight to the finished treasure
@@ -249,7 +250,7 @@ public class GameManager_Pyramid : MonoBehaviour
             Answers_txt[i].GetComponent<Text>().color = NormalColor;
             Answer_btns[i].GetComponent<Button>().interactable = true;
             Answer_btns[i].GetComponent<CanvasGroup>().blocksRaycasts = true;
-            Answer_btns[i].GetComponent<Image>().color = new Color(200,195,195,255);         
+            Answer_btns[i].GetComponent<Image>().color = new Color32(200,195,195,255);         
             Continue_btn.GetComponent<Button>().interactable = false;
         }
 
@@ -322,7 +323,7 @@ public class GameManager_Pyramid : MonoBehaviour
             print("correct");
             Answers_txt[k].GetComponent<Text>().color = GreenColor;
             Answer_btns[k].GetComponent<Button>().interactable = false;
-            Answer_btns[k].GetComponent<Image>().color = new Color(255, 255, 255, 255);
+            Answer_btns[k].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             Check_img.SetActive(true);
             Check_img.GetComponent<Image>().sprite = Correct_img;
             for (int i = 0; i < numOfAns; i++)
@@ -367,9 +368,9 @@ public class GameManager_Pyramid : MonoBehaviour
         FloorLightMask.GetComponent<Transform>().DOLocalMoveY(getLightScale - ScaleMovement, 1.200f).SetDelay(.50f);
 
         print(Counter_End);
-        // Counter_End is set only from the saved score in Start, so this fires only when that
-        // score was 4.
-        if (Counter_End == 4)
+        // Counter_End starts at the saved score and counts each right answer; the fifth opens
+        // the treasure.
+        if (Counter_End++ == 4)
         {
             StartCoroutine(ReenablePanel());
         }

@@ -50,9 +50,8 @@ public class GameManager_Spider : MonoBehaviour
 
 
 
-        // Loops a fixed 5, so Mini_Spiders needs at least 5 entries. Colliders stay off for the
-        // 1.5 s move and Re_Enable_MS turns them back on.
-        for (int i = 0; i < 5; i++)
+        // Colliders stay off for the 1.5 s move and Re_Enable_MS turns them back on.
+        for (int i = 0; i < Mini_Spiders.Length; i++)
         {
             Mini_Spiders[i].GetComponent<CircleCollider2D>().enabled = false;
         }
@@ -149,7 +148,7 @@ public class GameManager_Spider : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Mini_Spiders.Length; i++)
         {
             Mini_Spiders[i].GetComponent<CircleCollider2D>().enabled = true;
         }

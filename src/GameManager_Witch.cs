@@ -37,9 +37,8 @@ public class GameManager_Witch : MonoBehaviour
 
     public void CheckGameCompleted()
     {
-        // Fires only on the call that makes MyIndexing exactly 6. It starts at 0 and ScoreCount
-        // adds one per call, so six scores end the round.
-        if (MyIndexing == 6)
+        // Fires on the call that makes MyIndexing reach TotalItems: every item sorted ends the round.
+        if (MyIndexing == TotalItems)
         {
             // Only the first two Slots are hidden, so Slots needs at least two entries.
             for (int i = 0; i < 2; i++)

@@ -60,5 +60,6 @@ public class InfoButtonSpelling : MonoBehaviour, IPointerClickHandler
     IEnumerator autoClose()
     {
         yield return new WaitForSeconds(4f);
+        transform.GetChild(0).gameObject.SetActive(false);
     }
 }

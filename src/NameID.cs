@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Hit logic of one item riding a target. Each hit costs 50 energy; the item named by the word on
-/// show is found when its energy is gone, and a hit on any other item costs a life.
+/// Hit logic of one item riding a target. Each hit costs 50 energy and cracks the item; the item
+/// named by the word on show is found when its energy is gone, and a hit on any other item costs a
+/// life.
 /// </summary>
 public class NameID : MonoBehaviour
 {
@@ -16,6 +17,7 @@ public class NameID : MonoBehaviour
     public GameObject XxX;
     public bool IsCorrect;
     public bool IsSolved;
+    Renderer rend;
 
     /// <summary>
     /// Added at run time and parented after that, so the target it rides gives it the health bar
@@ -25,6 +27,23 @@ public class NameID : MonoBehaviour
     {
         MyHealthSlider = transform.parent.GetComponentInChildren<Slider>(true);
         XxX = transform.parent.Find("XxX").gameObject;
+        rend = GetComponentInChildren<Renderer>();
+    }
+
+    /// <summary>
+    /// Shows a crack per hit taken; when counterForTexture is reset the item shows whole again.
+    /// </summary>
+    void Update()
+    {
+        Texture[] cracks = DuckTheScript.MyVars.CrackTextures;
+        if (counterForTexture == 0 || cracks.Length == 0)
+        {
+            rend.material.mainTexture = DuckTheScript.MyVars.DefaultTexture;
+        }
+        else
+        {
+            rend.material.mainTexture = cracks[Mathf.Min(counterForTexture, cracks.Length) - 1];
+        }
     }
 
     public void OnCollisionEnter(Collision collision)

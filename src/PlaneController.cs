@@ -116,6 +116,7 @@ public class PlaneController : MonoBehaviour {
             // tiltFactor means less turn.
             bulletInstance.transform.Rotate(Vector3.up, -transform.localPosition.x/tiltFactor);
             fired = 0;
+            shootByMouse = false;
         }
     }
     void HandleMovement()

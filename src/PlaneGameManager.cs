@@ -210,9 +210,8 @@ public class PlaneGameManager : MonoBehaviour
             }
         }
 
-        // && binds tighter than ||, so a finished game always stops the alarm even when
-        // audioManager is null.
-        if(audioManager != null && playBossAlarmSound == false && playEnergyAlarmSound == false || gameEnded == true)
+        // A finished game always stops the alarm.
+        if(audioManager != null && (playBossAlarmSound == false && playEnergyAlarmSound == false || gameEnded == true))
         {
             audioManager.Audio_Alarm.Stop();
         }
@@ -702,6 +701,7 @@ public class PlaneGameManager : MonoBehaviour
             activityData.isCompleted = false;
             activityData.score = 0;
             currentLevel = 0;
+            gameEnded = false;
             nextActivityEvent.isEnabled = false;
             EventManager.Instance.Dispatch(nextActivityEvent);
             Save.gamePlayState = false;

@@ -31,11 +31,11 @@ public class PlayAllWordlist : MonoBehaviour
             }
         }
 
-        // Resumes from the last selected word; when that is the last row, play starts again from
-        // the first.
+        // Resumes from the last selected word; when that is the last row, or not shown, play starts
+        // again from the first.
         index = WordListIndex.previousSelectedWord ? activeList.IndexOf(WordListIndex.previousSelectedWord) : 0;
 
-        if (index == activeList.Count - 1) index = 0;
+        if (index == activeList.Count - 1 || index < 0) index = 0;
 
         if (activeList.Count != 0 && index < activeList.Count)
         {

@@ -93,7 +93,7 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
         {
             audioSource.Stop();
             // Stopping the coroutine keeps an interrupted word from being marked as played.
-            StopCoroutine(coroutine);
+            currentPlayingWord.GetComponentInChildren<PlayOneWord>(true).StopCoroutine(coroutine);
         }
     }
 

@@ -36,9 +36,7 @@ public class SRTParser
             return;
         }
 
-        // Lines are split only on "\r\n", so a file using plain "\n" line endings arrives as a
-        // single line and yields no blocks.
-        string[] arr = textAsset.text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+        string[] arr = textAsset.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
         var readState = eReadState.Index;
 
         _subtitles = new List<SubtitleBlock>();

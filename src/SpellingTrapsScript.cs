@@ -8,11 +8,12 @@ public class SpellingTrapsScript : MonoBehaviour
 {
     public static SpellingTrapsScript Instance;
     public int currentShowingSpellingTrapWordNumber;
-    public AudioSource audioSource;
+    public AudioSource audioSource { get; private set; }
 
     void Awake()
     {
         Instance = this;
+        audioSource = GetComponent<AudioSource>();
     }
 
     /// <summary>

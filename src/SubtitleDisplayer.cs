@@ -52,7 +52,7 @@ public class SubtitleDisplayer : MonoBehaviour
 
         if(Subtitle != null) {
             parser = new SRTParser(Subtitle);
-        } else if(Resources.Load("subs/"+VideoControllersScript.videoCategory+"/" + SetThumbs.Instance.downloadedVideos[SetThumbs.Instance.currentPlayingVideoNumber]))
+        } else if(SetThumbs.Instance && Resources.Load("subs/"+VideoControllersScript.videoCategory+"/" + SetThumbs.Instance.downloadedVideos[SetThumbs.Instance.currentPlayingVideoNumber]))
         {
             parser = new SRTParser("subs/" + VideoControllersScript.videoCategory + "/" + SetThumbs.Instance.downloadedVideos[SetThumbs.Instance.currentPlayingVideoNumber]);
         }

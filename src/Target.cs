@@ -111,11 +111,10 @@ public class Target : MonoBehaviour
                     {
                         Instantiate(fuelSpawn, transform.position, fuelSpawn.transform.rotation).GetComponent<FuelSpawnable>().SetTargetPosition(targetPosition);
                     }
-                    // Continue panel shows before ClearTargets raises the score, so its text still
-                    // shows the old score.
+                    // The score is raised before the continue panel shows it.
+                    manager.ClearTargets();
                     manager.SetContinue(true);
                     manager.PauseGame();
-                    manager.ClearTargets();
                     manager.CheckForExerciseCompletion();
                 }
                 else

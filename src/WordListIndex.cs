@@ -49,8 +49,8 @@ public class WordListIndex : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         ResetPreviousClickedWord();
         previousSelectedWord = gameObject;
         previousSelectedWord.GetComponent<WordListIndex>().photo.gameObject.SetActive(true);
-        // The camera icon shows as on when WordImages has a sprite named after the English word,
-        // and as off otherwise.
+        // The camera icon shows as on when WordImages has the sprite the pop-up shows (imageName,
+        // or the English word when that is empty), and as off otherwise.
         if(GetWordImage())
         {
             previousSelectedWord.GetComponent<WordListIndex>().photo.GetComponent<Image>().sprite =
@@ -69,7 +69,7 @@ public class WordListIndex : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     private bool GetWordImage()
     {   
         if(AddWordsWordList.AddWordsWordListVars.audioClipsContainer.GetComponent<WordImages>().GetImage(
-            previousSelectedWord.GetComponent<WordListIndex>().English))
+            imageName == "" ? English : imageName))
         {
             return true;
         }

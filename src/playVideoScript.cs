@@ -21,6 +21,8 @@ public class playVideoScript : MonoBehaviour
     void OnPlayClick()
     {
         myVideoPlayer.GetComponent<UMP.UniversalMediaPlayer>().Play();
+        // The subtitle loop ends on pause, so it starts again with playback.
+        if (SubtitleDisplayer.Instance) SubtitleDisplayer.Instance.StartSubs();
         
         this.gameObject.SetActive(false);
         pauseBtn.gameObject.SetActive(true);

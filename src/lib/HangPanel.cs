@@ -136,9 +136,10 @@ namespace lib
                 if( letters[l].GetComponent<HangLetter>().isSelected ) {
                     if( e.item.GetComponent<HangStar>().starText.text == letters[l].GetComponent<HangLetter>().letterText.text ) {
                         OnCorrectLetter(letters[l], e.item);
-                        // SelectNext deselects everything, so the loop finds no further selected
-                        // slot after one match.
+                        // SelectNext selects the next slot, so the loop stops here: one tile
+                        // reveals one letter.
                         SelectNext();
+                        return;
                     }
                 }
             }

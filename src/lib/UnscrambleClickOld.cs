@@ -97,6 +97,7 @@ namespace lib
 
 			Save.sentences.Clear ();
 			ActivityObjects.ForEach (SaveSentences);
+			EventManager.Instance.Dispatch (new ResetKnobEvent ());
 		}
 
 		void EnableObjects(GameObject obj)
@@ -269,7 +270,7 @@ namespace lib
 				oldString += t.GetChild (0).GetComponent<Text> ().text;
 			}
 
-			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == oldString) 
+			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == ExtensionManager.UppercaseFirst (oldString)) 
 			{
 				swapWords (sentence);
 			}

@@ -193,6 +193,20 @@ namespace lib
         }
 
         /// <summary>
+        /// The Check button: unsolved sentences in the right order score and freeze, the save is
+        /// rebuilt and the knobs are coloured.
+        /// </summary>
+        protected override void SetCheck(CheckEvent e)
+        {
+            ActivityObjects.Where(o => !o.GetComponentInChildren<SentenceOld>(true).isCorrect).ToList().ForEach(CheckIfCorrect);
+            Save.sentences.Clear();
+            ActivityObjects.ForEach(SaveSentences);
+            ActivityObjects.ForEach(DisableObjects);
+            base.SetCheck(e);
+            EventManager.Instance.Dispatch(new ColorKnobEvent());
+        }
+
+        /// <summary>
         /// The save is rebuilt from the now-reset state, so every entry goes back to unsolved.
         /// </summary>
         public override void OnRestart(RestartEvent e)
@@ -202,6 +216,7 @@ namespace lib
             
             Save.sentences.Clear();
             ActivityObjects.ForEach(SaveSentences);
+            EventManager.Instance.Dispatch(new ResetKnobEvent());
         }
 
         public virtual void ResetSentences(GameObject obj)

@@ -1,0 +1,277 @@
+using System.Linq;
+using lib;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The three unscramble activities: click words in order, drag tiles, click words into a line.</summary>
+    public class UnscrambleTests : EngineTest
+    {
+        internal static void Set(object o, string field, object value)
+        {
+            var t = o.GetType();
+            while (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) == null) t = t.BaseType;
+            t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
+        }
+
+        static SceneData MakeSceneData(Transform root, int total)
+        {
+            var sd = Make("SceneData", root, typeof(SceneData)).GetComponent<SceneData>();
+            sd.lessonID = "L1"; sd.sceneID = "S4"; sd.enableSave = true;
+            sd.activityData.totalScore = total;
+            return sd;
+        }
+
+        static SwitchPanel MakeSwitchPanel<T>(Transform root, Transform prefabs) where T : SwitchPanel
+        {
+            var panel = Make("SwitchPanel", root, typeof(T)).GetComponent<T>();
+            panel.navPanel = Make("Nav", root);
+            panel.knob = Make("Knob", prefabs);
+            Make("Button", panel.knob.transform, typeof(Image), typeof(Button));
+            Make("Label", panel.knob.transform, typeof(TextMeshProUGUI));
+            panel.knobNormal = new Sprite();
+            panel.knobCorrect = new Sprite();
+            panel.knobFalse = new Sprite();
+            return panel;
+        }
+
+        /// <summary>Leaves the scene as the program does: every object is destroyed, the activity saves.</summary>
+        internal static void LeaveScene()
+        {
+            UnityEngine.SceneManagement.SceneManager.HostScenes.Add("Activity");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Activity");
+            Engine.Frame();
+        }
+
+        static Sprite KnobSprite(SwitchPanel panel, int i) => panel.navPanel.transform.GetChild(i).GetComponentInChildren<Image>().sprite;
+
+        // ---- 1. click the words in order (UnscrambleClick, SentenceClick, ClickWord) ----
+
+        static UnscrambleClick OpenClickScene(bool animated = false)
+        {
+            var root = Make("Scene").transform;
+            var prefabs = Make("Prefabs").transform;
+            MakeSceneData(root, 2);
+
+            var clickWord = Make("ClickWord", prefabs, typeof(ClickWord), typeof(CanvasGroup));
+            Make("Text", clickWord.transform, typeof(TextMeshProUGUI));
+            var sentenceWord = Make("SentenceWord", prefabs, typeof(TextMeshProUGUI));
+            sentenceWord.GetComponent<TextMeshProUGUI>().color = Color.clear;   // hidden until revealed
+            var card = Make("Card", prefabs, typeof(SentenceClick), typeof(ClickWordPositions));
+            Make("ClickWords", card.transform);
+            var texts = Make("Texts", card.transform).transform;
+            var sentence = card.GetComponent<SentenceClick>();
+            Set(sentence, "clickWordPrefab", clickWord);
+            Set(sentence, "sentenceWordPrefab", sentenceWord);
+            Set(sentence, "textsContainer", texts);
+            Set(sentence, "itemColor", Color.black);
+            Set(sentence, "solvedPunct", Make("Solved", texts, typeof(TextMeshProUGUI)).transform);
+            Set(sentence, "unsolvedPunct", Make("Unsolved", texts, typeof(TextMeshProUGUI)).transform);
+
+            var activity = Make("Activity", root, typeof(UnscrambleData));
+            activity.GetComponent<UnscrambleData>().listOfSentences.AddRange(new[] { "I#am#here#.", "Tom#is#tall#!" });
+            activity.GetComponent<UnscrambleData>().dontLowercaseFirst.Add(1);
+            var game = (UnscrambleClick)activity.AddComponent(animated ? typeof(UnscrambleClickWithAnimation) : typeof(UnscrambleClick));
+            Set(game, "sentencesContainer", Make("Cards", root));
+            Set(game, "sentencePrefab", card);
+            if (animated) ((UnscrambleClickWithAnimation)game).animator = Make("Hero", root, typeof(Animator)).GetComponent<Animator>();
+            if (animated) ((UnscrambleClickWithAnimation)game).animationName = "Jump";
+            MakeSwitchPanel<SwitchPanelUnscramble>(root, prefabs);
+
+            root.gameObject.SetActive(true);
+            Engine.Frame();
+            return game;
+        }
+
+        static string Text(GameObject go) => go.GetComponentInChildren<TextMeshProUGUI>(true).text;
+
+        [Fact]
+        public void ClickingTheWordsInOrderSolvesTheCardAndTheSaveRestoresIt()
+        {
+            var game = OpenClickScene(animated: true);
+            var card = game.ActivityObjects[0].GetComponent<SentenceClick>();
+            Assert.Equal(new[] { "i", "am", "here" }, card.clickWordsList.Select(Text));
+            Assert.Equal("Tom", Text(game.ActivityObjects[1].GetComponent<SentenceClick>().clickWordsList[0]));
+            Assert.True(card.gameObject.activeSelf);
+            Assert.False(game.ActivityObjects[1].activeSelf);
+            var first = card.clickWordsList[0];
+            Engine.Run(1.2f);   // the shown card's words drop into view
+            Assert.Equal(first.GetComponent<ClickWord>().initPos.y - 450f, first.transform.localPosition.y, 1);
+
+            PointerHost.Click(card.clickWordsList[1]);   // wrong word: shakes, nothing revealed
+            Assert.Equal(1, iTween.Count(card.clickWordsList[1]));
+            Assert.Equal(0f, card.sentenceWordsList[1].GetComponent<TextMeshProUGUI>().color.a);
+            foreach (var w in card.clickWordsList.ToArray()) PointerHost.Click(w);
+            Assert.Equal(ActivityObjectState.Correct, card.state);
+            Assert.All(card.sentenceWordsList, w => Assert.Equal(1f, w.GetComponent<TextMeshProUGUI>().color.a));
+            Assert.Equal(1, game.activityData.score);
+            Assert.Equal("Jump", ((UnscrambleClickWithAnimation)game).animator.CurrentState);
+
+            LeaveScene();   // the solved card is saved
+            game = OpenClickScene();
+            Assert.Equal(ActivityObjectState.Correct, game.ActivityObjects[0].GetComponent<SentenceClick>().state);
+            Assert.Equal(1f, game.ActivityObjects[0].GetComponent<SentenceClick>().sentenceWordsList[0].GetComponent<TextMeshProUGUI>().color.a);
+
+            EventManager.Instance.Dispatch(new RestartEvent());
+            Assert.All(game.ActivityObjects, c => Assert.Equal(ActivityObjectState.Normal, c.GetComponent<SentenceClick>().state));
+            Assert.All(game.Save.sentences, s => Assert.Equal(ActivityObjectState.Normal, s.state));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- 2. drag the tiles into order (UnscrambleOld, Word, SentenceOld) ----
+
+        static UnscrambleOld OpenDragScene()
+        {
+            var root = Make("Scene").transform;
+            var prefabs = Make("Prefabs").transform;
+            MakeSceneData(root, 2);
+            var data = Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>();
+            data.listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+
+            var sentence = Make("Sentence", prefabs, typeof(RectTransform), typeof(SentenceOld), typeof(HorizontalLayoutGroup));
+            var punct = Make("Punct", sentence.transform, typeof(HorizontalLayoutGroup));
+            Make("Text", punct.transform, typeof(Text));
+            var word = Make("Word", prefabs, typeof(RectTransform), typeof(Image), typeof(CanvasGroup), typeof(HorizontalLayoutGroup), typeof(Word));
+            Make("Text", word.transform, typeof(Text));
+
+            var game = Make("Activity", root, typeof(UnscrambleOld)).GetComponent<UnscrambleOld>();
+            game.sentencePrefab = sentence;
+            game.wordPrefab = word;
+            game.mainContainer = Make("Sentences", root);
+            MakeSwitchPanel<SwitchPanel>(root, prefabs);
+            root.gameObject.SetActive(true);
+            Engine.Frame();
+            return game;
+        }
+
+        static string Line(GameObject sentence) => string.Join(" ", sentence.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<Text>().text));
+
+        /// <summary>Drags each tile to its place, as a child would (the test lays the tiles out 100 apart).</summary>
+        static void DragIntoOrder(GameObject sentence, string[] answer)
+        {
+            for (int k = 0; k < answer.Length; k++)
+            {
+                foreach (Transform t in sentence.transform) t.position = new Vector3(100 * (t.GetSiblingIndex() + 1), 0, 0);
+                var tile = sentence.transform.Cast<Transform>().First(t => t.GetChild(0).GetComponent<Text>().text == answer[k]).gameObject;
+                if (tile.transform.GetSiblingIndex() != k) PointerHost.Drag(tile, sentence, new Vector2(100 * (k + 1) - 50, 0));
+                Engine.Frame();   // the placeholder goes at the end of the frame
+            }
+        }
+
+        [Fact]
+        public void DraggingTheTilesIntoOrderSolvesOnCheckAndTheSaveRestoresIt()
+        {
+            var game = OpenDragScene();
+            var panel = Object.FindObjectOfType<SwitchPanel>();
+            var first = game.ActivityObjects[0];
+            Assert.NotEqual("i am here .", Line(first));
+            DragIntoOrder(first, new[] { "i", "am", "here" });
+            Assert.Equal("i am here .", Line(first));
+
+            EventManager.Instance.Dispatch(new CheckEvent());
+            Assert.True(first.GetComponent<SentenceOld>().isCorrect);
+            Assert.False(first.transform.GetChild(0).GetComponent<Word>().enabled);
+            Assert.Equal("I am here .", Line(first));
+            Assert.Equal(1, game.activityData.score);
+            Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
+            Assert.Same(panel.knobFalse, KnobSprite(panel, 1));
+            Assert.Equal(new[] { true, false }, game.Save.sentences.Select(s => s.isCorrect));
+            EventManager.Instance.Dispatch(new CheckEvent());   // a solved sentence scores once
+            Assert.Equal(1, game.activityData.score);
+
+            LeaveScene();
+            game = OpenDragScene();
+            panel = Object.FindObjectOfType<SwitchPanel>();
+            Assert.True(game.ActivityObjects[0].GetComponent<SentenceOld>().isCorrect);
+            Assert.Equal("I am here .", Line(game.ActivityObjects[0]));
+            Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
+
+            EventManager.Instance.Dispatch(new RestartEvent());
+            Assert.False(game.ActivityObjects[0].GetComponent<SentenceOld>().isCorrect);
+            Assert.NotEqual("i am here .", Line(game.ActivityObjects[0]));
+            Assert.Same(panel.knobNormal, KnobSprite(panel, 0));   // the knobs go back to normal
+            Assert.Equal(0, game.activityData.score);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- 3. click the words into the answer line (UnscrambleClickOld, WordClickOld, WritePanel, RemoveWord) ----
+
+        static UnscrambleClickOld OpenLineScene()
+        {
+            var root = Make("Scene").transform;
+            var prefabs = Make("Prefabs").transform;
+            MakeSceneData(root, 2);
+            var data = Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>();
+            data.listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+
+            var sentence = Make("Sentence", prefabs, typeof(RectTransform));
+            var answer = Make("Answer", sentence.transform, typeof(RectTransform), typeof(WritePanel));
+            var punct = Make("Punct", answer.transform, typeof(HorizontalLayoutGroup));
+            Make("Text", punct.transform, typeof(Text));
+            Make("Pool", sentence.transform, typeof(RectTransform), typeof(SentenceClickOld));
+            Make("Remove", sentence.transform, typeof(Image), typeof(Button), typeof(RemoveWord)).GetComponent<RemoveWord>().writePanel = answer.GetComponent<WritePanel>();
+            var word = Make("Word", prefabs, typeof(RectTransform), typeof(Image), typeof(HorizontalLayoutGroup), typeof(Animator), typeof(WordClickOld));
+            Make("Text", word.transform, typeof(Text));
+
+            var game = Make("Activity", root, typeof(UnscrambleClickOld)).GetComponent<UnscrambleClickOld>();
+            game.sentencePrefab = sentence;
+            game.wordPrefab = word;
+            game.mainContainer = Make("Sentences", root);
+            MakeSwitchPanel<SwitchPanel>(root, prefabs);
+            root.gameObject.SetActive(true);
+            Engine.Frame();
+            return game;
+        }
+
+        static GameObject PoolWord(GameObject sentence, string text) =>
+            sentence.transform.GetChild(1).Cast<Transform>().First(t => t.GetChild(0).GetComponent<Text>().text == text).gameObject;
+
+        [Fact]
+        public void ClickingTheWordsIntoTheLineSolvesOnCheckAndRestartCollectsThemBack()
+        {
+            var game = OpenLineScene();
+            var first = game.ActivityObjects[0];
+            Assert.NotEqual("i am here", Line(first.transform.GetChild(1).gameObject));   // never shuffled into the answer
+            PointerHost.Click(PoolWord(first, "am"));
+            PointerHost.Click(PoolWord(first, "i"));
+            Assert.Equal("am i .", Line(first.transform.GetChild(0).gameObject));
+            PointerHost.Click(first.transform.GetChild(2).gameObject);   // remove sends the last word back
+            PointerHost.Click(first.transform.GetChild(2).gameObject);
+            Assert.Equal(".", Line(first.transform.GetChild(0).gameObject));
+            foreach (var w in new[] { "i", "am", "here" }) PointerHost.Click(PoolWord(first, w));
+            Assert.Equal("i am here .", Line(first.transform.GetChild(0).gameObject));
+
+            EventManager.Instance.Dispatch(new CheckEvent());
+            Assert.True(first.GetComponentInChildren<SentenceClickOld>().isCorrect);
+            Assert.Equal("I am here .", Line(first.transform.GetChild(0).gameObject));
+            Assert.False(first.transform.GetChild(2).GetComponent<Button>().interactable);
+            Assert.Equal(1, game.activityData.score);
+            Assert.Equal(new[] { true, false }, game.Save.sentences.Select(s => s.isCorrect));
+
+            LeaveScene();
+            game = OpenLineScene();
+            first = game.ActivityObjects[0];
+            Assert.Equal("I am here .", Line(first.transform.GetChild(0).gameObject));
+            EventManager.Instance.Dispatch(new RestartEvent());
+            Assert.Equal(".", Line(first.transform.GetChild(0).gameObject));
+            Assert.Equal(3, first.transform.GetChild(1).childCount);
+            Assert.False(first.GetComponentInChildren<SentenceClickOld>().isCorrect);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheLineShuffleNeverLeavesTheWordsInTheAnswerOrder()
+        {
+            var game = OpenLineScene();
+            for (int i = 0; i < 40; i++)
+            {
+                game.Shuffle();
+                Assert.NotEqual("i am here", Line(game.ActivityObjects[0].transform.GetChild(1).gameObject));
+            }
+        }
+    }
+}
