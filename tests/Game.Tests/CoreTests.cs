@@ -73,8 +73,10 @@ namespace Game.Tests
             PointerHost.Click(tick ? picker.tick.gameObject : picker.cross.gameObject);
         }
 
-        static string Score(MainScript main) => ((Text)typeof(MainScript).GetField("scoreText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).text;
-        static Button CheckButton(MainScript main) => (Button)typeof(MainScript).GetField("checkBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+        static T Get<T>(object target, string field) =>
+            (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        static string Score(MainScript main) => Get<Text>(main, "scoreText").text;
+        static Button CheckButton(MainScript main) => Get<Button>(main, "checkBtn");
 
         [Fact]
         public void TickOrCrossScoresOnCountedChecksLocksRightAnswersAndComesBackSaved()
@@ -108,7 +110,7 @@ namespace Game.Tests
             Assert.Equal(new[] { Tick, Cross, Tick, Cross }, System.Array.ConvertAll(p, d => d.GetComponent<Image>().sprite));
             Assert.True(p[2].isSelected && p[3].hasPlayed);
 
-            PointerHost.Click(((Button)typeof(MainScript).GetField("restartBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).gameObject);
+            PointerHost.Click(Get<Button>(main, "restartBtn").gameObject);
             Assert.All(p, d => Assert.Same(Blank, d.GetComponent<Image>().sprite));
             Assert.Equal("0 / 2", Score(main));
             Assert.Empty(Engine.Errors);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,10 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Application.persistentDataPath = DataDir;
             Engine.Reset();
+            // A new start of the program also starts its lazily created singletons afresh (the event
+            // bus would otherwise keep the listeners of the last test's objects).
+            foreach (var t in new[] { typeof(lib.EventManager), typeof(SaveLoadManager), typeof(MainSettings), typeof(lib.AssetBundleLoader) })
+                t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>

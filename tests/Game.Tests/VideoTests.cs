@@ -35,7 +35,7 @@ namespace Game.Tests
         VideoPlayerHandler LessonVideo(string stereo, out VideoSwitch sw)
         {
             var root = Make("LessonVideo");
-            var sd = Make("SceneData", root.transform, typeof(SceneData)).GetComponent<SceneData>();
+            Make("SceneData", root.transform, typeof(SceneData));
             var player = Make("Player", root.transform, typeof(UniversalMediaPlayer));
             var subs = Subs(root.transform, player);
             subs.Subtitle = Resources.Load<TextAsset>("subs/Video/lesson-1");

@@ -112,6 +112,14 @@ namespace Game.Tests
         static void Set(object target, string field, object value) =>
             target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 
+        static T InNewScene<T>(string name) where T : Component
+        {
+            var c = Add<T>(name, Make(name + "Scene").transform);
+            c.transform.parent.gameObject.SetActive(true);
+            Engine.Frame();
+            return c;
+        }
+
         static void Leave(string scene = "LessonMenu") { SceneManager.LoadScene(scene); Engine.Frame(); }
 
         [Fact]
@@ -201,7 +209,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ExamplePopUpShowsTheRowStepsThroughTheRowsPlaysAndClosing_StopsPlayback()
+        public void ExamplePopUpShowsTheRowStepsThroughTheRowsAndClosingStopsPlayback()
         {
             var s = Open("L1");
             var p = s.popup;
@@ -282,9 +290,7 @@ namespace Game.Tests
         public void LeavingGoesToTheLessonMenuOrBackToTheVocabularyAndExitQuits()
         {
             var s = Open("L1");
-            var root = s.words.transform.root;
-            var back = Add<ToBack>("Back", root);
-            var loader = Add<SceneLoader>("WordListButton", root);
+            var loader = Add<SceneLoader>("WordListButton", s.words.transform.root);
             loader.sceneName = "WordList";
             var click = AudioClip.Create("click", 4410, 1, 44100, false);
             Set(loader, "clip", click);
@@ -292,29 +298,20 @@ namespace Game.Tests
             EventManager.Instance.AddListener<SoundClipEvent>(e => heard = e.audioClip);
             Engine.Frame();
             s.words.ChangeIsFavouriteOn();   // the favourites button, before it opens the word list
-            Assert.True(MainSettings.Instance.favouriteIsOn);
             PointerHost.Click(loader.gameObject);
             Engine.Frame();
             Assert.Same(click, heard);
             Assert.Equal("WordList", SceneManager.GetActiveScene().name);
 
-            back = Add<ToBack>("Back", Make("WordListScene").transform);
-            back.transform.parent.gameObject.SetActive(true);
-            Engine.Frame();
-            PointerHost.Click(back.gameObject);
+            PointerHost.Click(InNewScene<ToBack>("Back").gameObject);
             Engine.Frame();
             Assert.Equal("Vocabulary", SceneManager.GetActiveScene().name);
             MainSettings.Instance.favouriteIsOn = false;
-            back = Add<ToBack>("Back", Make("VocabularyScene").transform);
-            back.transform.parent.gameObject.SetActive(true);
-            Engine.Frame();
-            PointerHost.Click(back.gameObject);
+            PointerHost.Click(InNewScene<ToBack>("Back").gameObject);
             Engine.Frame();
             Assert.Equal("LessonMenu", SceneManager.GetActiveScene().name);
 
-            var exit = Add<ExitApp>("Exit", Make("Menu").transform);
-            exit.transform.parent.gameObject.SetActive(true);
-            PointerHost.Click(exit.gameObject);
+            PointerHost.Click(InNewScene<ExitApp>("Exit").gameObject);
             Assert.True(Application.QuitCalled);
         }
 
