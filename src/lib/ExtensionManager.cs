@@ -38,11 +38,12 @@ namespace lib
         }
 
         /// <summary>
-        /// Sets the alpha of every graphic of the object and its children, on a 0–255 scale.
+        /// Sets the alpha of the object's own graphics, on a 0–255 scale; its children (a tile's
+        /// text) keep theirs.
         /// </summary>
         public static void SetAlpha(this GameObject go, float a)
         {
-            foreach (Graphic graphic in go.GetComponentsInChildren<Graphic>())
+            foreach (Graphic graphic in go.GetComponents<Graphic>())
             {
                 graphic.ChangeAlpha(a / 255f);
             }

@@ -175,6 +175,8 @@ namespace Game.Tests
             EventManager.Instance.Dispatch(new CheckEvent());
             Assert.True(first.GetComponent<SentenceOld>().isCorrect);
             Assert.False(first.transform.GetChild(0).GetComponent<Word>().enabled);
+            Assert.Equal(0f, first.transform.GetChild(0).GetComponent<Image>().color.a);   // the tile fades,
+            Assert.Equal(1f, first.transform.GetChild(0).GetComponentInChildren<Text>().color.a);   // its word stays
             Assert.Equal("I am here .", Line(first));
             Assert.Equal(1, game.activityData.score);
             Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));

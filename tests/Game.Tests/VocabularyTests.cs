@@ -206,6 +206,14 @@ namespace Game.Tests
             Assert.True(s.sd.activityData.isCompleted);
             Assert.Equal(1, s.sd.activityData.attempts);
             Assert.True(s.playAll.gameObject.activeSelf && !s.pauseAll.gameObject.activeSelf && !s.stopAll.interactable);
+
+            PointerHost.Click(s.playAll.gameObject);
+            Engine.Run(0.5f);
+            PointerHost.Click(s.stopAll.gameObject);   // the queue is dropped; the word on air ends and nothing follows
+            Assert.Empty(s.words.PlayAllList);
+            Engine.Run(1f);
+            Assert.Equal("L1P1", s.words.GetComponent<AudioSource>().clip.name);
+            Assert.True(s.playAll.gameObject.activeSelf && !s.words.playAllClicked);
         }
 
         [Fact]
