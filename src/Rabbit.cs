@@ -1,40 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// Bonus target like the turtle: the second hit records it as found, explodes and pushes it away.
+/// Bonus target like the turtle, without the slow-down: the second hit records it as found,
+/// explodes and pushes it away.
 /// </summary>
-public class Rabbit : MonoBehaviour
+public class Rabbit : Turtle
 {
-    public GameObject MyExplose;
-    public float ImpactForce;
-    public int counterForTexture;
-    public int countEnergy;
-    public GameObject MyHealthSlider;
-
-    Vector3 initialPosition;
-    Quaternion initialRotation;
-    int initialEnergy;
-
-    void Awake()
-    {
-        initialPosition = transform.localPosition;
-        initialRotation = transform.localRotation;
-        initialEnergy = countEnergy;
-    }
-
-    public void ResetToInitialState()
-    {
-        gameObject.SetActive(true);
-        transform.localRotation = initialRotation;
-        transform.localPosition = initialPosition;
-        MyHealthSlider.SetActive(false);
-        countEnergy = initialEnergy;
-        counterForTexture = 0;
-        Destroy(GetComponent<Rigidbody>());
-    }
-
-    public void OnCollisionEnter(Collision collision)
+    public new void OnCollisionEnter(Collision collision)
     {
         if (countEnergy == 100)
         {
@@ -45,7 +17,7 @@ public class Rabbit : MonoBehaviour
             AudioManager_ShootDown.MyVars.Hit_1_Play();
         }
         countEnergy -= 50;
-        MyHealthSlider.GetComponentInChildren<Slider>().value = countEnergy;
+        ChangeHealth(countEnergy);
         counterForTexture++;
         if (counterForTexture == 2)
         {
