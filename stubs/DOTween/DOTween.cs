@@ -11,8 +11,6 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static float timeScale = 1f;
-
         static readonly List<Tween> tweens = new List<Tween>();
         static readonly ValuePlugin<float> floatPlugin = new ValuePlugin<float>((a, b) => a + b, (a, b) => a - b, (a, f) => a * f);
         static readonly ValuePlugin<Vector2> vector2Plugin = new ValuePlugin<Vector2>((a, b) => a + b, (a, b) => a - b, (a, f) => a * f);
@@ -47,39 +45,31 @@ namespace DG.Tweening
             return To(vector3Plugin, getter, setter, endValue, duration);
         }
 
-        /// <summary>Kills every tween without completing it (unless asked); returns how many were killed.</summary>
-        public static int KillAll(bool complete = false)
+        /// <summary>Kills every tween without completing it; returns how many were killed.</summary>
+        public static int KillAll()
         {
             int n = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.active) { Kill(t, complete); n++; }
+                if (t.active) { Kill(t); n++; }
             }
             return n;
         }
 
         /// <summary>Kills the tweens whose target is the given object.</summary>
-        public static int Kill(object target, bool complete = false)
+        public static int Kill(object target)
         {
             int n = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.active && ReferenceEquals(t.target, target)) { Kill(t, complete); n++; }
+                if (t.active && ReferenceEquals(t.target, target)) { Kill(t); n++; }
             }
             return n;
         }
 
-        internal static void Kill(Tween t, bool complete)
+        internal static void Kill(Tween t)
         {
             if (!t.active) return;
-            if (complete && !t.isComplete)
-            {
-                if (!t.startupDone) { t.startupDone = true; t.Startup(); }
-                t.position = t.duration;
-                t.Apply(t.duration);
-                t.isComplete = true;
-                if (t.onComplete != null) t.onComplete();
-            }
             t.active = false;
             t.isPlaying = false;
             tweens.Remove(t);
@@ -89,12 +79,12 @@ namespace DG.Tweening
         static void Update()
         {
             if (tweens.Count == 0) return;
-            float dt = Time.deltaTime * timeScale;
+            float dt = Time.deltaTime;
             foreach (Tween t in tweens.ToArray())
             {
                 // An error in a tween or its callback is reported and kills that tween only, as DOTween's safe mode does.
                 try { Update(t, dt); }
-                catch (Exception e) { Engine.Report(e); Kill(t, false); }
+                catch (Exception e) { Engine.Report(e); Kill(t); }
             }
         }
 
@@ -102,7 +92,7 @@ namespace DG.Tweening
         {
             if (!t.active) return;
             // A tween whose target was destroyed stops, as DOTween's safe mode does.
-            if (t.target is UnityEngine.Object o && o == null) { Kill(t, false); return; }
+            if (t.target is UnityEngine.Object o && o == null) { Kill(t); return; }
             if (!t.isPlaying) return;
             float step = dt * t.timeScale;
             if (t.elapsedDelay < t.delay)
@@ -121,7 +111,7 @@ namespace DG.Tweening
             t.isComplete = true;
             t.isPlaying = false;
             if (t.onComplete != null) t.onComplete();
-            if (t.autoKill && t.isComplete) Kill(t, false);
+            if (t.autoKill && t.isComplete) Kill(t);
         }
     }
 }

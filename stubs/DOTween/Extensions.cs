@@ -1,4 +1,4 @@
-// Small working replacement of DOTween: chained settings (SetDelay, SetEase, OnComplete, SetAutoKill), controls (Kill, Restart)
+// Small working replacement of DOTween: chained settings (SetDelay, SetEase, OnComplete, SetAutoKill), control (Restart)
 // and the shortcut tweens the scripts use (DOMove, DOLocalMoveX/Y/Z, DOAnchorPos, DOShakeAnchorPos, DOFade, DOFillAmount, DOKill).
 using System;
 using DG.Tweening.Core;
@@ -18,7 +18,7 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.easeType = ease == Ease.Unset ? Ease.OutQuad : ease;
+            t.easeType = ease;
             return t;
         }
 
@@ -43,18 +43,13 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            DOTween.Kill(t, complete);
-        }
-
-        /// <summary>Rewinds to the start (delay included unless told otherwise) and plays.</summary>
-        public static void Restart(this Tween t, bool includeDelay = true)
+        /// <summary>Rewinds to the start (delay included) and plays.</summary>
+        public static void Restart(this Tween t)
         {
             if (!t.active) return;
             t.position = 0;
             t.isComplete = false;
-            if (includeDelay) t.elapsedDelay = 0;
+            t.elapsedDelay = 0;
             if (t.startupDone) t.Apply(0);
             t.isPlaying = true;
         }
@@ -67,19 +62,19 @@ namespace DG.Tweening
             return DOTween.To(() => target.position, x => target.position = snapping ? Round(x) : x, endValue, duration).SetTarget(target);
         }
 
-        public static TweenerCore<float, float, NoOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<float, float, NoOptions> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = snapping ? (float)Math.Round(x) : x; target.localPosition = p; }, endValue, duration).SetTarget(target);
+            return DOTween.To(() => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration).SetTarget(target);
         }
 
-        public static TweenerCore<float, float, NoOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<float, float, NoOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition.y, x => { Vector3 p = target.localPosition; p.y = snapping ? (float)Math.Round(x) : x; target.localPosition = p; }, endValue, duration).SetTarget(target);
+            return DOTween.To(() => target.localPosition.y, x => { Vector3 p = target.localPosition; p.y = x; target.localPosition = p; }, endValue, duration).SetTarget(target);
         }
 
-        public static TweenerCore<float, float, NoOptions> DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<float, float, NoOptions> DOLocalMoveZ(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition.z, x => { Vector3 p = target.localPosition; p.z = snapping ? (float)Math.Round(x) : x; target.localPosition = p; }, endValue, duration).SetTarget(target);
+            return DOTween.To(() => target.localPosition.z, x => { Vector3 p = target.localPosition; p.z = x; target.localPosition = p; }, endValue, duration).SetTarget(target);
         }
 
         public static TweenerCore<Vector2, Vector2, NoOptions> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
@@ -131,9 +126,9 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills the tweens whose target is this component; returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
 
         static Vector3 Round(Vector3 v)

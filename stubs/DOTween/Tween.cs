@@ -11,11 +11,7 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear,
-        InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
+        Linear, OutQuad
     }
 
     /// <summary>A running tween. The frame loop (DOTween's manager) advances it by scaled game time.</summary>
@@ -95,7 +91,7 @@ namespace DG.Tweening.Core
 
 namespace DG.Tweening.Core.Enums
 {
-    public enum UpdateNotice { None, RewindStep }
+    public enum UpdateNotice { None }
 }
 
 namespace DG.Tweening.Plugins.Options

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace UMP
 {
-    public enum AudioChannels { Both = 0, Left = 1, Right = 2 }
+    public enum AudioChannels { }
 
     public class AudioOutput : MonoBehaviour
     {

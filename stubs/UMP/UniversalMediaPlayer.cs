@@ -58,8 +58,6 @@ namespace UMP
             set { volume = Math.Max(0f, Math.Min(100f, value)); }
         }
 
-        public bool Mute { get; set; }
-
         public void Play()
         {
             wantsPlay = true;
@@ -71,15 +69,6 @@ namespace UMP
         {
             wantsPlay = false;
             isPlaying = false;
-        }
-
-        public void Stop()
-        {
-            wantsPlay = false;
-            isPlaying = false;
-            isReady = false;
-            isPreparing = false;
-            time = 0;
         }
 
         public void AddEndReachedEvent(UnityAction action)

@@ -1,7 +1,7 @@
 // Plain stand-ins of Unity's Animator and ParticleSystem: nothing animates or is drawn. Animator records its
-// parameters (triggers stay set until ResetTrigger; GetBool reads them, as in Unity) and the state last played
-// (host-readable CurrentState, CurrentLayer, CurrentNormalizedTime). ParticleSystem.isPlaying holds from Play until
-// Stop, or for main.duration of game time when main.loop is off.
+// parameters (triggers stay set; GetBool reads them, as in Unity) and the state last played (host-readable
+// CurrentState). ParticleSystem.isPlaying holds from Play until Stop, or for main.duration of game time when
+// main.loop is off.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,22 +16,13 @@ namespace UnityEngine
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
-        // Host API (not Unity): the state last passed to Play, its layer and normalized time.
+        // Host API (not Unity): the state last passed to Play.
         public string CurrentState { get; private set; }
-        public int CurrentLayer { get; private set; }
-        public float CurrentNormalizedTime { get; private set; }
 
         public void SetBool(string name, bool value) { Set(name, value); }
         public bool GetBool(string name) { return Get<bool>(name); }
 
         public void SetTrigger(string name) { Set(name, true); }
-        public void ResetTrigger(string name) { Set(name, false); }
-
-        public void SetInteger(string name, int value) { Set(name, value); }
-        public int GetInteger(string name) { return Get<int>(name); }
-
-        public void SetFloat(string name, float value) { Set(name, value); }
-        public float GetFloat(string name) { return Get<float>(name); }
 
         void Set(string name, object value)
         {
@@ -49,8 +40,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             CurrentState = stateName;
-            CurrentLayer = layer < 0 ? 0 : layer;
-            CurrentNormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
         }
     }
 
@@ -79,8 +68,6 @@ namespace UnityEngine
         {
             get { return playing && (m_Loop || Time.time - startTime < m_Duration); }
         }
-
-        public bool isStopped { get { return !isPlaying; } }
 
         public void Play()
         {

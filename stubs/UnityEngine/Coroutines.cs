@@ -11,8 +11,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_routine;
-        internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal int m_yieldFrame;
@@ -76,20 +74,11 @@ namespace UnityEngine
         bool m_allow = true;
         public bool isDone => m_isDone;
         public float progress => m_progress;
-        public int priority { get; set; }
         public bool allowSceneActivation { get { return m_allow; } set { m_allow = value; } }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_isDone) value(this); else m_completed += value; }
-            remove { m_completed -= value; }
-        }
-        Action<AsyncOperation> m_completed;
         internal void Complete()
         {
             m_progress = 1f;
             m_isDone = true;
-            var c = m_completed; m_completed = null;
-            c?.Invoke(this);
         }
     }
 }

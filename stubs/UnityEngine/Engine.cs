@@ -299,7 +299,7 @@ namespace UnityEngine
             }
             catch (Exception e) { Report(e); return null; }
             if (result is IEnumerator r && target is MonoBehaviour mb && !mb.m_destroyed && mb.gameObject.activeInHierarchy)
-                StartCoroutine(mb, r, null);
+                StartCoroutine(mb, r);
             return result;
         }
 
@@ -338,7 +338,7 @@ namespace UnityEngine
         }
 
         // ---------------- coroutines ----------------
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (owner.m_destroyed || owner.gameObject == null || !owner.gameObject.activeInHierarchy)
@@ -346,7 +346,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+            var c = new Coroutine { m_owner = owner };
             c.m_stack.Push(routine);
             s_coroutines.Add(c);
             Step(c);
@@ -422,8 +422,6 @@ namespace UnityEngine
         }
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             s_invokes.RemoveAll(e => e.target == (object)target && (method == null || e.method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            s_invokes.Exists(e => e.target == (object)target && (method == null || e.method == method));
 
         static void RunInvokes()
         {

@@ -40,8 +40,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool isStatic { get; set; }
-        public Scene scene => SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -63,15 +61,7 @@ namespace UnityEngine
             foreach (var c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_components) if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); Collect(this, typeof(T), l); return l.ToArray(); }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(this, type, l); return l.ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); Collect(this, typeof(T), results); }
 
         static void Collect<T>(GameObject go, Type type, List<T> into)
         {
@@ -80,7 +70,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
@@ -96,8 +85,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); CollectChildren(this, typeof(T), includeInactive, l); return l.ToArray(); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); CollectChildren(this, typeof(T), includeInactive, results); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var l = new List<Component>(); CollectChildren(this, type, includeInactive, l); return l.ToArray(); }
 
         static void CollectChildren<T>(GameObject go, Type type, bool includeInactive, List<T> into)
         {
@@ -107,8 +94,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T), false);
-        public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             for (var t = transform; t != null; t = t.m_parent)
@@ -118,13 +103,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (var t = transform; t != null; t = t.m_parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) Collect(t.gameObject, typeof(T), l);
-            return l.ToArray();
         }
 
         // ---- messages ----
@@ -140,20 +118,6 @@ namespace UnityEngine
                 if (!c.m_destroyed && Engine.SendMessageTo(c, methodName, value, withValue)) any = true;
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = transform; t != null; t = t.m_parent) t.gameObject.Send(methodName, value, true, SendMessageOptions.DontRequireReceiver);
-        }
-        public void BroadcastMessage(string methodName) => Broadcast(methodName, null, false);
-        public void BroadcastMessage(string methodName, object parameter) => Broadcast(methodName, parameter, true);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => Broadcast(methodName, null, false);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Broadcast(methodName, parameter, true);
-        void Broadcast(string methodName, object parameter, bool withValue)
-        {
-            if (!activeInHierarchy) return;
-            Send(methodName, parameter, withValue, SendMessageOptions.DontRequireReceiver);
-            foreach (var ch in transform.m_children.ToArray()) ch.gameObject.Broadcast(methodName, parameter, withValue);
         }
 
         // ---- find ----

@@ -10,8 +10,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         byte[] m_bytes;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; m_bytes = bytes; }
         public string text
         {
@@ -21,8 +19,6 @@ namespace UnityEngine
                 return b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? Encoding.UTF8.GetString(b, 3, b.Length - 3) : Encoding.UTF8.GetString(b);
             }
         }
-        public byte[] bytes => m_bytes;
-        public long dataSize => m_bytes.Length;
         public override string ToString() => text;
     }
 
@@ -73,31 +69,6 @@ namespace UnityEngine
                 }
             return null;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            string dir = Path.Combine(HostPath, path ?? "");
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir)) if (LoadFile(f) is T t) list.Add(t);
-            return list.ToArray();
-        }
-        public static Object[] LoadAll(string path) => LoadAll<Object>(path);
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_asset = Load(path, type) };
-            r.Complete();
-            return r;
-        }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_asset;
-        public Object asset => m_asset;
     }
 
     public class AssetBundle : Object
@@ -114,11 +85,8 @@ namespace UnityEngine
             l.RemoveAll(e => e.name == assetName);
             l.Add((assetName, asset));
         }
-        /// <summary>Host: forgets every registered bundle.</summary>
-        public static void ClearRegistry() => s_registry.Clear();
 
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0ul);
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0ul);
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
             if (path == null || !s_registry.TryGetValue(path, out var assets))
@@ -136,15 +104,6 @@ namespace UnityEngine
             s_loaded.Add(bundle);
             return bundle;
         }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => LoadFromFileAsync(path, 0u, 0ul);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => LoadFromFileAsync(path, crc, 0ul);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
-        {
-            var r = new AssetBundleCreateRequest { m_bundle = LoadFromFile(path, crc, offset) };
-            r.Complete();
-            return r;
-        }
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => s_loaded.ToArray();
         public static void UnloadAllAssetBundles(bool unloadAllObjects)
         {
             foreach (var b in s_loaded.ToArray()) b.Unload(unloadAllObjects);
@@ -155,33 +114,12 @@ namespace UnityEngine
             string.Equals(Path.GetFileNameWithoutExtension(registered), asked, StringComparison.OrdinalIgnoreCase) ||
             string.Equals(Path.GetFileName(registered), asked, StringComparison.OrdinalIgnoreCase);
 
-        public bool isStreamedSceneAssetBundle => GetAllScenePaths().Length > 0;
-        public bool Contains(string name) => m_assets.Exists(e => Matches(e.name, name));
-        public string[] GetAllAssetNames() => m_assets.FindAll(e => !e.name.EndsWith(".unity")).ConvertAll(e => e.name).ToArray();
-        public string[] GetAllScenePaths() => m_assets.FindAll(e => e.name.EndsWith(".unity")).ConvertAll(e => e.name).ToArray();
-
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
             foreach (var e in m_assets)
                 if (e.asset != null && Matches(e.name, name) && type.IsInstanceOfType(e.asset)) return e.asset;
             return null;
-        }
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            var r = new AssetBundleRequest { m_asset = LoadAsset(name, type) };
-            r.Complete();
-            return r;
-        }
-        public Object[] LoadAllAssets() => m_assets.FindAll(e => e.asset != null).ConvertAll(e => e.asset).ToArray();
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            var l = new List<T>();
-            foreach (var e in m_assets) if (e.asset is T t) l.Add(t);
-            return l.ToArray();
         }
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -192,14 +130,5 @@ namespace UnityEngine
 
     public class AssetBundleCreateRequest : AsyncOperation
     {
-        internal AssetBundle m_bundle;
-        public AssetBundle assetBundle => m_bundle;
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        internal Object m_asset;
-        public Object asset => m_asset;
-        public Object[] allAssets => m_asset != null ? new[] { m_asset } : new Object[0];
     }
 }

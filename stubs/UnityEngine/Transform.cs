@@ -40,25 +40,18 @@ namespace UnityEngine
         public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 r = m_localRotation * Vector3.Scale(m_localScale, p) + LocalPos;
             return m_parent == null ? r : m_parent.TransformPoint(r);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (m_parent != null) p = m_parent.InverseTransformPoint(p);
             return DivScale(Quaternion.Inverse(m_localRotation) * (p - LocalPos), m_localScale);
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
         static Vector3 DivScale(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 
@@ -68,40 +61,21 @@ namespace UnityEngine
             if (relativeTo == Space.World) position += translation;
             else position += TransformDirection(translation);
         }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 translation, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_localRotation = Fix(m_localRotation * q);
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             if (relativeTo == Space.Self) m_localRotation = Fix(m_localRotation * Quaternion.AngleAxis(angle, axis));
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) { var d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
         // ---- hierarchy ----
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
         public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount => m_children.Count;
         public Transform GetChild(int index) => m_children[index];
-        public int hierarchyCount => 1 + CountAll(this);
-        static int CountAll(Transform t) { int n = 0; foreach (var c in t.m_children) n += 1 + CountAll(c); return n; }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -123,7 +97,6 @@ namespace UnityEngine
             if (!was && now) Engine.ActivateHierarchy(gameObject);
             else if (was && !now) Engine.DeactivateHierarchy(gameObject);
         }
-        public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null, true); }
 
         public int GetSiblingIndex() => m_parent != null ? m_parent.m_children.IndexOf(this) : Engine.RootIndex(this);
         public void SetSiblingIndex(int index)
@@ -159,7 +132,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string n) => Find(n);
 
         // As Unity's: walks the live child list by index (children moved away during the walk are skipped over).
         public IEnumerator GetEnumerator() => new ChildEnumerator(this);
@@ -181,9 +153,6 @@ namespace UnityEngine
         internal Vector2 m_pivot = new Vector2(0.5f, 0.5f), m_sizeDelta = new Vector2(100f, 100f);
         internal Vector2 m_anchoredPosition;
         internal float m_z;
-
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
 
         // Parent rect size and pivot (zero size when the parent is no RectTransform).
         Vector2 ParentSize => m_parent is RectTransform pr ? pr.rect.size : Vector2.zero;
@@ -213,33 +182,7 @@ namespace UnityEngine
         }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
         public Vector2 anchoredPosition { get { return m_anchoredPosition; } set { m_anchoredPosition = value; } }
-        public Vector3 anchoredPosition3D { get { return new Vector3(m_anchoredPosition.x, m_anchoredPosition.y, m_z); } set { m_anchoredPosition = value; m_z = value.z; } }
         public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
         public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
-        public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
-        public Vector2 offsetMin
-        {
-            get { return m_anchoredPosition - Vector2.Scale(m_sizeDelta, m_pivot); }
-            set { Vector2 d = value - offsetMin; m_sizeDelta -= d; m_anchoredPosition += Vector2.Scale(d, Vector2.one - m_pivot); }
-        }
-        public Vector2 offsetMax
-        {
-            get { return m_anchoredPosition + Vector2.Scale(m_sizeDelta, Vector2.one - m_pivot); }
-            set { Vector2 d = value - offsetMax; m_sizeDelta += d; m_anchoredPosition += Vector2.Scale(d, m_pivot); }
-        }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            float parent = axis == Axis.Horizontal ? ParentSize.x * (m_anchorMax.x - m_anchorMin.x) : ParentSize.y * (m_anchorMax.y - m_anchorMin.y);
-            if (axis == Axis.Horizontal) m_sizeDelta.x = size - parent; else m_sizeDelta.y = size - parent;
-        }
-        public void GetWorldCorners(Vector3[] corners) => GetCorners(corners, true);
-        public void GetLocalCorners(Vector3[] corners) => GetCorners(corners, false);
-        void GetCorners(Vector3[] c, bool world)
-        {
-            Rect r = rect;
-            c[0] = new Vector3(r.xMin, r.yMin); c[1] = new Vector3(r.xMin, r.yMax);
-            c[2] = new Vector3(r.xMax, r.yMax); c[3] = new Vector3(r.xMax, r.yMin);
-            if (world) for (int i = 0; i < 4; i++) c[i] = TransformPoint(c[i]);
-        }
     }
 }

@@ -12,7 +12,7 @@ public class iTween : MonoBehaviour
 
     Hashtable args;
     string type, method;
-    float time, delay, elapsed, percentage;
+    float time, elapsed, percentage;
     bool isLocal, isRunning, stopped;
     Func<float, float> ease;
     Vector3 from, to;
@@ -49,7 +49,6 @@ public class iTween : MonoBehaviour
         Vector3 given = ReadVector(args, "position", current);
         if (local) target.transform.localPosition = given; else target.transform.position = given;
         args["position"] = current;
-        RemoveAxes(args);
         Launch(target, args, "move", "from");
     }
 
@@ -64,7 +63,6 @@ public class iTween : MonoBehaviour
         Vector3 current = target.transform.localScale;
         target.transform.localScale = ReadVector(args, "scale", current);
         args["scale"] = current;
-        RemoveAxes(args);
         Launch(target, args, "scale", "from");
     }
 
@@ -113,7 +111,6 @@ public class iTween : MonoBehaviour
         tween.type = type;
         tween.method = method;
         tween.time = args.Contains("time") ? (float)args["time"] : 1f;
-        tween.delay = args.Contains("delay") ? (float)args["delay"] : 0f;
         tween.isLocal = args.Contains("islocal") && (bool)args["islocal"];
         tween.ease = Ease(args.Contains("easetype") ? args["easetype"].ToString() : "easeOutExpo");
         tweens.Add(tween);
@@ -132,20 +129,11 @@ public class iTween : MonoBehaviour
         return clean;
     }
 
-    static void RemoveAxes(Hashtable args)
-    {
-        args.Remove("x");
-        args.Remove("y");
-        args.Remove("z");
-    }
-
-    /// <summary>A Vector3 under the key, or the current value with any x, y, z keys put in.</summary>
+    /// <summary>A Vector3 under the key, or the current value with any x key put in.</summary>
     static Vector3 ReadVector(Hashtable args, string key, Vector3 current)
     {
         if (args.Contains(key)) return (Vector3)args[key];
         if (args.Contains("x")) current.x = (float)args["x"];
-        if (args.Contains("y")) current.y = (float)args["y"];
-        if (args.Contains("z")) current.z = (float)args["z"];
         return current;
     }
 
@@ -153,19 +141,12 @@ public class iTween : MonoBehaviour
     {
         if (stopped) return;
         if (args == null) { Destroy(this); return; } // a clone made by Instantiate carries no tween
-        float dt = Time.deltaTime;
         if (!isRunning)
         {
-            if (delay > 0)
-            {
-                delay -= dt;
-                if (delay > 0) return;
-                dt = -delay;
-            }
             TweenStart();
             if (stopped) return;
         }
-        elapsed += dt;
+        elapsed += Time.deltaTime;
         percentage = time <= 0 ? 1f : Math.Min(1f, elapsed / time);
         Apply();
         if (percentage < 1f)
@@ -278,23 +259,10 @@ public class iTween : MonoBehaviour
     {
         switch (name.ToLowerInvariant())
         {
-            case "linear": return x => x;
             case "spring":
                 return x => (float)((Math.Sin(x * Math.PI * (0.2f + 2.5f * x * x * x)) * Math.Pow(1f - x, 2.2f) + x) * (1f + 1.2f * (1f - x)));
-            case "easeinquad": return x => x * x;
-            case "easeoutquad": return x => -x * (x - 2);
-            case "easeinoutquad": return x => x < 0.5f ? 2 * x * x : -1 + (4 - 2 * x) * x;
-            case "easeincubic": return x => x * x * x;
-            case "easeoutcubic": return x => (x - 1) * (x - 1) * (x - 1) + 1;
-            case "easeinsine": return x => 1 - (float)Math.Cos(x * Math.PI / 2);
-            case "easeoutsine": return x => (float)Math.Sin(x * Math.PI / 2);
-            case "easeinoutsine": return x => -0.5f * ((float)Math.Cos(Math.PI * x) - 1);
-            case "easeinexpo": return x => x == 0 ? 0 : (float)Math.Pow(2, 10 * (x - 1));
             case "easeinback": return x => x * x * (2.70158f * x - 1.70158f);
-            case "easeoutback": return x => (x - 1) * (x - 1) * (2.70158f * (x - 1) + 1.70158f) + 1;
-            case "easeinbounce": return x => 1 - Bounce(1 - x);
             case "easeoutbounce": return Bounce;
-            case "easeinelastic": return x => 1 - Elastic(1 - x);
             case "easeoutelastic": return Elastic;
             default: return x => x >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * x); // easeOutExpo, iTween's default
         }

@@ -9,8 +9,6 @@ namespace UnityEngine.EventSystems
     {
         private static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
 
-        [SerializeField] private GameObject m_FirstSelected;
-
         private GameObject m_CurrentSelected;
         private bool m_SelectionGuard;
         private BaseEventData m_DummyData;
@@ -29,28 +27,13 @@ namespace UnityEngine.EventSystems
                 }
                 return m_EventSystems[0];
             }
-            set
-            {
-                int index = m_EventSystems.IndexOf(value);
-                if (index > 0)
-                {
-                    m_EventSystems.RemoveAt(index);
-                    m_EventSystems.Insert(0, value);
-                }
-            }
-        }
-
-        public GameObject firstSelectedGameObject
-        {
-            get => m_FirstSelected;
-            set => m_FirstSelected = value;
         }
 
         public GameObject currentSelectedGameObject => m_CurrentSelected;
 
         public bool alreadySelecting => m_SelectionGuard;
 
-        private BaseEventData baseEventDataCache => m_DummyData ??= new BaseEventData(this);
+        private BaseEventData baseEventDataCache => m_DummyData ??= new BaseEventData();
 
         public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {
@@ -87,12 +70,6 @@ namespace UnityEngine.EventSystems
         void OnDisable()
         {
             m_EventSystems.Remove(this);
-        }
-
-        void Start()
-        {
-            if (m_CurrentSelected == null && m_FirstSelected != null)
-                SetSelectedGameObject(m_FirstSelected);
         }
     }
 }

@@ -6,7 +6,7 @@
 // - Exit(go): the pointer leaves go for go's parent (exit to go and any hovered child of it).
 // - Down(go): the pointer moves onto go (Enter) and presses at go's position: deselects the selection unless go's
 //   select handler is selected, pointer-down bubbles to the nearest handler (self first) which becomes pointerPress
-//   (else the nearest click handler), pointerDrag = the nearest drag handler, which gets initialize-potential-drag.
+//   (else the nearest click handler), pointerDrag = the nearest drag handler.
 // - Up(go): the pointer is over go and released: pointer-up to pointerPress, click to the pressed click handler if
 //   it is also go's nearest click handler, drop (bubbling) on go if dragging, end drag to pointerDrag.
 // - Click(go) = Down(go) then Up(go).
@@ -29,7 +29,7 @@ namespace UnityEngine.EventSystems
             get
             {
                 var es = EventSystem.current;
-                return es.m_HostPointer ??= new PointerEventData(es);
+                return es.m_HostPointer ??= new PointerEventData();
             }
         }
 
@@ -108,7 +108,6 @@ namespace UnityEngine.EventSystems
 
         static void MoveTo(PointerEventData d, Vector2 position)
         {
-            d.delta = position - d.position;
             d.position = position;
         }
 
@@ -139,10 +138,7 @@ namespace UnityEngine.EventSystems
             MoveTo(d, PositionOf(go));
 
             d.eligibleForClick = true;
-            d.delta = Vector2.zero;
             d.dragging = false;
-            d.useDragThreshold = true;
-            d.pressPosition = d.position;
 
             var es = EventSystem.current;
             if (ExecuteEvents.GetEventHandler<ISelectHandler>(go) != es.currentSelectedGameObject)
@@ -153,15 +149,10 @@ namespace UnityEngine.EventSystems
             if (newPressed == null)
                 newPressed = newClick;
 
-            d.clickCount = 1;
-            d.clickTime = Time.unscaledTime;
             d.pointerPress = newPressed;
-            d.rawPointerPress = go;
             d.pointerClick = newClick;
 
             d.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
-            if (d.pointerDrag != null)
-                ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.initializePotentialDrag);
         }
 
         // As the release part of Unity's StandaloneInputModule.ProcessMousePress.
@@ -177,7 +168,6 @@ namespace UnityEngine.EventSystems
 
             d.eligibleForClick = false;
             d.pointerPress = null;
-            d.rawPointerPress = null;
             d.pointerClick = null;
 
             if (d.pointerDrag != null && d.dragging)
@@ -223,7 +213,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(d.pointerPress, d, ExecuteEvents.pointerUpHandler);
                 d.eligibleForClick = false;
                 d.pointerPress = null;
-                d.rawPointerPress = null;
             }
             ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.dragHandler);
         }

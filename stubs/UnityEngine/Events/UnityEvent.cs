@@ -1,5 +1,5 @@
 // Plain stand-in of Unity's UnityEvent and UnityAction (namespace UnityEngine.Events): listeners are added in code
-// (AddListener) and called in the order added; Invoke calls a snapshot, so a listener may add or remove listeners.
+// (AddListener) and called in the order added; Invoke calls a snapshot, so a listener may add listeners.
 // As in Unity, Instantiate does not copy listeners added in code (the list is not serialized).
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -19,22 +18,13 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { if (call != null) Calls.Add(call); }
 
-        protected void RemoveCall(Delegate call)
-        {
-            int i = Calls.FindIndex(c => c.Equals(call));
-            if (i >= 0) Calls.RemoveAt(i);
-        }
-
         protected Delegate[] PrepareInvoke() => Calls.ToArray();
-
-        public void RemoveAllListeners() => Calls.Clear();
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
 
         public void Invoke()
         {
@@ -46,7 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {

@@ -6,25 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene : IEquatable<Scene>
     {
         internal int m_handle;
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public string path => string.IsNullOrEmpty(name) ? "" : "Assets/Scenes/" + name + ".unity";
-        public bool isLoaded => m_handle != 0;
-        public bool IsValid() => m_handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            var l = new List<GameObject>();
-            foreach (var go in Engine.AllObjects) if (go.transform.m_parent == null && !go.m_dontDestroyOnLoad) l.Add(go);
-            return l.ToArray();
-        }
-        public static bool operator ==(Scene a, Scene b) => a.m_handle == b.m_handle;
-        public static bool operator !=(Scene a, Scene b) => a.m_handle != b.m_handle;
         public bool Equals(Scene o) => m_handle == o.m_handle;
         public override bool Equals(object o) => o is Scene s && Equals(s);
         public override int GetHashCode() => m_handle;
@@ -44,9 +32,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => HostScenes.Count;
-
         public static Scene GetActiveScene()
         {
             // Before any load, the first scene of the build is the active one.
@@ -54,10 +39,6 @@ namespace UnityEngine.SceneManagement
                 return new Scene { m_handle = 1, name = HostScenes.Count > 0 ? HostScenes[0] : "", buildIndex = HostScenes.Count > 0 ? 0 : -1 };
             return s_active;
         }
-        public static Scene GetSceneAt(int index) => GetActiveScene();
-        public static Scene GetSceneByName(string name) => GetActiveScene().name == name ? s_active : default;
-        public static Scene GetSceneByBuildIndex(int index) => GetActiveScene().buildIndex == index ? s_active : default;
-        public static bool SetActiveScene(Scene scene) => scene == GetActiveScene();
 
         /// <summary>Host: makes that scene the active one at once (no loading, nothing destroyed).</summary>
         public static void HostSetActiveScene(string name) => s_active = MakeScene(name, HostScenes.IndexOf(name));
@@ -112,15 +93,11 @@ namespace UnityEngine.SceneManagement
                 foreach (var go in new List<GameObject>(Engine.AllObjects))
                     if (go.transform.m_parent == null && !go.m_dontDestroyOnLoad && !go.m_destroyed) Object.DestroyImmediate(go);
                 s_active = scene;
-                Time.s_levelLoad = Time.s_time;
                 sceneUnloaded?.Invoke(old);
                 activeSceneChanged?.Invoke(old, scene);
             }
             sceneLoaded?.Invoke(scene, mode);
         }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { var op = new AsyncOperation(); op.Complete(); return op; }
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { var op = new AsyncOperation(); op.Complete(); return op; }
 
         internal static void HostReset()
         {

@@ -11,9 +11,6 @@ namespace UnityEngine.Timeline
     {
         public Object asset { get; set; }
         public string displayName { get; set; }
-        public double start { get; set; }
-        public double duration { get; set; }
-        public double end { get { return start + duration; } }
     }
 
     public abstract class TrackAsset : PlayableAsset
@@ -22,13 +19,10 @@ namespace UnityEngine.Timeline
 
         public IEnumerable<TimelineClip> GetClips() { return clips; }
 
-        /// <summary>Adds a clip whose asset is a new T, placed after the last clip, named after T.</summary>
+        /// <summary>Adds a clip whose asset is a new T, named after T.</summary>
         public TimelineClip CreateClip<T>() where T : PlayableAsset
         {
-            T asset = ScriptableObject.CreateInstance<T>();
-            double start = 0;
-            foreach (TimelineClip c in clips) start = Math.Max(start, c.end);
-            var clip = new TimelineClip { asset = asset, displayName = typeof(T).Name, start = start, duration = asset.duration };
+            var clip = new TimelineClip { asset = ScriptableObject.CreateInstance<T>(), displayName = typeof(T).Name };
             clips.Add(clip);
             return clip;
         }
@@ -40,23 +34,19 @@ namespace UnityEngine.Timeline
 
         public override Playable CreatePlayable(PlayableGraph graph, GameObject go)
         {
-            return Playable.Null;
+            return new Playable();
         }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TrackColorAttribute : Attribute
     {
-        public Color color;
-
-        public TrackColorAttribute(float r, float g, float b) { color = new Color(r, g, b); }
+        public TrackColorAttribute(float r, float g, float b) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class TrackClipTypeAttribute : Attribute
     {
-        public readonly Type inspectedType;
-
-        public TrackClipTypeAttribute(Type clipClass) { inspectedType = clipClass; }
+        public TrackClipTypeAttribute(Type clipClass) { }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get => m_OnClick;
-            set => m_OnClick = value;
         }
 
         private void Press()
@@ -28,8 +27,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
             Press();
         }
     }

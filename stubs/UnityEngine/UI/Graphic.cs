@@ -1,5 +1,5 @@
-// Plain stand-ins of Unity UI's Graphic and MaskableGraphic (namespace UnityEngine.UI): the base of Text, Image and
-// RawImage; nothing is drawn, the graphic keeps its colour and raycast flag as data.
+// Plain stand-in of Unity UI's Graphic (namespace UnityEngine.UI): the base of Text, Image and RawImage; nothing is
+// drawn, the graphic keeps its colour and raycast flag as data.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -23,16 +23,5 @@ namespace UnityEngine.UI
         }
 
         public RectTransform rectTransform => transform as RectTransform ?? GetComponent<RectTransform>();
-    }
-
-    public abstract class MaskableGraphic : Graphic
-    {
-        [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get => m_Maskable;
-            set => m_Maskable = value;
-        }
     }
 }

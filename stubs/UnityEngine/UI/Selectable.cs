@@ -1,8 +1,7 @@
 // Plain stand-ins of Unity UI's Selectable and SpriteState (namespace UnityEngine.UI): the base of Button, Toggle,
 // Slider, Scrollbar and InputField. It is interactable only while its own flag is set and no CanvasGroup above it
-// (up to one with ignoreParentGroups) is non-interactable. A pointer down on an interactable selectable selects it
-// in EventSystem.current. With Transition.SpriteSwap the image's overrideSprite shows the state's sprite, as Unity
-// does. targetGraphic, when not set, is the Graphic on the same object (as the editor sets it).
+// is non-interactable. A pointer down on an interactable selectable selects it in EventSystem.current. image is the
+// Image on the same object (as the editor sets targetGraphic).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -10,57 +9,35 @@ namespace UnityEngine.UI
     [System.Serializable]
     public struct SpriteState
     {
-        [SerializeField] private Sprite m_HighlightedSprite;
         [SerializeField] private Sprite m_PressedSprite;
-        [SerializeField] private Sprite m_SelectedSprite;
         [SerializeField] private Sprite m_DisabledSprite;
 
-        public Sprite highlightedSprite { get => m_HighlightedSprite; set => m_HighlightedSprite = value; }
         public Sprite pressedSprite { get => m_PressedSprite; set => m_PressedSprite = value; }
-        public Sprite selectedSprite { get => m_SelectedSprite; set => m_SelectedSprite = value; }
         public Sprite disabledSprite { get => m_DisabledSprite; set => m_DisabledSprite = value; }
     }
 
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
-        [SerializeField] private Transition m_Transition = Transition.ColorTint;
         [SerializeField] private SpriteState m_SpriteState;
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
-        private bool isPointerInside;
-        private bool isPointerDown;
         private bool hasSelection;
-
-        public Transition transition
-        {
-            get => m_Transition;
-            set { m_Transition = value; UpdateState(); }
-        }
 
         public SpriteState spriteState
         {
             get => m_SpriteState;
-            set { m_SpriteState = value; UpdateState(); }
+            set => m_SpriteState = value;
         }
 
-        public Graphic targetGraphic
+        public Image image
         {
             get
             {
                 if (m_TargetGraphic == null)
                     m_TargetGraphic = GetComponent<Graphic>();
-                return m_TargetGraphic;
+                return m_TargetGraphic as Image;
             }
-            set { m_TargetGraphic = value; UpdateState(); }
-        }
-
-        public Image image
-        {
-            get => targetGraphic as Image;
-            set => targetGraphic = value;
         }
 
         public bool interactable
@@ -73,7 +50,6 @@ namespace UnityEngine.UI
                 m_Interactable = value;
                 if (!m_Interactable && hasSelection)
                     EventSystem.current.SetSelectedGameObject(null);
-                UpdateState();
             }
         }
 
@@ -87,28 +63,9 @@ namespace UnityEngine.UI
                 {
                     if (group.enabled && !group.interactable)
                         return false;
-                    if (group.ignoreParentGroups)
-                        return true;
                 }
             }
             return true;
-        }
-
-        // As Unity's DoStateTransition for Transition.SpriteSwap (the other transitions change nothing kept as data).
-        private void UpdateState()
-        {
-            if (m_Transition != Transition.SpriteSwap || image == null)
-                return;
-            Sprite sprite = null;
-            if (!IsInteractable())
-                sprite = m_SpriteState.disabledSprite;
-            else if (isPointerDown && isPointerInside)
-                sprite = m_SpriteState.pressedSprite;
-            else if (hasSelection)
-                sprite = m_SpriteState.selectedSprite;
-            else if (isPointerInside)
-                sprite = m_SpriteState.highlightedSprite;
-            image.overrideSprite = sprite;
         }
 
         public virtual void Select()
@@ -121,44 +78,18 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerDown(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
             if (IsInteractable())
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-            isPointerDown = true;
-            UpdateState();
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            isPointerDown = false;
-            UpdateState();
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            isPointerInside = true;
-            UpdateState();
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerInside = false;
-            UpdateState();
         }
 
         public virtual void OnSelect(BaseEventData eventData)
         {
             hasSelection = true;
-            UpdateState();
         }
 
         public virtual void OnDeselect(BaseEventData eventData)
         {
             hasSelection = false;
-            UpdateState();
         }
     }
 }

@@ -21,15 +21,12 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
-
-        private void Set(bool value, bool sendCallback = true)
+        private void Set(bool value)
         {
             if (m_IsOn == value)
                 return;
             m_IsOn = value;
-            if (sendCallback)
-                onValueChanged.Invoke(m_IsOn);
+            onValueChanged.Invoke(m_IsOn);
         }
 
         private void InternalToggle()
@@ -41,8 +38,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
             InternalToggle();
         }
     }
