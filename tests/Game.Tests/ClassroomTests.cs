@@ -329,12 +329,6 @@ namespace Game.Tests
     
         // ---------------- multiple choice ----------------
 
-        public class MarkEffect : ActivityEffect
-        {
-            public List<GameObject> marked = new List<GameObject>();
-            public override void PlayEffect(GameObject target) => marked.Add(target);
-        }
-
         private SwitchPanel Switcher()
         {
             var assets = Make("Assets");
@@ -362,9 +356,9 @@ namespace Game.Tests
                 }
                 return panel;
             }).ToArray();
-            var mc = Make("MChoice", Root.transform, typeof(MChoice), typeof(MarkEffect)).GetComponent<MChoice>();
+            var mc = Make("MChoice", Root.transform, typeof(MChoice), typeof(ShakeEffect)).GetComponent<MChoice>();
             mc.ActivityObjects.AddRange(panels);
-            mc.onRestartEffects.Add(mc.GetComponent<MarkEffect>());
+            mc.onRestartEffects.Add(mc.GetComponent<ShakeEffect>());
             Start();
             return (mc, sp, panels);
         }
@@ -373,13 +367,12 @@ namespace Game.Tests
         public void MultipleChoiceLocksTheTrueAnswersPanelColoursItsKnobAndRestoresIt()
         {
             var (mc, sp, panels) = MChoiceScene();
-            var marks = mc.GetComponent<MarkEffect>().marked;
             Assert.True(panels[0].activeSelf);
             Assert.False(panels[1].activeSelf);
             Assert.Equal(new[] { 0f, 50f, 100f }, panels[0].transform.Cast<Transform>().Select(a => a.localPosition.y).OrderBy(y => y));
 
             PointerHost.Click(panels[0].transform.GetChild(2).gameObject);
-            Assert.Equal(new[] { panels[0].transform.GetChild(2).gameObject }, marks);
+            Assert.Equal(1, iTween.Count(panels[0].transform.GetChild(2).gameObject));   // the wrong answer shakes
             Assert.Equal(0, SD.activityData.score);
 
             PointerHost.Click(panels[0].transform.GetChild(0).gameObject);
