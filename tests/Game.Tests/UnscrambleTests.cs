@@ -124,13 +124,20 @@ namespace Game.Tests
 
         // ---- 2. drag the tiles into order (UnscrambleOld, Word, SentenceOld) ----
 
-        static UnscrambleOld OpenDragScene()
+        /// <summary>The scene root of the older kinds (drag and line): its data holds two sentences.</summary>
+        static Transform OldKindScene(out Transform prefabs)
         {
             var root = Make("Scene").transform;
-            var prefabs = Make("Prefabs").transform;
+            prefabs = Make("Prefabs").transform;
             MakeSceneData(root, 2);
-            var data = Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>();
-            data.listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+            Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>()
+                .listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+            return root;
+        }
+
+        static UnscrambleOld OpenDragScene()
+        {
+            var root = OldKindScene(out var prefabs);
 
             var sentence = Make("Sentence", prefabs, typeof(RectTransform), typeof(SentenceOld), typeof(HorizontalLayoutGroup));
             var punct = Make("Punct", sentence.transform, typeof(HorizontalLayoutGroup));
@@ -204,11 +211,7 @@ namespace Game.Tests
 
         static UnscrambleClickOld OpenLineScene()
         {
-            var root = Make("Scene").transform;
-            var prefabs = Make("Prefabs").transform;
-            MakeSceneData(root, 2);
-            var data = Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>();
-            data.listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+            var root = OldKindScene(out var prefabs);
 
             var sentence = Make("Sentence", prefabs, typeof(RectTransform));
             var answer = Make("Answer", sentence.transform, typeof(RectTransform), typeof(WritePanel));
