@@ -71,7 +71,8 @@ public class CategoryWitch : lib.Category
         e.dragItem.transform.SetParent(e.dragItem.GetComponentInParent<CatPanelWitch>().dropArea.transform);
         e.dragItem.GetComponent<CanvasGroup>().DOFade(0, 1f);
         yield return new WaitForSeconds(1f);
-        // Alpha is restored but the image hidden, so the word's text child stays visible while the
+        e.dragItem.GetComponent<CanvasGroup>().DOKill();
+        // The fade is stopped first, so its last step cannot follow. Alpha is restored but the image hidden, so the word's text child stays visible while the
         // tile does not.
         e.dragItem.GetComponent<CanvasGroup>().alpha = 1f;
         e.dragItem.GetComponent<Image>().enabled = false;

@@ -109,6 +109,8 @@ public class Drop_Witch : MonoBehaviour, IDropHandler
 
         dragged.GetComponent<CanvasGroup>().DOFade(0, 0.75f);
         yield return new WaitForSeconds(0.5f);
+        // The fade out is stopped, so it cannot end after the fade in below.
+        dragged.GetComponent<CanvasGroup>().DOKill();
 
         // _0 items go under theseis_0 and _1 items under theseis_1.
         if (typeOfItem == Drag_Witch.Name._0)

@@ -110,11 +110,6 @@ public class MainScript : MonoBehaviour
     void OnCheckClick()
     {
 
-        // Lists are cleared and only refilled when countAttempt is true, so a check without it
-        // saves empty lists.
-        givenAnswersList.Clear();
-        hasPlayedList.Clear();
-
         if (countAttempt)
         {
             EventManager.Instance.Dispatch(new SoundClipEvent()
@@ -129,6 +124,10 @@ public class MainScript : MonoBehaviour
 
         if (countAttempt)
         {
+            // Lists are cleared and refilled only on a counted check, so the uncounted check on
+            // reopening keeps the saved answers.
+            givenAnswersList.Clear();
+            hasPlayedList.Clear();
 
             foreach (var questionGO in questionsList)
             {

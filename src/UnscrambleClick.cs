@@ -127,6 +127,7 @@ public class UnscrambleClick : MainManager
         }
 
         SaveAllSentences();
+        EventManager.Instance.Dispatch(new ResetKnobEvent());
     }
 
     private void OnDestroy()

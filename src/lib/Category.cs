@@ -150,6 +150,7 @@ namespace lib
         public override void ResetDrag(GameObject item)
         {
             item.GetComponent<CanvasGroup>().blocksRaycasts = true;
+            dragsToReset.Clear();
             // Children are copied to a list first, because reparenting while iterating a transform
             // changes the set being iterated.
             foreach (Transform child in item.transform)

@@ -160,6 +160,7 @@ namespace lib
 
             Save.sentences.Clear();
             ActivityObjects.ForEach(SaveSentences);
+            EventManager.Instance.Dispatch(new ResetKnobEvent());
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace lib
 
         public override void PlayEffect(GameObject target)
         {
-            iTween.ShakePosition(target, amount, time);
+            iTween.ShakePosition(target, iTween.Hash("amount", amount, "time", time, "islocal", true));
         }
     }
 }

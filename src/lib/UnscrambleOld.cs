@@ -194,11 +194,13 @@ namespace lib
 
         /// <summary>
         /// The Check button: unsolved sentences in the right order score and freeze, the save is
-        /// rebuilt and the knobs are coloured.
+        /// rebuilt and the knobs are coloured, solved sentences as correct.
         /// </summary>
         protected override void SetCheck(CheckEvent e)
         {
             ActivityObjects.Where(o => !o.GetComponentInChildren<SentenceOld>(true).isCorrect).ToList().ForEach(CheckIfCorrect);
+            // Sentences solved before keep their correct colour: ColorKnobs removes the marker it uses.
+            ActivityObjects.Where(o => o.GetComponentInChildren<SentenceOld>(true).isCorrect && !o.GetComponent<CorrectKnob>()).ToList().ForEach(o => o.AddComponent<CorrectKnob>());
             Save.sentences.Clear();
             ActivityObjects.ForEach(SaveSentences);
             ActivityObjects.ForEach(DisableObjects);

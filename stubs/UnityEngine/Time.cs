@@ -43,13 +43,13 @@ namespace UnityEngine
 
         public static void Quit() { QuitCalled = true; }
 
-        /// <summary>Host-settable. Default: a fresh folder for this process under the temp folder.</summary>
+        /// <summary>Host-settable. Default: one folder under the temp folder for every start of one program, named after its entry assembly.</summary>
         public static string persistentDataPath
         {
             get
             {
                 if (s_persistent == null)
-                    s_persistent = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+                    s_persistent = Path.Combine(Path.GetTempPath(), "unity-standin-" + System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name);
                 Directory.CreateDirectory(s_persistent);
                 return s_persistent;
             }

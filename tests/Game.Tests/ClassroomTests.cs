@@ -189,6 +189,7 @@ namespace Game.Tests
             Assert.Same(pot.dropArea.transform, frog.transform.parent);
             Engine.Run(1.05f);
             Assert.Same(pot.transform, frog.transform.parent);
+            Assert.Equal(1f, frog.GetComponent<CanvasGroup>().alpha);
             Assert.False(frog.GetComponent<Image>().enabled);
             Assert.True(pot.correctClouds.activeSelf);
             Assert.False(pot.correctSlotExplosion.activeSelf);
@@ -203,6 +204,12 @@ namespace Game.Tests
             Assert.True(frog.GetComponent<Image>().enabled);
             Assert.True(witch.cat.activeSelf);
             Assert.False(witch.girl.activeSelf);
+
+            PointerHost.Drag(frog, zone.gameObject, Vector2.zero);
+            Engine.Run(0.5f);
+            Restart();   // a second restart while the frog fades into the pot
+            Assert.Same(start.transform, frog.transform.parent);
+            Assert.Equal(1f, frog.GetComponent<CanvasGroup>().alpha);
         }
 
         [Fact]
@@ -390,7 +397,12 @@ namespace Game.Tests
             Assert.Equal(ActivityObjectState.Normal, panels[0].GetComponent<McPanel>().state);
             Assert.True(panels[0].GetComponent<CanvasGroup>().blocksRaycasts);
             Assert.Equal(0, SD.activityData.score);
+            Assert.True(panels[0].activeSelf);
+            Assert.NotSame(sp.knobCorrect, knobs.GetChild(0).GetComponentInChildren<Image>().sprite);
+            Engine.Run(1f);   // the answers shake in place while the panel scales in
+            Assert.Equal(new[] { 0f, 50f, 100f }, panels[0].transform.Cast<Transform>().Select(a => a.localPosition.y).OrderBy(y => y));
 
+            PointerHost.Click(knobs.GetChild(1).GetChild(0).gameObject);
             PointerHost.Click(panels[1].transform.GetChild(0).gameObject);
             Leave();
             (mc, sp, panels) = MChoiceScene();

@@ -109,6 +109,10 @@ namespace Game.Tests
             main = OpenTickCross(out p);
             Assert.Equal(new[] { Tick, Cross, Tick, Cross }, System.Array.ConvertAll(p, d => d.GetComponent<Image>().sprite));
             Assert.True(p[2].isSelected && p[3].hasPlayed);
+            SceneManager.LoadScene("LessonMenu");     // the uncounted check on reopening keeps them
+            Engine.Frame();
+            main = OpenTickCross(out p);
+            Assert.Equal(new[] { Tick, Cross, Tick, Cross }, System.Array.ConvertAll(p, d => d.GetComponent<Image>().sprite));
 
             PointerHost.Click(Get<Button>(main, "restartBtn").gameObject);
             Assert.All(p, d => Assert.Same(Blank, d.GetComponent<Image>().sprite));

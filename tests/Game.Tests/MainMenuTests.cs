@@ -100,6 +100,11 @@ namespace Game.Tests
             Assert.Equal(3, loaded.level);
             Assert.Equal(new[] { "cat", "dog" }, loaded.words);
 
+            // Without a host setting, every start of one program finds the same save folder.
+            Application.persistentDataPath = null;
+            Assert.Equal(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin-" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name), Application.persistentDataPath);
+            Application.persistentDataPath = DataDir;
+
             Storage.Instance.DeleteData("progress");
             var untouched = new Progress { level = 7 };
             Storage.Instance.LoadData("progress", untouched);

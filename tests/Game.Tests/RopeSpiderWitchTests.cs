@@ -226,6 +226,7 @@ namespace Game.Tests
                 Engine.Run(0.7f);
                 Assert.Same(groups[i % 2].transform, gm.Items[i].transform.parent);
                 Assert.False(gm.Items[i].GetComponent<Image>().enabled);
+                Assert.Equal(1f, gm.Items[i].GetComponent<CanvasGroup>().alpha);   // the fade in ends last
             }
             Assert.False(gm.Slots[0].activeSelf);
             Engine.Run(1.5f);

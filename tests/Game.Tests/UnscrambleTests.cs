@@ -118,6 +118,11 @@ namespace Game.Tests
 
             EventManager.Instance.Dispatch(new RestartEvent());
             Assert.All(game.ActivityObjects, c => Assert.Equal(ActivityObjectState.Normal, c.GetComponent<SentenceClick>().state));
+            var panel = Object.FindObjectOfType<SwitchPanel>();
+            Assert.NotSame(panel.knobCorrect, KnobSprite(panel, 0));
+            first = game.ActivityObjects[0].GetComponent<SentenceClick>().clickWordsList[0];
+            Engine.Run(1.2f);   // the first card's words drop in again
+            Assert.Equal(first.GetComponent<ClickWord>().initPos.y - 450f, first.transform.localPosition.y, 1);
             Assert.All(game.Save.sentences, s => Assert.Equal(ActivityObjectState.Normal, s.state));
             Assert.Empty(Engine.Errors);
         }
@@ -189,14 +194,19 @@ namespace Game.Tests
             Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
             Assert.Same(panel.knobFalse, KnobSprite(panel, 1));
             Assert.Equal(new[] { true, false }, game.Save.sentences.Select(s => s.isCorrect));
-            EventManager.Instance.Dispatch(new CheckEvent());   // a solved sentence scores once
+            Engine.Frame();
+            EventManager.Instance.Dispatch(new CheckEvent());   // a solved sentence scores once and stays correct
             Assert.Equal(1, game.activityData.score);
+            Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
 
             LeaveScene();
             game = OpenDragScene();
             panel = Object.FindObjectOfType<SwitchPanel>();
             Assert.True(game.ActivityObjects[0].GetComponent<SentenceOld>().isCorrect);
             Assert.Equal("I am here .", Line(game.ActivityObjects[0]));
+            Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
+            Engine.Frame();
+            EventManager.Instance.Dispatch(new CheckEvent());
             Assert.Same(panel.knobCorrect, KnobSprite(panel, 0));
 
             EventManager.Instance.Dispatch(new RestartEvent());
