@@ -140,6 +140,19 @@ namespace Game.Tests
             return root;
         }
 
+        /// <summary>Starts the older kind T on its sentence and word prefabs, with the knobs, and opens the scene.</summary>
+        static T StartOldKind<T>(Transform root, Transform prefabs, GameObject sentence, GameObject word) where T : UnscrambleOld
+        {
+            var game = Make("Activity", root, typeof(T)).GetComponent<T>();
+            game.sentencePrefab = sentence;
+            game.wordPrefab = word;
+            game.mainContainer = Make("Sentences", root);
+            MakeSwitchPanel<SwitchPanel>(root, prefabs);
+            root.gameObject.SetActive(true);
+            Engine.Frame();
+            return game;
+        }
+
         static UnscrambleOld OpenDragScene()
         {
             var root = OldKindScene(out var prefabs);
@@ -150,14 +163,7 @@ namespace Game.Tests
             var word = Make("Word", prefabs, typeof(RectTransform), typeof(Image), typeof(CanvasGroup), typeof(HorizontalLayoutGroup), typeof(Word));
             Make("Text", word.transform, typeof(Text));
 
-            var game = Make("Activity", root, typeof(UnscrambleOld)).GetComponent<UnscrambleOld>();
-            game.sentencePrefab = sentence;
-            game.wordPrefab = word;
-            game.mainContainer = Make("Sentences", root);
-            MakeSwitchPanel<SwitchPanel>(root, prefabs);
-            root.gameObject.SetActive(true);
-            Engine.Frame();
-            return game;
+            return StartOldKind<UnscrambleOld>(root, prefabs, sentence, word);
         }
 
         static string Line(GameObject sentence) => string.Join(" ", sentence.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<Text>().text));
@@ -232,14 +238,7 @@ namespace Game.Tests
             var word = Make("Word", prefabs, typeof(RectTransform), typeof(Image), typeof(HorizontalLayoutGroup), typeof(Animator), typeof(WordClickOld));
             Make("Text", word.transform, typeof(Text));
 
-            var game = Make("Activity", root, typeof(UnscrambleClickOld)).GetComponent<UnscrambleClickOld>();
-            game.sentencePrefab = sentence;
-            game.wordPrefab = word;
-            game.mainContainer = Make("Sentences", root);
-            MakeSwitchPanel<SwitchPanel>(root, prefabs);
-            root.gameObject.SetActive(true);
-            Engine.Frame();
-            return game;
+            return StartOldKind<UnscrambleClickOld>(root, prefabs, sentence, word);
         }
 
         static GameObject PoolWord(GameObject sentence, string text) =>
