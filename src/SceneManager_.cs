@@ -63,10 +63,10 @@ using UnityEngine.UI;
             TotalVocs.Add (new List<int> { 4,4,4,3,3,4});
 
             // arguments[0] is the executable path, so the book index comes from the first real
-            // argument. It must be 0 to 3 to index Matrix and BookTitles, and int.Parse throws on
-            // non-numeric text.
-            if (arguments.Length > 1) {
-        		CurrentBook = int.Parse (arguments [1]);
+            // argument. Only 0 to 3 index Matrix and BookTitles, so non-numeric text or another
+            // number keeps the book already set.
+            if (arguments.Length > 1 && int.TryParse (arguments [1], out int book) && book >= 0 && book < BookTitles.Length) {
+        		CurrentBook = book;
         	}
 
             JuniorA.Add ("Revision1", new string[]{ "Duck", "Claw", "Kitty", "AirPlane", "Soccer", "Castle"});

@@ -51,6 +51,9 @@ namespace Game.Tests
             sounds.DownArrow_click_Play();
             Assert.Same(sounds.DownArrow_click, sounds.Audio_Source.clip);
             Assert.True(sounds.Audio_Source.isPlaying);
+
+            Assert.Equal("Super Junior A", OpenMenu("-batchmode").MyCurrentBook.text);   // an engine flag keeps the default book
+            Assert.Equal("Super Junior A", OpenMenu("7").MyCurrentBook.text);
         }
 
         [Fact]
