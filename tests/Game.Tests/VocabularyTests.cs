@@ -171,6 +171,11 @@ namespace Game.Tests
 
             PointerHost.Click(s.Row("L1W4").wordEnglish.gameObject);   // no picture named "schoolbag"
             Assert.Equal("off", s.Row("L1W4").exampleBtn.sprite.name);
+            Engine.Run(0.5f);
+            PointerHost.Click(s.Row("L1W3").wordEnglish.gameObject);   // while "schoolbag" still plays
+            Engine.Run(0.6f);   // the first word's end neither stops the second nor marks it played
+            Assert.True(src.isPlaying);
+            Assert.Equal(new[] { false, true, false, false, false, false, false, false }, s.words.hasPlayedList);
         }
 
         [Fact]
