@@ -209,7 +209,7 @@ public class AddWords : MonoBehaviour
             word.name = LessonNumber + "GW" + (i + 1);
             var comp = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText &&
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
                     comp.favourite.sprite = favouriteOn;
                     comp.isFavourite = true;
