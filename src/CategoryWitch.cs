@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 using TMPro;
 using DG.Tweening;
 using System.Collections.Generic;
+using System.Linq;
 
 public class CategoryWitch : lib.Category
 {
@@ -35,7 +36,7 @@ public class CategoryWitch : lib.Category
         {
             dropsList[i].GetComponent<CatPanelWitch>().correctSlotExplosion.SetActive(false);
             dropsList[i].GetComponent<CatPanelWitch>().correctClouds.SetActive(false);
-            foreach (Transform item in dropsList[i].GetComponent<CatPanelWitch>().dropArea.transform)
+            foreach (Transform item in dropsList[i].GetComponent<CatPanelWitch>().dropArea.transform.Cast<Transform>().ToList())
             {
                 item.GetComponent<CanvasGroup>().alpha = 1f;
                 // Only children still under a drop area are returned; correct words were moved to
