@@ -61,10 +61,11 @@ public class EnemyBullet : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike BulletController.Explode this has no hit guard of its own.
+    /// Marks the shot as hit, so a player flying through the explosion loses no fuel.
     /// </summary>
     public void Explode()
     {
+       hit = true;
        PlayExplosion();
        destroy = true;
     }
