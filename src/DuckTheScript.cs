@@ -430,7 +430,7 @@ public class DuckTheScript : MonoBehaviour
                     go.GetComponentInChildren<NameID>().XxX.SetActive(false);
                     // The item model is destroyed so setup can create a fresh one on each target.
                     Destroy(go.GetComponentInChildren<NameID>().gameObject);
-                    go.transform.rotation = new Quaternion(0, 0, 0, 0);
+                    go.transform.rotation = Quaternion.identity;
                     go.transform.position = SpawnPos.transform.position;
                     Destroy(go.GetComponent<Rigidbody>());
                 }
