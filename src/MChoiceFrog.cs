@@ -48,7 +48,7 @@ public class MChoiceFrog : MChoice
                 for (int k = 0; k < tempList.Count; k++)
                     checkList.Add(k);
                 checkList.Shuffle();
-                for (int ind = 0; ind < checkList.Count; ind++)
+                for (int ind = checkList.Count - 1; ind >= 0; ind--)
                 {
                     var tampStr = tempList[ind].GetComponentInChildren<TextMeshProUGUI>().text;
                     var tampBool = tempList[ind].IsTrue;
