@@ -79,8 +79,8 @@ public class Drop : MonoBehaviour, IDropHandler
             }
         }
 
-        // Runs after both branches; dragged being null here would throw.
-        Debug.Log("Irthe to:" + dragged.name);
+        // Runs after both branches; names the dropped object, which need not be a Draggable_Item.
+        Debug.Log("Irthe to:" + eventData.pointerDrag.name);
     }
 
     IEnumerator CorrectDelay()

@@ -80,7 +80,7 @@ public class Drop_Witch : MonoBehaviour, IDropHandler
 
             }
         }
-        Debug.Log("Irthe to:" + dragged.name);
+        Debug.Log("Irthe to:" + eventData.pointerDrag.name);
 
     }
 

@@ -46,9 +46,12 @@ namespace Game.Tests
                 drops[i].typeOfItem = d.typeOfItem; drops[i].Perigrama = Make("Frame", drops[i].transform);
                 drops[i].Check_img = Off(Make("Check", drops[i].transform, typeof(Image)));
             }
+            var chip = Add<Draggable_ans>("Chip", area, typeof(RectTransform), typeof(CanvasGroup)); chip.DraggingArea = area;
             root.gameObject.SetActive(true);
             Engine.Frame();
 
+            PointerHost.Drag(chip.gameObject, drops[0].gameObject, Vector2.zero);   // the other draggable kind is ignored
+            Assert.False(drops[0].Check_img.activeSelf);
             PointerHost.Drag(gm.Items[1], drops[2].gameObject, Vector2.zero);
             Assert.Equal(Color.red, gm.Items[1].GetComponent<Image>().color);
             Assert.Same(gm.Wrong, drops[2].Check_img.GetComponent<Image>().sprite);
