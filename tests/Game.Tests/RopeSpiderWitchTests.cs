@@ -1,4 +1,5 @@
 using System.Linq;
+using DG.Tweening;
 using lib;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -223,6 +224,7 @@ namespace Game.Tests
                 Assert.Same(gm.Correct, drops[i % 2].Check_img.GetComponent<Image>().sprite);
                 Engine.Run(1.1f);
                 Assert.True(drops[i % 2].Correct_Clouds.gameObject.activeSelf);
+                Assert.Equal(1, gm.Items[i].GetComponent<CanvasGroup>().DOKill());   // one fade out per drop
                 Engine.Run(0.7f);
                 Assert.Same(groups[i % 2].transform, gm.Items[i].transform.parent);
                 Assert.False(gm.Items[i].GetComponent<Image>().enabled);
