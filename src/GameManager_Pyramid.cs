@@ -73,13 +73,13 @@ public class GameManager_Pyramid : MonoBehaviour
     void Start()
     {
         // The door and floor light start offset by the saved score, one step per right answer, so
-        // a reloaded scene resumes where it left off.
+        // a reloaded scene resumes where it left off: the door up from 0, the light down from -5.
         SD = (SceneData)FindObjectOfType(typeof(SceneData));
         Counter_End = SD.activityData.score;
         // 1.246 and 0.5833333 match the per-answer steps in DoorMovement; change them together or
         // the resumed position drifts from the animated one.
         Door.GetComponent<Transform>().localPosition = new Vector3(-0.46f, 1.246f * SD.activityData.score, 0f);
-        FloorLightMask.GetComponent<Transform>().localPosition = new Vector3(-0.4f, 0.5833333f * SD.activityData.score, 0f);
+        FloorLightMask.GetComponent<Transform>().localPosition = new Vector3(-0.4f, -5f - 0.5833333f * SD.activityData.score, 0f);
 
         print(Counter_End);
 

@@ -275,7 +275,7 @@ namespace Game.Tests
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 Engine.Run(1.8f);
                 Assert.Equal(1.246f * (q + 1), gm.Door.transform.localPosition.y, 3);
-                Assert.Equal(-0.5833333f * (q + 1), gm.FloorLightMask.transform.localPosition.y, 3);
+                Assert.Equal(-5f - 0.5833333f * (q + 1), gm.FloorLightMask.transform.localPosition.y, 3);
                 if (q < 4) PointerHost.Click(gm.Continue_btn);
             }
             Engine.Run(4.5f);
@@ -287,6 +287,7 @@ namespace Game.Tests
             Engine.Frame();
             Assert.Equal(0f, gm.Kagkela_L[0].transform.localPosition.x);
             Assert.Equal(0f, gm.Door.transform.localPosition.y);
+            Assert.Equal(-5f, gm.FloorLightMask.transform.localPosition.y);
             Assert.True(gm.QuestionPanel[0].activeSelf);
             Assert.False(gm.CompleteContainer.activeSelf);
         }
@@ -296,6 +297,7 @@ namespace Game.Tests
         {
             var gm = Pyramid(2);
             Assert.Equal(2.492f, gm.Door.transform.localPosition.y, 3);
+            Assert.Equal(-5f - 2 * 0.5833333f, gm.FloorLightMask.transform.localPosition.y, 3);
             Assert.False(gm.CompleteContainer.activeSelf);
             Engine.Reset();
             gm = Pyramid(5);
