@@ -78,7 +78,7 @@ public class GameManager_DD_M : MonoBehaviour
             // These are the orange overlay Texts made by AdjustQuestion for the last round;
             // clearing them before AdjustQuestion runs again keeps the count equal to this
             // question's blanks.
-            Destroy(AnswersTextList[j]);
+            Destroy(AnswersTextList[j].gameObject);
         }
         AnswersTextList.Clear();
 

@@ -165,7 +165,7 @@ public class GameManager_Multiple : MonoBehaviour
 
         for (int i = 0; i < AnswersTextList.Count; i++)
         {
-            Destroy(AnswersTextList[i]);
+            Destroy(AnswersTextList[i].gameObject);
         }
         AnswersTextList.Clear();
 

@@ -257,8 +257,8 @@ public class GameManager_Pyramid : MonoBehaviour
 
         for (int i = 0; i < AnswersTextList.Count; i++)
         {
-            // Destroys only the Text components; their GameObjects stay in the scene.
-            Destroy(AnswersTextList[i]);
+            // Destroys the overlays made for the last question, objects and all.
+            Destroy(AnswersTextList[i].gameObject);
         }
         AnswersTextList.Clear();
 
