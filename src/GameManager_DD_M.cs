@@ -206,6 +206,7 @@ public class GameManager_DD_M : MonoBehaviour
         QuestionText.text = "";
         int qIndex = 0;
         float LineProgress = 0;
+        int LineCount = 0;
         // A hidden copy with the same font settings, used only to measure word widths; it is
         // destroyed at the end.
         Text Dummy = Instantiate(QuestionText, QuestionText.transform.parent);
@@ -216,10 +217,11 @@ public class GameManager_DD_M : MonoBehaviour
             Dummy.text = wordArray[i];
 
             // Estimates line wrapping: a newline or running past maxLineWidth restarts the offset
-            // at zero. Only x is adjusted, so a blank on a wrapped line keeps the first line's y.
+            // at zero and counts the lines started, which set the y of a blank on a later line.
             if (wordArray[i].Contains("\n") || LineProgress + Dummy.preferredWidth > maxLineWidth)
             {
                 LineProgress = 0;
+                LineCount += wordArray[i].Contains("\n") ? wordArray[i].Split('\n').Length - 1 : 1;
             }
 
             if (!wordArray[i].Contains("_"))
@@ -230,9 +232,9 @@ public class GameManager_DD_M : MonoBehaviour
             {
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
                 placeAnswer.name = "Answer" + (qIndex + 1).ToString();
-                // The x offset is taken from the line start, so the overlay sits where this blank
-                // begins.
-                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + LineProgress, QuestionText.transform.localPosition.y, 0);
+                // The x offset is taken from the line start and y from the line count, so the
+                // overlay sits where this blank begins.
+                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + LineProgress, QuestionText.transform.localPosition.y - LineCount * Dummy.preferredHeight, 0);
 
                 placeAnswer.alignment = TextAnchor.LowerRight;
 
@@ -249,7 +251,7 @@ public class GameManager_DD_M : MonoBehaviour
 
                 QuestionText.text = QuestionText.text + wordArray[i] + " ";
 
-                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, QuestionText.preferredHeight);
+                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, placeAnswer.preferredHeight);
                 // The blank text is only used to size the overlay, then cleared so it starts
                 // empty.
                 placeAnswer.text = "";
@@ -259,7 +261,7 @@ public class GameManager_DD_M : MonoBehaviour
 
                 qIndex++;
             }
-            Dummy.text = wordArray[i] + " ";
+            Dummy.text = wordArray[i].Substring(wordArray[i].LastIndexOf('\n') + 1) + " ";
             LineProgress = LineProgress + Dummy.preferredWidth;
         }
 

@@ -101,6 +101,7 @@ public class GameManager_Multiple : MonoBehaviour
         QuestionText.text = "";
         int index = 0;
         float lineWidth = 0;
+        int lineCount = 0;
 
         Text calcText = Instantiate(QuestionText, QuestionText.transform.parent);
 
@@ -111,6 +112,7 @@ public class GameManager_Multiple : MonoBehaviour
             if (wordArray[i].Contains("\n") || lineWidth + calcText.preferredWidth > maxLineWidth)
             {
                 lineWidth = 0;
+                lineCount += wordArray[i].Contains("\n") ? wordArray[i].Split('\n').Length - 1 : 1;
             }
             if (!wordArray[i].Contains("_"))
             {
@@ -120,7 +122,7 @@ public class GameManager_Multiple : MonoBehaviour
             {
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
                 placeAnswer.name = "Answer" + (index + 1);
-                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + lineWidth, QuestionText.transform.localPosition.y, 0);
+                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + lineWidth, QuestionText.transform.localPosition.y - lineCount * calcText.preferredHeight, 0);
                 placeAnswer.alignment = TextAnchor.MiddleLeft;
 
                 if (wordArray[i][wordArray[i].Length - 1] != '_')
@@ -134,13 +136,13 @@ public class GameManager_Multiple : MonoBehaviour
 
                 QuestionText.text += wordArray[i] + " ";
 
-                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, QuestionText.preferredHeight);
+                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, placeAnswer.preferredHeight);
                 placeAnswer.text = "";
                 placeAnswer.color = new Color32(255, 100, 00, 255);
                 AnswersTextList.Add(placeAnswer);
                 index++;
             }
-            calcText.text = wordArray[i] + " ";
+            calcText.text = wordArray[i].Substring(wordArray[i].LastIndexOf('\n') + 1) + " ";
             lineWidth += calcText.preferredWidth;
 
         }

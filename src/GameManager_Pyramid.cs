@@ -181,6 +181,7 @@ public class GameManager_Pyramid : MonoBehaviour
         QuestionText.text = "";
         int index = 0;
         float lineWidth = 0;
+        int lineCount = 0;
 
         // A hidden clone measures word widths with the same font settings as the real question
         // text.
@@ -190,11 +191,12 @@ public class GameManager_Pyramid : MonoBehaviour
         for (int i = 0; i < wordArray.Length; i++)
         {
             calcText.text = wordArray[i];
-            // Reset only the running x offset on a line break or overflow; placeholders keep
-            // QuestionText's y, so a blank on a later line is placed at the first line's height.
+            // A line break or overflow restarts the running x offset and moves the placeholders
+            // of later blanks down one line per line started.
             if (wordArray[i].Contains("\n") || lineWidth + calcText.preferredWidth > maxLineWidth)
             {          
                 lineWidth = 0;
+                lineCount += wordArray[i].Contains("\n") ? wordArray[i].Split('\n').Length - 1 : 1;
             }
             if (!wordArray[i].Contains("_"))
             {
@@ -204,7 +206,7 @@ public class GameManager_Pyramid : MonoBehaviour
             {
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
                 placeAnswer.name = "Answer" + (index + 1);
-                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + lineWidth, QuestionText.transform.localPosition.y, 0);
+                placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + lineWidth, QuestionText.transform.localPosition.y - lineCount * calcText.preferredHeight, 0);
                 placeAnswer.alignment = TextAnchor.MiddleLeft;
 
                 if (wordArray[i][wordArray[i].Length - 1] != '_')
@@ -219,7 +221,7 @@ public class GameManager_Pyramid : MonoBehaviour
 
                 QuestionText.text += wordArray[i] + " ";
 
-                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, QuestionText.preferredHeight);
+                placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, placeAnswer.preferredHeight);
                 // The overlay keeps the size of the underscores but starts empty until the answer
                 // is right.
                 placeAnswer.text = "";
@@ -227,7 +229,7 @@ public class GameManager_Pyramid : MonoBehaviour
                 AnswersTextList.Add(placeAnswer);
                 index++;
             }
-            calcText.text = wordArray[i] + " ";
+            calcText.text = wordArray[i].Substring(wordArray[i].LastIndexOf('\n') + 1) + " ";
             lineWidth += calcText.preferredWidth;
 
         }

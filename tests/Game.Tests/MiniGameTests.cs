@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.Equal(139f, ((RectTransform)gm.Complete_txt.transform).anchoredPosition.y, 0);
         }
 
-        static readonly string[] Questions = { "I _ a boy.", "She _ happy.", "We _ friends.", "It _ a cat.", "They _ here." };
+        static readonly string[] Questions = { "I _ a boy.", "Look at them.\nShe _ happy.", "We _ friends.", "It _ a cat.", "My friends and I _ here." };
         static readonly string[] Answers = { "am#is#are", "is#am#are", "are#is#am", "is#are#am", "are#am#is" };
 
         static (Text[] texts, GameObject[] btns, GameObject[] slots) Chips(Transform root, int n, params Type[] types)
@@ -166,6 +166,7 @@ namespace Game.Tests
                 var right = Chip(gm.splitAnswersArray[0]);
                 PointerHost.Drag(right, zone.gameObject, Vector2.zero);
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1) Assert.Equal(new Vector3(28, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // after "She " on the second line
                 Assert.Equal(new Color32(21, 122, 0, 255), (Color32)right.GetComponent<Image>().color);
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 Engine.Run(1.1f);
@@ -223,6 +224,8 @@ namespace Game.Tests
                 PointerHost.Click(Btn(gm.splitAnswersArray[0]));
                 Assert.True(Btn(gm.splitAnswersArray[0]).GetComponent<Answer_Multiple>().CorrectAnswer);
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1) Assert.Equal(new Vector3(28, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // after "She " on the second line
+                if (q == 1) Assert.Equal(14f, gm.AnswersTextList[0].rectTransform.sizeDelta.y);   // one line high
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 PointerHost.Click(gm.Continue_btn);
             }
@@ -235,7 +238,7 @@ namespace Game.Tests
             Add<SceneData>("SD", root).activityData.score = savedScore;
             var gm = Add<GameManager_Pyramid>("GM", root);
             gm.QIndex = -1;
-            gm.QuestionText = Add<Text>("Question", root); gm.QuestionText.rectTransform.sizeDelta = new Vector2(1000, 100);
+            gm.QuestionText = Add<Text>("Question", root); gm.QuestionText.rectTransform.sizeDelta = new Vector2(1000, 100); gm.maxLineWidth = 150;
             gm.QNumber = Add<Text>("Number", root); gm.MyScore = Make("Score", root, typeof(Text));
             gm.Check_img = Make("Check", root, typeof(Image)); gm.Continue_btn = Make("Continue", root, typeof(Button));
             Wire(gm.Continue_btn, gm.ConstructQnA); gm.Correct_img = new Sprite(); gm.Wrong_img = new Sprite();
@@ -272,6 +275,7 @@ namespace Game.Tests
             {
                 PointerHost.Click(Btn(gm.splitAnswersArray[0]));
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1 || q == 4) Assert.Equal(new Vector3(q == 1 ? 28 : 0, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // on the second line, after "She " or wrapped
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 Engine.Run(1.8f);
                 Assert.Equal(1.246f * (q + 1), gm.Door.transform.localPosition.y, 3);
