@@ -46,9 +46,12 @@ namespace Game.Tests
                 drops[i].typeOfItem = d.typeOfItem; drops[i].Perigrama = Make("Frame", drops[i].transform);
                 drops[i].Check_img = Off(Make("Check", drops[i].transform, typeof(Image)));
             }
+            var chip = Add<Draggable_ans>("Chip", area, typeof(RectTransform), typeof(CanvasGroup)); chip.DraggingArea = area;
             root.gameObject.SetActive(true);
             Engine.Frame();
 
+            PointerHost.Drag(chip.gameObject, drops[0].gameObject, Vector2.zero);   // the other draggable kind is ignored
+            Assert.False(drops[0].Check_img.activeSelf);
             PointerHost.Drag(gm.Items[1], drops[2].gameObject, Vector2.zero);
             Assert.Equal(Color.red, gm.Items[1].GetComponent<Image>().color);
             Assert.Same(gm.Wrong, drops[2].Check_img.GetComponent<Image>().sprite);
@@ -112,7 +115,7 @@ namespace Game.Tests
             Assert.Equal(139f, ((RectTransform)gm.Complete_txt.transform).anchoredPosition.y, 0);
         }
 
-        static readonly string[] Questions = { "I _ a boy.", "She _ happy.", "We _ friends.", "It _ a cat.", "They _ here." };
+        static readonly string[] Questions = { "I _ a boy.", "Look at them.\nShe _ happy.", "We _ friends.", "It _ a cat.", "My friends and I _ here." };
         static readonly string[] Answers = { "am#is#are", "is#am#are", "are#is#am", "is#are#am", "are#am#is" };
 
         static (Text[] texts, GameObject[] btns, GameObject[] slots) Chips(Transform root, int n, params Type[] types)
@@ -163,6 +166,7 @@ namespace Game.Tests
                 var right = Chip(gm.splitAnswersArray[0]);
                 PointerHost.Drag(right, zone.gameObject, Vector2.zero);
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1) Assert.Equal(new Vector3(28, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // after "She " on the second line
                 Assert.Equal(new Color32(21, 122, 0, 255), (Color32)right.GetComponent<Image>().color);
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 Engine.Run(1.1f);
@@ -220,6 +224,8 @@ namespace Game.Tests
                 PointerHost.Click(Btn(gm.splitAnswersArray[0]));
                 Assert.True(Btn(gm.splitAnswersArray[0]).GetComponent<Answer_Multiple>().CorrectAnswer);
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1) Assert.Equal(new Vector3(28, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // after "She " on the second line
+                if (q == 1) Assert.Equal(14f, gm.AnswersTextList[0].rectTransform.sizeDelta.y);   // one line high
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 PointerHost.Click(gm.Continue_btn);
             }
@@ -232,7 +238,7 @@ namespace Game.Tests
             Add<SceneData>("SD", root).activityData.score = savedScore;
             var gm = Add<GameManager_Pyramid>("GM", root);
             gm.QIndex = -1;
-            gm.QuestionText = Add<Text>("Question", root); gm.QuestionText.rectTransform.sizeDelta = new Vector2(1000, 100);
+            gm.QuestionText = Add<Text>("Question", root); gm.QuestionText.rectTransform.sizeDelta = new Vector2(1000, 100); gm.maxLineWidth = 150;
             gm.QNumber = Add<Text>("Number", root); gm.MyScore = Make("Score", root, typeof(Text));
             gm.Check_img = Make("Check", root, typeof(Image)); gm.Continue_btn = Make("Continue", root, typeof(Button));
             Wire(gm.Continue_btn, gm.ConstructQnA); gm.Correct_img = new Sprite(); gm.Wrong_img = new Sprite();
@@ -269,10 +275,11 @@ namespace Game.Tests
             {
                 PointerHost.Click(Btn(gm.splitAnswersArray[0]));
                 Assert.Equal(gm.splitAnswersArray[0], gm.AnswersTextList[0].text);
+                if (q == 1 || q == 4) Assert.Equal(new Vector3(q == 1 ? 28 : 0, -14, 0), gm.AnswersTextList[0].transform.localPosition);   // on the second line, after "She " or wrapped
                 Assert.Equal(q + 1 + "/5", gm.MyScore.GetComponent<Text>().text);
                 Engine.Run(1.8f);
                 Assert.Equal(1.246f * (q + 1), gm.Door.transform.localPosition.y, 3);
-                Assert.Equal(-0.5833333f * (q + 1), gm.FloorLightMask.transform.localPosition.y, 3);
+                Assert.Equal(-5f - 0.5833333f * (q + 1), gm.FloorLightMask.transform.localPosition.y, 3);
                 if (q < 4) PointerHost.Click(gm.Continue_btn);
             }
             Engine.Run(4.5f);
@@ -284,6 +291,7 @@ namespace Game.Tests
             Engine.Frame();
             Assert.Equal(0f, gm.Kagkela_L[0].transform.localPosition.x);
             Assert.Equal(0f, gm.Door.transform.localPosition.y);
+            Assert.Equal(-5f, gm.FloorLightMask.transform.localPosition.y);
             Assert.True(gm.QuestionPanel[0].activeSelf);
             Assert.False(gm.CompleteContainer.activeSelf);
         }
@@ -293,6 +301,7 @@ namespace Game.Tests
         {
             var gm = Pyramid(2);
             Assert.Equal(2.492f, gm.Door.transform.localPosition.y, 3);
+            Assert.Equal(-5f - 2 * 0.5833333f, gm.FloorLightMask.transform.localPosition.y, 3);
             Assert.False(gm.CompleteContainer.activeSelf);
             Engine.Reset();
             gm = Pyramid(5);
