@@ -247,6 +247,11 @@ public class SpellingContainer : MonoBehaviour
 
         characters.Clear();
 
+        foreach (Transform popupLetter in transform.Find("EnglishWordPopup"))
+        {
+            Destroy(popupLetter.gameObject);
+        }
+
         for (int i = 0; i < stars.Length; i++)
         {
             stars[i].SetActive(true);

@@ -86,6 +86,10 @@ namespace Game.Tests
             Assert.Equal("cat", Shown(cat));
             Assert.Equal(ActivityObjectState.Correct, cat.currentWord.state);
             Assert.Same(panel.knobCorrect, panel.navPanel.transform.GetChild(0).GetComponentInChildren<Image>().sprite);
+            cat.SendMessage("ResetWord");   // the word starts again, its popup holds one copy
+            Engine.Frame();
+            Assert.Equal("c_t", Shown(cat));
+            Assert.Equal(3, cat.transform.Find("EnglishWordPopup").childCount);
 
             PointerHost.Click(panel.navPanel.transform.GetChild(1).GetChild(0).gameObject);   // knob 2: the next word
             var dog = traps.spellingObjects[1].GetComponent<SpellingContainer>();
