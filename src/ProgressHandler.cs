@@ -25,7 +25,7 @@ public class ProgressHandler : MonoBehaviour
     {
         while (true)
         {
-            mySlider.value = videoPlayer.GetComponent<UMP.UniversalMediaPlayer>().Position;
+            mySlider.SetValueWithoutNotify(videoPlayer.GetComponent<UMP.UniversalMediaPlayer>().Position);
             yield return null;
         }
         

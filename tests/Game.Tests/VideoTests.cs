@@ -182,6 +182,8 @@ namespace Game.Tests
             var slider = Make("Slider", root, typeof(Slider), typeof(OnSliderChangePosition)).GetComponent<Slider>();
             var progress = Make("Progress", root, typeof(ProgressHandler)).GetComponent<ProgressHandler>();
             (progress.videoPlayer, progress.mySlider) = (player, slider);
+            int seeks = 0;   // the slider's change seeks, as the scene may bind it
+            slider.onValueChanged.AddListener(v => { seeks++; progress.OnSliderValueChange(); });
             var volume = Make("Audio", root, typeof(AudioSource), typeof(UpdateVideoVolume));
             volume.GetComponent<UpdateVideoVolume>().uvp = ump;
             volume.GetComponent<AudioSource>().volume = 0.4f;
@@ -190,6 +192,7 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.Equal(40f, ump.Volume);
             Assert.Equal(ump.Position, slider.value);
+            Assert.Equal(0, seeks);   // following playback seeks nothing
 
             PointerHost.Click(pause.gameObject);
             Assert.False(ump.IsPlaying || pause.gameObject.activeSelf);
