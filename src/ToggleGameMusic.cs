@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -16,11 +17,13 @@ public class ToggleGameMusic : MonoBehaviour
     public GameObject popup;
     public float delay;
 
+    UnityAction<bool> toggleListener;
+
     void OnEnable()
     {
-        // The listener is added on every enable and never removed, so each re-enable adds one more
-        // call per change.
-        GetComponent<Toggle>().onValueChanged.AddListener(a => { valueChangeToggle(); });
+        // The listener is added on every enable and removed on disable, so one call runs per change.
+        toggleListener = a => { valueChangeToggle(); };
+        GetComponent<Toggle>().onValueChanged.AddListener(toggleListener);
         // Setting isOn here fires the listener when the stored value differs from the current one.
         GetComponent<Toggle>().isOn = ToggleGameMusic.toggleState;
     }
@@ -28,6 +31,7 @@ public class ToggleGameMusic : MonoBehaviour
     void OnDisable()
     {
         ToggleGameMusic.toggleState = GetComponent<Toggle>().isOn;
+        GetComponent<Toggle>().onValueChanged.RemoveListener(toggleListener);
     }
 
     public void valueChangeToggle()

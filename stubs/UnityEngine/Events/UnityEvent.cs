@@ -1,5 +1,5 @@
 // Plain stand-in of Unity's UnityEvent and UnityAction (namespace UnityEngine.Events): listeners are added in code
-// (AddListener) and called in the order added; Invoke calls a snapshot, so a listener may add listeners.
+// (AddListener, RemoveListener) and called in the order added; Invoke calls a snapshot, so a listener may add listeners.
 // As in Unity, Instantiate does not copy listeners added in code (the list is not serialized).
 using System;
 using System.Collections.Generic;
@@ -17,6 +17,8 @@ namespace UnityEngine.Events
         List<Delegate> Calls => m_Calls ??= new List<Delegate>();
 
         protected void AddCall(Delegate call) { if (call != null) Calls.Add(call); }
+
+        protected void RemoveCall(Delegate call) => Calls.RemoveAll(c => c.Equals(call));
 
         protected Delegate[] PrepareInvoke() => Calls.ToArray();
     }
@@ -36,6 +38,8 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
+
+        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {
