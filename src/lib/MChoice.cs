@@ -209,6 +209,7 @@ namespace lib
         public override void OnEnable()
         {
 			EventManager.Instance.AddListener<AnswerClickEvent>(CheckAnswer);
+            EventManager.Instance.AddListener<CheckEvent>(SetCheck);
             EventManager.Instance.AddListener<RestartEvent>(SetRestart);
 			EventManager.Instance.AddListener<SwitchEvent>(OnSwitch);
 			EventManager.Instance.AddListener<CorrectEvent>(OnCorrect);
@@ -219,6 +220,7 @@ namespace lib
         public override void OnDisable()
         {
 			EventManager.Instance.RemoveListener<AnswerClickEvent>(CheckAnswer);
+            EventManager.Instance.RemoveListener<CheckEvent>(SetCheck);
             EventManager.Instance.RemoveListener<RestartEvent>(SetRestart);
 			EventManager.Instance.RemoveListener<SwitchEvent>(OnSwitch);
 			EventManager.Instance.RemoveListener<CorrectEvent>(OnCorrect);

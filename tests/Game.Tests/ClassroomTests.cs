@@ -386,6 +386,8 @@ namespace Game.Tests
             Assert.Equal(ActivityObjectState.Correct, panels[0].GetComponent<McPanel>().state);
             Assert.False(panels[0].GetComponent<CanvasGroup>().blocksRaycasts);
             Assert.Equal(1, SD.activityData.score);
+            EventManager.Instance.Dispatch(new CheckEvent());
+            Assert.True(SD.activityData.isChecked);
             var knobs = sp.navPanel.transform;
             Assert.Same(sp.knobCorrect, knobs.GetChild(0).GetComponentInChildren<Image>().sprite);
 
