@@ -21,7 +21,7 @@ namespace lib
 			EventManager.Instance.AddListener<AddToEvent>(addedToContainer);
 
             //resize pairs
-            transform.GetChild(0).GetChild(0).transform.localScale *= pairScale;
+            transform.GetChild(0).GetChild(0).transform.localScale = Vector3.one * pairScale;
 
         }
 

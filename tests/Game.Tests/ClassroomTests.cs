@@ -293,6 +293,9 @@ namespace Game.Tests
         public void MatchFormsPairsThatFlyIntoTheContainerAndAreRebuiltFromTheSave()
         {
             var (match, board, content, cards) = MatchScene();
+            content.transform.parent.parent.gameObject.SetActive(false);   // its panel hidden and shown
+            content.transform.parent.parent.gameObject.SetActive(true);
+            Assert.Equal(0.7f, content.transform.localScale.x, 3);
             var starts = cards.Select(c => c.GetComponent<Single>().startPosition).OrderBy(v => v.x);
             Assert.Equal(cards.Select(c => c.transform.localPosition).OrderBy(v => v.x), starts);
 
