@@ -96,10 +96,8 @@ namespace lib
 
         public void RotateAroundEffect(int to)
         {
-            // rotation.y is a quaternion component, not an angle in degrees, so the tween starts
-            // from a value near 0 to 1 rather than from the current Euler angle.
             iTween.ValueTo(gameObject, iTween.Hash(
-                "from", transform.GetChild(1).transform.rotation.y,
+                "from", transform.GetChild(1).transform.eulerAngles.y,
                 "to", to,
                 "time", effectDuration,
                 "onUpdateTarget", gameObject,
@@ -118,8 +116,7 @@ namespace lib
 
         void onTweenRotateUpdate(float value)
         {
-            // The x and z passed here are quaternion components used as Euler angles.
-            transform.GetChild(1).transform.eulerAngles = new Vector3(transform.GetChild(1).transform.rotation.x, value, transform.GetChild(1).transform.rotation.z);
+            transform.GetChild(1).transform.eulerAngles = new Vector3(transform.GetChild(1).transform.eulerAngles.x, value, transform.GetChild(1).transform.eulerAngles.z);
         }
 
         public void OnPointerExit(PointerEventData eventData)

@@ -296,6 +296,17 @@ namespace Game.Tests
             content.transform.parent.parent.gameObject.SetActive(false);   // its panel hidden and shown
             content.transform.parent.parent.gameObject.SetActive(true);
             Assert.Equal(0.7f, content.transform.localScale.x, 3);
+            var cover = cards[3].transform.GetChild(1);   // a tilted card turns on hover and smoothly back on exit
+            cards[3].GetComponent<Single>().rotateEffect = true;
+            cover.eulerAngles = new Vector3(10, 0, 0);
+            PointerHost.Enter(cards[3]);
+            Engine.Run(0.4f);
+            Assert.Equal(10f, cover.eulerAngles.x, 1);
+            Assert.Equal(90f, cover.eulerAngles.y, 1);
+            PointerHost.Exit(cards[3]);
+            Engine.Run(0.05f);
+            Assert.InRange(cover.eulerAngles.y, 10f, 80f);
+            Engine.Run(0.4f);
             var starts = cards.Select(c => c.GetComponent<Single>().startPosition).OrderBy(v => v.x);
             Assert.Equal(cards.Select(c => c.transform.localPosition).OrderBy(v => v.x), starts);
 
