@@ -132,12 +132,12 @@ namespace lib
 		}
 
 		/// <summary>
-		/// Correctness is positional: the clicked word's index in clickWordsList must equal
-		/// currentIndex, so the list order is the answer order.
+		/// The clicked word must read the same as the word at currentIndex in clickWordsList, so the
+		/// list order is the answer order and repeated words may be clicked in either order.
 		/// </summary>
 		private void CompareWords(WordClickEvent e)
 		{
-			if (clickWordsList.IndexOf(e.item) == currentIndex)
+			if (clickWordsList.Contains(e.item) && e.item.GetComponentInChildren<TextMeshProUGUI>().text == clickWordsList[currentIndex].GetComponentInChildren<TextMeshProUGUI>().text)
 			{
 				// The word is correct
 				e.item.GetComponent<CanvasGroup>().blocksRaycasts = false;
@@ -147,7 +147,7 @@ namespace lib
 				currentIndex++;
 
 				// Check if all words are correct
-				if (clickWordsList.IndexOf(e.item) == clickWordsList.Count - 1)
+				if (currentIndex == clickWordsList.Count)
 				{
 					state = ActivityObjectState.Correct;
 					EventManager.Instance.Dispatch(new AnswerClickEvent());

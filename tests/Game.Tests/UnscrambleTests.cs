@@ -73,7 +73,7 @@ namespace Game.Tests
             Set(sentence, "unsolvedPunct", Make("Unsolved", texts, typeof(TextMeshProUGUI)).transform);
 
             var activity = Make("Activity", root, typeof(UnscrambleData));
-            activity.GetComponent<UnscrambleData>().listOfSentences.AddRange(new[] { "I#am#here#.", "Tom#is#tall#!" });
+            activity.GetComponent<UnscrambleData>().listOfSentences.AddRange(new[] { "I#am#here#.", "Tom#is#as#tall#as#Ben#!" });
             activity.GetComponent<UnscrambleData>().dontLowercaseFirst.Add(1);
             var game = (UnscrambleClick)activity.AddComponent(animated ? typeof(UnscrambleClickWithAnimation) : typeof(UnscrambleClick));
             Set(game, "sentencesContainer", Make("Cards", root));
@@ -124,6 +124,11 @@ namespace Game.Tests
             Engine.Run(1.2f);   // the first card's words drop in again
             Assert.Equal(first.GetComponent<ClickWord>().initPos.y - 450f, first.transform.localPosition.y, 1);
             Assert.All(game.Save.sentences, s => Assert.Equal(ActivityObjectState.Normal, s.state));
+
+            PointerHost.Click(panel.navPanel.transform.GetChild(1).GetChild(0).gameObject);
+            var tom = game.ActivityObjects[1].GetComponent<SentenceClick>();
+            foreach (var i in new[] { 0, 1, 4, 3, 2, 5 }) PointerHost.Click(tom.clickWordsList[i]);   // the later "as" first
+            Assert.Equal(ActivityObjectState.Correct, tom.state);
             Assert.Empty(Engine.Errors);
         }
 
