@@ -152,9 +152,9 @@ namespace lib
             {
                 GameObject word = Instantiate(spellingContainerPrefab, spellingTrapPanel);
                 word.GetComponent<SpellingContainer>().GenerateWords(spellingTrapsWords[i]);
-                // Set from the first word's first trap on every pass. An index of 3 gives
-                // character index 2.
-                activeCharacterIndex = spellingTrapsWords[0].trapIndexes[0] - 1;
+                // Set from the active container's word's first trap on every pass. An index of 3
+                // gives character index 2.
+                activeCharacterIndex = spellingTrapsWords[activeContainerIndex].trapIndexes[0] - 1;
 
                 //activate the prefab in the loop that corresponds to the activeContainerIndex
                 if (i != activeContainerIndex)
