@@ -293,6 +293,20 @@ namespace Game.Tests
         public void MatchFormsPairsThatFlyIntoTheContainerAndAreRebuiltFromTheSave()
         {
             var (match, board, content, cards) = MatchScene();
+            content.transform.parent.parent.gameObject.SetActive(false);   // its panel hidden and shown
+            content.transform.parent.parent.gameObject.SetActive(true);
+            Assert.Equal(0.7f, content.transform.localScale.x, 3);
+            var cover = cards[3].transform.GetChild(1);   // a tilted card turns on hover and smoothly back on exit
+            cards[3].GetComponent<Single>().rotateEffect = true;
+            cover.eulerAngles = new Vector3(10, 0, 0);
+            PointerHost.Enter(cards[3]);
+            Engine.Run(0.4f);
+            Assert.Equal(10f, cover.eulerAngles.x, 1);
+            Assert.Equal(90f, cover.eulerAngles.y, 1);
+            PointerHost.Exit(cards[3]);
+            Engine.Run(0.05f);
+            Assert.InRange(cover.eulerAngles.y, 10f, 80f);
+            Engine.Run(0.4f);
             var starts = cards.Select(c => c.GetComponent<Single>().startPosition).OrderBy(v => v.x);
             Assert.Equal(cards.Select(c => c.transform.localPosition).OrderBy(v => v.x), starts);
 
@@ -386,6 +400,8 @@ namespace Game.Tests
             Assert.Equal(ActivityObjectState.Correct, panels[0].GetComponent<McPanel>().state);
             Assert.False(panels[0].GetComponent<CanvasGroup>().blocksRaycasts);
             Assert.Equal(1, SD.activityData.score);
+            EventManager.Instance.Dispatch(new CheckEvent());
+            Assert.True(SD.activityData.isChecked);
             var knobs = sp.navPanel.transform;
             Assert.Same(sp.knobCorrect, knobs.GetChild(0).GetComponentInChildren<Image>().sprite);
 
