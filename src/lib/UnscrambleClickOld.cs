@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
+using System.Linq;
 
 namespace lib
 {
@@ -21,11 +22,12 @@ namespace lib
 				// Sentences are '#'-separated; the last piece is the punctuation.
 				List<string> wordsList = new List<string> (sentence.Split (new string[]{ "#" }, StringSplitOptions.None));
 
-				foreach (string word in wordsList) 
+				for (int i = 0; i < wordsList.Count; i++) 
 				{
-					// Compares by value, so a word equal to the punctuation text is treated as
-					// punctuation too.
-					if (word != wordsList [wordsList.Count - 1]) 
+					string word = wordsList [i];
+					// Goes by position, so a word equal to the punctuation text still gets its
+					// tile.
+					if (i != wordsList.Count - 1) 
 					{
 						GameObject tempObject2 = Instantiate (wordPrefab);
 						tempObject2.transform.GetChild (0).GetComponent<Text> ().text = word;
@@ -257,8 +259,8 @@ namespace lib
 
 		void swapWords(GameObject sentence)
 		{
-			// Random sibling moves; repeats until the order differs from the answer. A single
-			// word, or identical words, would recurse without end.
+			// Random sibling moves; repeats until the order differs from the answer, unless the
+			// pool has only one possible order (a single word, or identical words).
 			foreach (Transform word in sentence.transform.GetChild(1)) 
 			{
 				word.SetSiblingIndex (UnityEngine.Random.Range(0, sentence.transform.GetChild(1).transform.childCount));
@@ -270,7 +272,7 @@ namespace lib
 				oldString += t.GetChild (0).GetComponent<Text> ().text;
 			}
 
-			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == ExtensionManager.UppercaseFirst (oldString)) 
+			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == ExtensionManager.UppercaseFirst (oldString) && sentence.transform.GetChild (1).Cast<Transform> ().Select (t => t.GetChild (0).GetComponent<Text> ().text).Distinct ().Count () > 1) 
 			{
 				swapWords (sentence);
 			}

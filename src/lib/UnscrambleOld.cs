@@ -56,13 +56,14 @@ namespace lib
                 var sent = Instantiate(sentencePrefab);
                 var words = new List<string>(line.Split('#'));
 
-                foreach (var word in words)
+                for (int i = 0; i < words.Count; i++)
                 {
+                    var word = words[i];
 
                     // The last '#' segment is not a word tile; it goes into the sentence's own
-                    // fixed child. This compares by value, so an earlier word equal to the last
-                    // segment is treated the same way.
-                    if (word != words[words.Count - 1])
+                    // fixed child. This goes by position, so an earlier word equal to the last
+                    // segment still gets its tile.
+                    if (i != words.Count - 1)
                     {
                         var w = Instantiate(wordPrefab);
                         w.transform.GetChild(0).GetComponent<Text>().text = word;
@@ -286,9 +287,9 @@ namespace lib
             foreach (Transform t in sentence.transform) 
                 str += t.GetChild(0).GetComponent<Text>().text; //Create the string representation
             
-            // If the shuffle rebuilt the correct sentence, it shuffles again by recursion. A
-            // sentence that has only one possible order would keep recursing.
-            if(sentence.GetComponent<SentenceOld>().stringText == str.UppercaseFirst())
+            // If the shuffle rebuilt the correct sentence, it shuffles again by recursion, unless
+            // the tiles have only one possible order (one word, or only identical words).
+            if(sentence.GetComponent<SentenceOld>().stringText == str.UppercaseFirst() && sentence.GetComponentsInChildren<Word>().Select(w => w.transform.GetChild(0).GetComponent<Text>().text).Distinct().Count() > 1)
             {
                 swapWords(sentence);
             }

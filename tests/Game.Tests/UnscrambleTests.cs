@@ -130,13 +130,13 @@ namespace Game.Tests
         // ---- 2. drag the tiles into order (UnscrambleOld, Word, SentenceOld) ----
 
         /// <summary>The scene root of the older kinds (drag and line): its data holds two sentences.</summary>
-        static Transform OldKindScene(out Transform prefabs)
+        static Transform OldKindScene(out Transform prefabs, string[] more)
         {
             var root = Make("Scene").transform;
             prefabs = Make("Prefabs").transform;
             MakeSceneData(root, 2);
             Make("Data", root, typeof(UnscrambleData)).GetComponent<UnscrambleData>()
-                .listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" });
+                .listOfSentences.AddRange(new[] { "I#am#here#.", "We#like#red#apples#!" }.Concat(more));
             return root;
         }
 
@@ -153,9 +153,9 @@ namespace Game.Tests
             return game;
         }
 
-        static UnscrambleOld OpenDragScene()
+        static UnscrambleOld OpenDragScene(params string[] more)
         {
-            var root = OldKindScene(out var prefabs);
+            var root = OldKindScene(out var prefabs, more);
 
             var sentence = Make("Sentence", prefabs, typeof(RectTransform), typeof(SentenceOld), typeof(HorizontalLayoutGroup));
             var punct = Make("Punct", sentence.transform, typeof(HorizontalLayoutGroup));
@@ -223,11 +223,23 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Fact]
+        public void ASentenceOfOneWordOpensAndAnInnerEndMarkGetsItsTile()
+        {
+            var game = OpenDragScene("Hello#!", "Stop#!#Look#!");
+            var stop = game.ActivityObjects[3];
+            PointerHost.Click(Object.FindObjectOfType<SwitchPanel>().navPanel.transform.GetChild(3).GetChild(0).gameObject);
+            Engine.Run(1f);   // it grows in
+            DragIntoOrder(stop, new[] { "stop", "!", "Look" });
+            EventManager.Instance.Dispatch(new CheckEvent());
+            Assert.True(stop.GetComponent<SentenceOld>().isCorrect);
+        }
+
         // ---- 3. click the words into the answer line (UnscrambleClickOld, WordClickOld, WritePanel, RemoveWord) ----
 
-        static UnscrambleClickOld OpenLineScene()
+        static UnscrambleClickOld OpenLineScene(params string[] more)
         {
-            var root = OldKindScene(out var prefabs);
+            var root = OldKindScene(out var prefabs, more);
 
             var sentence = Make("Sentence", prefabs, typeof(RectTransform));
             var answer = Make("Answer", sentence.transform, typeof(RectTransform), typeof(WritePanel));
@@ -280,7 +292,8 @@ namespace Game.Tests
         [Fact]
         public void TheLineShuffleNeverLeavesTheWordsInTheAnswerOrder()
         {
-            var game = OpenLineScene();
+            var game = OpenLineScene("Hello#!", "Stop#!#Look#!");   // one word; an inner mark like the end
+            Assert.Equal(3, game.ActivityObjects[3].transform.GetChild(1).childCount);
             for (int i = 0; i < 40; i++)
             {
                 game.Shuffle();
