@@ -37,10 +37,11 @@ namespace lib
             else
             {
                 // Wrong jar: raycasts come back on, since the drag turned them off. The tile
-                // returns to its start panel at the placeholder's index, and the index is read
-                // before the placeholder is destroyed.
+                // returns to its start panel (a tile that began inside a jar, to the panel it was
+                // taken from) at the placeholder's index, and the index is read before the
+                // placeholder is destroyed.
                 e.dragItem.GetComponent<CanvasGroup>().blocksRaycasts = true;
-                e.dragItem.transform.SetParent(e.dragItem.GetComponent<Drag>().startingPanel);
+                e.dragItem.transform.SetParent(e.dragItem.GetComponent<Drag>().startingPanel ? e.dragItem.GetComponent<Drag>().startingPanel : e.dragItem.GetComponent<Drag>().parentPanel);
                 e.dragItem.transform.SetSiblingIndex(e.dragItem.GetComponent<DragCat>().emptyObject.transform.GetSiblingIndex());
 
                 Destroy(e.dragItem.GetComponent<DragCat>().emptyObject);

@@ -65,10 +65,11 @@ namespace lib
         public virtual void OnEndDrag(PointerEventData eventData)
         {
             // Unity runs OnDrop before OnEndDrag. If no target reparented the tile, its parent is
-            // still the lift layer.
+            // still the lift layer. A tile that began inside a Drop has no start panel and goes
+            // back to the panel it was taken from.
             if (transform.parent == parentPanel.transform.parent)
             {
-                transform.SetParent(startingPanel.transform);
+                transform.SetParent(startingPanel ? startingPanel : parentPanel);
                 transform.SetSiblingIndex(emptyObject.transform.GetSiblingIndex());
                 Destroy(emptyObject);
             }

@@ -25,10 +25,11 @@ namespace lib
         {
 
             // Still under the lift layer means no target took the tile, so it snaps back to the
-            // placeholder's slot.
+            // placeholder's slot; a tile that began inside a jar has no start panel and goes back
+            // to the panel it was taken from.
             if (transform.parent == parentPanel.transform.parent)
             {
-                transform.SetParent(startingPanel.transform);
+                transform.SetParent(startingPanel ? startingPanel : parentPanel);
                 transform.SetSiblingIndex(emptyObject.transform.GetSiblingIndex());
                 Destroy(emptyObject);
                 GetComponent<CanvasGroup>().blocksRaycasts = true;

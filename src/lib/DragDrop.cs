@@ -285,9 +285,10 @@ namespace lib
             }
             else
             {
-                // Wrong pair: the tile returns to its start panel at the placeholder's index. The
-                // index is read before the placeholder is destroyed.
-                e.dragItem.transform.SetParent(e.dragItem.GetComponent<Drag>().startingPanel);
+                // Wrong pair: the tile returns to its start panel at the placeholder's index (a tile
+                // that began inside a Drop, to the panel it was taken from). The index is read
+                // before the placeholder is destroyed.
+                e.dragItem.transform.SetParent(e.dragItem.GetComponent<Drag>().startingPanel ? e.dragItem.GetComponent<Drag>().startingPanel : e.dragItem.GetComponent<Drag>().parentPanel);
                 e.dragItem.transform.SetSiblingIndex(e.dragItem.GetComponent<Drag>().emptyObject.transform.GetSiblingIndex());
 
                 Destroy(e.dragItem.GetComponent<Drag>().emptyObject);

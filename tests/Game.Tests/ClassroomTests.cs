@@ -57,7 +57,7 @@ namespace Game.Tests
 
         // ---------------- drag and drop ----------------
 
-        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene()
+        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene(bool catInSlot = false)
         {
             Scene("DD", 2);
             var canvas = UI("Canvas", Root.transform);
@@ -76,6 +76,7 @@ namespace Game.Tests
                 s.GetComponent<lib.Drop>().capitalize = i == 1;
                 return s;
             }).ToArray();
+            if (catInSlot) tiles[2].transform.SetParent(slots[1].transform, false);
             var dd = Make("DragDrop", Root.transform, typeof(DragDrop)).GetComponent<DragDrop>();
             Start();
             return (dd, start, tiles, slots);
@@ -113,6 +114,19 @@ namespace Game.Tests
             Assert.Same(slots[1].transform, tiles[1].transform.parent);
             Assert.Equal(ActivityObjectState.Correct, tiles[1].GetComponent<Drag>().state);
             Assert.Equal(1, SD.activityData.score);
+        }
+
+        [Fact]
+        public void ATileThatBeginsInADropGoesBackThereWhenNotTaken()
+        {
+            var (dd, start, tiles, slots) = DragDropScene(catInSlot: true);
+            PointerHost.Drag(tiles[2], null, Vector2.zero);
+            Engine.Frame();
+            Assert.Same(slots[1].transform, tiles[2].transform.parent);
+            Assert.True(tiles[2].GetComponent<CanvasGroup>().blocksRaycasts);
+            PointerHost.Drag(tiles[2], slots[0], Vector2.zero);   // the wrong drop
+            Engine.Frame();
+            Assert.Same(slots[1].transform, tiles[2].transform.parent);
         }
     
         // ---------------- categories ----------------
@@ -158,6 +172,25 @@ namespace Game.Tests
             Assert.Equal("dog", Text(dog));
             Assert.Equal(Color.white, dog.GetComponent<Image>().color);
             Assert.Equal(0, SD.activityData.score);
+        }
+
+        [Fact]
+        public void ACategoryTileThatBeginsInAJarGoesBackThereWhenNotTaken()
+        {
+            Scene("Cat", 1);
+            var canvas = UI("Canvas", Root.transform);
+            var jars = new[] { 1, 2 }.Select(i => UI("Jar" + i, canvas.transform, typeof(Image), typeof(CanvasGroup), typeof(CatPanel))).ToArray();
+            jars[1].GetComponent<CatPanel>().PairId = 2;
+            var cow = CatTile(jars[0].transform, "cow", 2);
+            Make("Category", Root.transform, typeof(Category));
+            Start();
+            PointerHost.Drag(cow, null, Vector2.zero);
+            Engine.Frame();
+            Assert.Same(jars[0].transform, cow.transform.parent);
+            Assert.True(cow.GetComponent<CanvasGroup>().blocksRaycasts);
+            PointerHost.Drag(cow, jars[0], Vector2.zero);   // the wrong jar
+            Engine.Frame();
+            Assert.Same(jars[0].transform, cow.transform.parent);
         }
 
         [Fact]
