@@ -199,6 +199,9 @@ namespace lib
                     if( e.target.GetComponent<Single>().alphaEffect ) {
                         e.target.transform.GetChild(1).GetComponent<CanvasGroup>().alpha = 1;
                     }
+                    if( e.target.GetComponent<Single>().rotateEffect ) {
+                        e.target.transform.GetChild(1).transform.eulerAngles = Vector3.zero;
+                    }
                 }
                 else if( currentPair.transform.childCount == 1 && e.target.GetComponent<Single>().pairId != currentPair.transform.GetChild(0).GetComponent<Single>().pairId ||
                          currentPair.transform.childCount == 1 && e.target.GetComponent<Single>().primary && currentPair.transform.GetChild(0).GetComponent<Single>().primary ||

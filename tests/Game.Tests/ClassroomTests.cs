@@ -346,9 +346,11 @@ namespace Game.Tests
             PointerHost.Click(pair);                     // a matched pair stays
             Assert.Same(content.transform, pair.transform.parent);
 
+            cards[2].GetComponent<Single>().rotateEffect = true;
             PointerHost.Click(cards[2]);
             PointerHost.Click(cards[2]);                  // clicking the open card again takes it out
             Assert.Same(board.transform, cards[2].transform.parent);
+            Assert.Equal(0f, cards[2].transform.GetChild(1).eulerAngles.y);   // and turns it face up
 
             Engine.Run(1f);
             Restart();
