@@ -113,7 +113,7 @@ namespace lib
                 {
                     if (!string.IsNullOrEmpty(child.GetComponent<DragCat>().changed))
                     {
-                        child.transform.GetChild(0).GetComponent<Text>().text = child.GetComponent<DragCat>().changed;
+                        child.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = child.GetComponent<DragCat>().changed;
                     }
                     child.GetComponent<DragCat>().correct = true;
                     activityData.score++;
