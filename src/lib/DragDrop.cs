@@ -74,6 +74,9 @@ namespace lib
                 {
                     dragsList.Add(FindObjectsOfType<Drag>()[i].gameObject);
                 }
+                // The object search has no set order, so the tiles are put in hierarchy order,
+                // which is the same in every session.
+                dragsList.Sort((a, b) => string.CompareOrdinal(HierarchyOrder(a.transform), HierarchyOrder(b.transform)));
                 
             }
             else
@@ -95,6 +98,12 @@ namespace lib
             {
                 Debug.LogWarning("No Drop components found.");
             }
+        }
+
+        // Sibling indices from the root down, so that keys compare in hierarchy order.
+        private static string HierarchyOrder(Transform t)
+        {
+            return (t.parent ? HierarchyOrder(t.parent) : "") + t.GetSiblingIndex().ToString("D5");
         }
 
         private void LoadAllSentences()

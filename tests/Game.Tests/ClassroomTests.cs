@@ -57,18 +57,21 @@ namespace Game.Tests
 
         // ---------------- drag and drop ----------------
 
-        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene(bool catInSlot = false)
+        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene(bool catInSlot = false, bool reloaded = false)
         {
             Scene("DD", 2);
             var canvas = UI("Canvas", Root.transform);
             var start = UI("Start", canvas.transform);
-            var tiles = new[] { ("apple", 1), ("boy", 2), ("cat", 3) }.Select(p =>
+            var words = new[] { ("apple", 1), ("boy", 2), ("cat", 3) };
+            // A reloaded scene may wake its objects in another order; its hierarchy is the same.
+            var tiles = (reloaded ? words.Skip(1).Append(words[0]) : words).Select(p =>
             {
                 var t = UI(p.Item1, start.transform, typeof(CanvasGroup), typeof(Drag));
                 t.GetComponent<Drag>().PairId = p.Item2;
                 Label(t, p.Item1);
                 return t;
-            }).ToArray();
+            }).OrderBy(t => t.GetComponent<Drag>().PairId).ToArray();
+            if (reloaded) tiles[0].transform.SetAsFirstSibling();
             var slots = new[] { 1, 2 }.Select(i =>
             {
                 var s = UI("Slot" + i, canvas.transform, typeof(CanvasGroup), typeof(lib.Drop));
@@ -110,7 +113,7 @@ namespace Game.Tests
 
             PointerHost.Drag(tiles[1], slots[1], Vector2.zero);
             Leave();
-            (dd, start, tiles, slots) = DragDropScene();
+            (dd, start, tiles, slots) = DragDropScene(reloaded: true);
             Assert.Same(slots[1].transform, tiles[1].transform.parent);
             Assert.Equal(ActivityObjectState.Correct, tiles[1].GetComponent<Drag>().state);
             Assert.Equal(1, SD.activityData.score);
