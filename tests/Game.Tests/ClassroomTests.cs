@@ -57,18 +57,21 @@ namespace Game.Tests
 
         // ---------------- drag and drop ----------------
 
-        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene()
+        (DragDrop dd, GameObject start, GameObject[] tiles, GameObject[] slots) DragDropScene(bool catInSlot = false, bool reloaded = false)
         {
             Scene("DD", 2);
             var canvas = UI("Canvas", Root.transform);
             var start = UI("Start", canvas.transform);
-            var tiles = new[] { ("apple", 1), ("boy", 2), ("cat", 3) }.Select(p =>
+            var words = new[] { ("apple", 1), ("boy", 2), ("cat", 3) };
+            // A reloaded scene may wake its objects in another order; its hierarchy is the same.
+            var tiles = (reloaded ? words.Skip(1).Append(words[0]) : words).Select(p =>
             {
                 var t = UI(p.Item1, start.transform, typeof(CanvasGroup), typeof(Drag));
                 t.GetComponent<Drag>().PairId = p.Item2;
                 Label(t, p.Item1);
                 return t;
-            }).ToArray();
+            }).OrderBy(t => t.GetComponent<Drag>().PairId).ToArray();
+            if (reloaded) tiles[0].transform.SetAsFirstSibling();
             var slots = new[] { 1, 2 }.Select(i =>
             {
                 var s = UI("Slot" + i, canvas.transform, typeof(CanvasGroup), typeof(lib.Drop));
@@ -76,6 +79,7 @@ namespace Game.Tests
                 s.GetComponent<lib.Drop>().capitalize = i == 1;
                 return s;
             }).ToArray();
+            if (catInSlot) tiles[2].transform.SetParent(slots[1].transform, false);
             var dd = Make("DragDrop", Root.transform, typeof(DragDrop)).GetComponent<DragDrop>();
             Start();
             return (dd, start, tiles, slots);
@@ -109,10 +113,23 @@ namespace Game.Tests
 
             PointerHost.Drag(tiles[1], slots[1], Vector2.zero);
             Leave();
-            (dd, start, tiles, slots) = DragDropScene();
+            (dd, start, tiles, slots) = DragDropScene(reloaded: true);
             Assert.Same(slots[1].transform, tiles[1].transform.parent);
             Assert.Equal(ActivityObjectState.Correct, tiles[1].GetComponent<Drag>().state);
             Assert.Equal(1, SD.activityData.score);
+        }
+
+        [Fact]
+        public void ATileThatBeginsInADropGoesBackThereWhenNotTaken()
+        {
+            var (dd, start, tiles, slots) = DragDropScene(catInSlot: true);
+            PointerHost.Drag(tiles[2], null, Vector2.zero);
+            Engine.Frame();
+            Assert.Same(slots[1].transform, tiles[2].transform.parent);
+            Assert.True(tiles[2].GetComponent<CanvasGroup>().blocksRaycasts);
+            PointerHost.Drag(tiles[2], slots[0], Vector2.zero);   // the wrong drop
+            Engine.Frame();
+            Assert.Same(slots[1].transform, tiles[2].transform.parent);
         }
     
         // ---------------- categories ----------------
@@ -158,6 +175,25 @@ namespace Game.Tests
             Assert.Equal("dog", Text(dog));
             Assert.Equal(Color.white, dog.GetComponent<Image>().color);
             Assert.Equal(0, SD.activityData.score);
+        }
+
+        [Fact]
+        public void ACategoryTileThatBeginsInAJarGoesBackThereWhenNotTaken()
+        {
+            Scene("Cat", 1);
+            var canvas = UI("Canvas", Root.transform);
+            var jars = new[] { 1, 2 }.Select(i => UI("Jar" + i, canvas.transform, typeof(Image), typeof(CanvasGroup), typeof(CatPanel))).ToArray();
+            jars[1].GetComponent<CatPanel>().PairId = 2;
+            var cow = CatTile(jars[0].transform, "cow", 2);
+            Make("Category", Root.transform, typeof(Category));
+            Start();
+            PointerHost.Drag(cow, null, Vector2.zero);
+            Engine.Frame();
+            Assert.Same(jars[0].transform, cow.transform.parent);
+            Assert.True(cow.GetComponent<CanvasGroup>().blocksRaycasts);
+            PointerHost.Drag(cow, jars[0], Vector2.zero);   // the wrong jar
+            Engine.Frame();
+            Assert.Same(jars[0].transform, cow.transform.parent);
         }
 
         [Fact]
@@ -327,9 +363,11 @@ namespace Game.Tests
             PointerHost.Click(pair);                     // a matched pair stays
             Assert.Same(content.transform, pair.transform.parent);
 
+            cards[2].GetComponent<Single>().rotateEffect = true;
             PointerHost.Click(cards[2]);
             PointerHost.Click(cards[2]);                  // clicking the open card again takes it out
             Assert.Same(board.transform, cards[2].transform.parent);
+            Assert.Equal(0f, cards[2].transform.GetChild(1).eulerAngles.y);   // and turns it face up
 
             Engine.Run(1f);
             Restart();
