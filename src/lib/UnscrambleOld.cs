@@ -289,7 +289,7 @@ namespace lib
             
             // If the shuffle rebuilt the correct sentence, it shuffles again by recursion, unless
             // the tiles have only one possible order (one word, or only identical words).
-            if(sentence.GetComponent<SentenceOld>().stringText == str.UppercaseFirst() && sentence.GetComponentsInChildren<Word>().Select(w => w.transform.GetChild(0).GetComponent<Text>().text).Distinct().Count() > 1)
+            if(sentence.GetComponent<SentenceOld>().stringText == str.UppercaseFirst() && sentence.GetComponentsInChildren<Word>(true).Select(w => w.transform.GetChild(0).GetComponent<Text>().text).Distinct().Count() > 1)
             {
                 swapWords(sentence);
             }

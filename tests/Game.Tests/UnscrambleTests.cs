@@ -225,6 +225,13 @@ namespace Game.Tests
             Assert.NotEqual("i am here .", Line(game.ActivityObjects[0]));
             Assert.Same(panel.knobNormal, KnobSprite(panel, 0));   // the knobs go back to normal
             Assert.Equal(0, game.activityData.score);
+            var hidden = game.ActivityObjects[1];
+            Assert.False(hidden.activeInHierarchy);
+            for (int i = 0; i < 30; i++)   // a hidden sentence is shuffled out of answer order too
+            {
+                EventManager.Instance.Dispatch(new RestartEvent());
+                Assert.NotEqual("we like red apples !", Line(hidden));
+            }
             Assert.Empty(Engine.Errors);
         }
 
