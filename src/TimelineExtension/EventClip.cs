@@ -29,8 +29,7 @@ namespace TimelineExtension
                 return Playable.Create(graph);
             }
 
-            // The false argument is passed to GetEvent with the name; its meaning depends on
-            // EventTable.
+            // Only an event already in the table is used; none is added for a missing name.
             UnityEvent unityEvent = eventTable.GetEvent(eventName, false);
             if (unityEvent == null)
             {
