@@ -171,9 +171,9 @@ public class Drag_rope : MonoBehaviour
 
 
 
-            // After 1 s, ld returns the end to endPos and restores physics, the collider and the
-            // hidden check image.
-            StartCoroutine(ld());
+            // After 1 s, ResetAfterWrongDrop returns the end to endPos and restores physics, the
+            // collider and the hidden check image.
+            StartCoroutine(ResetAfterWrongDrop());
 
 
 
@@ -217,7 +217,7 @@ public class Drag_rope : MonoBehaviour
         _1
     }
 
-    IEnumerator ld()
+    IEnumerator ResetAfterWrongDrop()
     {
 
         yield return new WaitForSeconds(1);
