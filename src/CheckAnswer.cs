@@ -66,8 +66,7 @@ public class CheckAnswer : MonoBehaviour
                 print("Correct");
                
                 // The ball's parent holds the rope links, which fade once the ball has landed.
-                var myGameObject = other.transform.parent.gameObject;
-                Links = myGameObject.GetComponentsInChildren<SpriteRenderer>();
+                Links = other.transform.parent.gameObject.GetComponentsInChildren<SpriteRenderer>();
                 for (int i = 0; i < Links.Length; i++)
                 {
                     Links[i].DOFade(0, 0.5f).SetDelay(0.15f);
@@ -79,8 +78,7 @@ public class CheckAnswer : MonoBehaviour
                 // try the other rope; a right answer leaves it off.
                 GameManager_Rope.MyVars.Wrong_Actions(selectedAnswerID);
                 print("Wrong");
-                var myGameObject = other.transform.parent.gameObject;
-                Links = myGameObject.GetComponentsInChildren<SpriteRenderer>();
+                Links = other.transform.parent.gameObject.GetComponentsInChildren<SpriteRenderer>();
                 for (int i = 0; i < Links.Length; i++)
                 {
                     Links[i].DOFade(0, 1).SetDelay(0.5f);
