@@ -15,12 +15,11 @@ public class ChooseLessonPanel : MonoBehaviour
     {
         for (int i = 0; i < lessonsAmount; i++)
         {
-            GameObject currentLesson;
-            currentLesson = Instantiate(ChooseLessonButton, transform);
-            currentLesson.GetComponentInChildren<TextMeshProUGUI>().text = (i+1)+"";
+            GameObject lessonButton = Instantiate(ChooseLessonButton, transform);
+            lessonButton.GetComponentInChildren<TextMeshProUGUI>().text = (i+1)+"";
             // The "L" prefix makes the button name equal the lesson key that ChooseLesson passes
             // on.
-            currentLesson.name = "L" + (i+1);
+            lessonButton.name = "L" + (i+1);
         }
     }
 }
