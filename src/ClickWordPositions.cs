@@ -10,12 +10,12 @@ public class ClickWordPositions : MonoBehaviour
 
     public void Generate(int amount, float width, float displacement)
     {
-        List<float> tmp = new List<float>();
+        List<float> offsets = new List<float>();
 
         for (int i = 0; i < amount; i++)
         {
             // Centred offsets: amount 4 gives -1.5, -0.5, 0.5, 1.5, times width.
-            tmp.Add(i - ((amount / 2f) - .5f));
+            offsets.Add(i - ((amount / 2f) - .5f));
 
             float pos = 0f;
 
@@ -23,7 +23,7 @@ public class ClickWordPositions : MonoBehaviour
             if (i % 2 == 0) pos = displacement;
             else pos = 35;
 
-            clickWordPositions.Add(new Vector3(tmp[i] * width, pos, 0));
+            clickWordPositions.Add(new Vector3(offsets[i] * width, pos, 0));
         }
     }
 }
