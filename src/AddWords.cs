@@ -415,10 +415,10 @@ public class AddWords : MonoBehaviour
         }
         // The image is hidden first, so an entry without a picture does not show the previous
         // entry's image.
-        ExtensionManager.ChangeAlpha<Image>(examplePopUp.GetComponentInChildren<ExamplePopup>().exampleImage, 0f);
+        examplePopUp.GetComponentInChildren<ExamplePopup>().exampleImage.ChangeAlpha(0f);
         if (targetImage) {
             Popup.exampleImage.sprite = targetImage;
-            ExtensionManager.ChangeAlpha<Image>(Popup.exampleImage, 1f);
+            Popup.exampleImage.ChangeAlpha(1f);
         }
         if (currentWordClicked.GetComponent<WordContainer>().isFavourite) {
             Popup.favouriteBtn.sprite = favouriteOn;
@@ -476,8 +476,7 @@ public class AddWords : MonoBehaviour
         } else {
             currentWordClicked.GetComponent<WordContainer>().favourite.sprite = favouriteOn;
             currentWordClicked.GetComponentInParent<WordContainer>().isFavourite = true;
-            FavouriteSaveContainer temp = new FavouriteSaveContainer() { EnglishWord = currentWordClicked.GetComponent<WordContainer>().wordEnglish.text, lesson = SaveLoadManager.Instance.lessonID };
-            favouriteSave.favouriteList.Add(temp);
+            favouriteSave.favouriteList.Add(new FavouriteSaveContainer() { EnglishWord = currentWordClicked.GetComponent<WordContainer>().wordEnglish.text, lesson = SaveLoadManager.Instance.lessonID });
         }
     }
 
