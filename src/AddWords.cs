@@ -119,37 +119,37 @@ public class AddWords : MonoBehaviour
         for (int i = 0; i < CurrentLesson.SelectNodes("word").Count; i++) {
             GameObject word = Instantiate(wordContainerPrefab, transform);
             word.name = LessonNumber + "W" + (i + 1);
-            var comp = word.GetComponent<WordContainer>();
+            var container = word.GetComponent<WordContainer>();
             // A saved favourite matches on the English text as shown (real line breaks) and the lesson id.
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
                 if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
-                    comp.favourite.sprite = favouriteOn;
-                    comp.isFavourite = true;
+                    container.favourite.sprite = favouriteOn;
+                    container.isFavourite = true;
                 }
             }
             // In non-"ChL" lessons the first word has no number and counting starts at the second.
             // With 3 words that gives "", "1.", "2.", and in "ChL" it gives "1.", "2.", "3.".
             if (LessonNumber == "ChL") {
-                comp.wordNumber.text = (i + 1).ToString() + ".";
+                container.wordNumber.text = (i + 1).ToString() + ".";
             } else if (i != 0) {
-                comp.wordNumber.text = (i).ToString () + ".";
+                container.wordNumber.text = (i).ToString () + ".";
             }
             else {
-                comp.wordNumber.text = "";
+                container.wordNumber.text = "";
             }
             // Trap indexes are kept as unparsed strings from the comma-separated field. An empty
             // field means the entry is not a spelling trap.
             if (CurrentLesson.SelectNodes("word")[i].SelectSingleNode("spellingTrapIndexes").InnerText != "") {
                 SpellingTraps.Add(word);
-                comp.spellingTrapIndexes = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
+                container.spellingTrapIndexes = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
             }
             // The XML stores line breaks as a literal backslash followed by n, and this turns them
             // into real newlines.
-            comp.wordEnglish.text = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordEnglish").InnerText.Replace(@"\n", "\n");
-            comp.wordGreek.text = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordGreek").InnerText.Replace(@"\n", "\n");
-            comp.exampleText = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordExample").InnerText.Replace(@"\n", "\n");
-            comp.imageName = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("imageName").InnerText;
+            container.wordEnglish.text = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordEnglish").InnerText.Replace(@"\n", "\n");
+            container.wordGreek.text = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordGreek").InnerText.Replace(@"\n", "\n");
+            container.exampleText = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("wordExample").InnerText.Replace(@"\n", "\n");
+            container.imageName = CurrentLesson.SelectNodes("word")[i].SelectSingleNode("imageName").InnerText;
             AllWords.Add(word);
             Words.Add(word);
         }
@@ -161,35 +161,35 @@ public class AddWords : MonoBehaviour
         for (int i = 0; i < CurrentLesson.SelectNodes("generalWord").Count; i++) {
             GameObject word = Instantiate(wordContainerPrefab, transform);
             word.name = LessonNumber + "GW" + (i + 1);
-            var comp = word.GetComponent<WordContainer>();
+            var container = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
                 if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
-                    comp.favourite.sprite = favouriteOn;
-                    comp.isFavourite = true;
+                    container.favourite.sprite = favouriteOn;
+                    container.isFavourite = true;
                 }
             }
             if (CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText != "") {
                 SpellingTraps.Add(word);
-                comp.spellingTrapIndexes = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
+                container.spellingTrapIndexes = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
             }
             // This continues the word numbering. With 3 words, the first general word is "3."
             // outside "ChL" and "4." inside it, matching the numbering above.
             if (CurrentLesson.SelectNodes("word").Count != 0) {
                 if (LessonNumber != "ChL") {
-                    comp.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i).ToString() + ".";
+                    container.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i).ToString() + ".";
                 } else {
-                    comp.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i + 1).ToString() + ".";
+                    container.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i + 1).ToString() + ".";
                 }
                 
             }
             else {
-                comp.wordNumber.text = (i + 1).ToString () + ".";
+                container.wordNumber.text = (i + 1).ToString () + ".";
             }
-            comp.wordEnglish.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n");
-            comp.wordGreek.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordGreek").InnerText.Replace(@"\n", "\n");
-            comp.exampleText = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordExample").InnerText.Replace(@"\n", "\n");
-            comp.imageName = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("imageName").InnerText;
+            container.wordEnglish.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n");
+            container.wordGreek.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordGreek").InnerText.Replace(@"\n", "\n");
+            container.exampleText = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordExample").InnerText.Replace(@"\n", "\n");
+            container.imageName = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("imageName").InnerText;
             AllWords.Add(word);
             Words.Add(word);
         }
@@ -207,33 +207,33 @@ public class AddWords : MonoBehaviour
         for (int i = 0; i < CurrentLesson.SelectNodes("generalWord").Count; i++) {
             GameObject word = Instantiate(wordContainerPrefab, transform);
             word.name = LessonNumber + "GW" + (i + 1);
-            var comp = word.GetComponent<WordContainer>();
+            var container = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
                 if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
-                    comp.favourite.sprite = favouriteOn;
-                    comp.isFavourite = true;
+                    container.favourite.sprite = favouriteOn;
+                    container.isFavourite = true;
                 }
             }
             if (CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText != "") {
                 SpellingTraps.Add(word);
-                comp.spellingTrapIndexes = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
+                container.spellingTrapIndexes = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
             }
             if (CurrentLesson.SelectNodes("word").Count != 0) {
                 if (LessonNumber != "ChL") {
-                    comp.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i).ToString() + ".";
+                    container.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i).ToString() + ".";
                 } else {
-                    comp.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i + 1).ToString() + ".";
+                    container.wordNumber.text = (CurrentLesson.SelectNodes("word").Count + i + 1).ToString() + ".";
                 }
                 
             }
             else {
-                comp.wordNumber.text = (i + 1).ToString () + ".";
+                container.wordNumber.text = (i + 1).ToString () + ".";
             }
-            comp.wordEnglish.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n");
-            comp.wordGreek.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordGreek").InnerText.Replace(@"\n", "\n");
-            comp.exampleText = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordExample").InnerText.Replace(@"\n", "\n");
-            comp.imageName = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("imageName").InnerText;
+            container.wordEnglish.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordEnglish").InnerText.Replace(@"\n", "\n");
+            container.wordGreek.text = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordGreek").InnerText.Replace(@"\n", "\n");
+            container.exampleText = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("generalWordExample").InnerText.Replace(@"\n", "\n");
+            container.imageName = CurrentLesson.SelectNodes("generalWord")[i].SelectSingleNode("imageName").InnerText;
             AllWords.Add(word);
             GeneralWords.Add(word);
         }
@@ -243,23 +243,23 @@ public class AddWords : MonoBehaviour
         for (int i = 0; i < CurrentLesson.SelectNodes("phrase").Count; i++) {
             GameObject word = Instantiate(wordContainerPrefab, transform);
             word.name = LessonNumber + "P" + (i + 1);
-            var comp = word.GetComponent<WordContainer>();
+            var container = word.GetComponent<WordContainer>();
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++) {
                 if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseEnglish").InnerText.Replace(@"\n", "\n") &&
                     favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID) {
-                    comp.favourite.sprite = favouriteOn;
-                    comp.isFavourite = true;
+                    container.favourite.sprite = favouriteOn;
+                    container.isFavourite = true;
                 }
             }
             if (CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("spellingTrapIndexes").InnerText != "") {
                 SpellingTraps.Add(word);
-                comp.spellingTrapIndexes = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
+                container.spellingTrapIndexes = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("spellingTrapIndexes").InnerText.Split(',');
             }
-            comp.wordNumber.text = "•";
-            comp.wordEnglish.text = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseEnglish").InnerText.Replace(@"\n", "\n");
-            comp.wordGreek.text = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseGreek").InnerText.Replace(@"\n", "\n");
-            comp.exampleText = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseExample").InnerText.Replace(@"\n", "\n");
-            comp.imageName = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("imageName").InnerText;
+            container.wordNumber.text = "•";
+            container.wordEnglish.text = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseEnglish").InnerText.Replace(@"\n", "\n");
+            container.wordGreek.text = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseGreek").InnerText.Replace(@"\n", "\n");
+            container.exampleText = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("phraseExample").InnerText.Replace(@"\n", "\n");
+            container.imageName = CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("imageName").InnerText;
             AllWords.Add(word);
             Phrases.Add(word);
         }
