@@ -67,14 +67,12 @@ public class GameManager_Multiple : MonoBehaviour
         {
             if (wordArray[i].Contains("_"))
             {
-                // A local that hides the maxLineWidth field; the field, set in Awake, is what
-                // AdjustQuestion uses for wrapping.
-                float maxLineWidth = 0;
+                float largestAnswerWidth = 0;
                 foreach (string item in splitAnswersArray)
                 {
-                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > maxLineWidth)
+                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > largestAnswerWidth)
                     {
-                        maxLineWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
+                        largestAnswerWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
                     }
                 }
 
@@ -85,7 +83,7 @@ public class GameManager_Multiple : MonoBehaviour
                     characterAdd = wordArray[i][wordArray[i].Length - 1].ToString();
 
                 }
-                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < maxLineWidth + 20)
+                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < largestAnswerWidth + 20)
                 {
                     subAnswer += "_";
                 }

@@ -137,14 +137,14 @@ public class GameManager_Pyramid : MonoBehaviour
             // to the " ... "-separated parts of each answer.
             if (wordArray[i].Contains("_"))
             {
-                float maxLineWidth = 0;
+                float largestAnswerWidth = 0;
                 foreach (string item in splitAnswersArray)
                 {
                     // Every answer in splitAnswersArray needs at least as many " ... " parts as
                     // the question has blanks, or the index lookup throws.
-                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > maxLineWidth)
+                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > largestAnswerWidth)
                     {
-                        maxLineWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
+                        largestAnswerWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
                     }
                 }
 
@@ -159,7 +159,7 @@ public class GameManager_Pyramid : MonoBehaviour
                 }
                 // Starts from three underscores, so a blank is never narrower than that even for
                 // an empty answer.
-                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < maxLineWidth + 20)
+                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < largestAnswerWidth + 20)
                 {
                     subAnswer += "_";
                 }
