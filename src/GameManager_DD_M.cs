@@ -204,7 +204,7 @@ public class GameManager_DD_M : MonoBehaviour
     void AdjustQuestion()
     {
         QuestionText.text = "";
-        int qIndex = 0;
+        int answerIndex = 0;
         float LineProgress = 0;
         int LineCount = 0;
         // A hidden copy with the same font settings, used only to measure word widths; it is
@@ -231,7 +231,7 @@ public class GameManager_DD_M : MonoBehaviour
             else
             {
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
-                placeAnswer.name = "Answer" + (qIndex + 1).ToString();
+                placeAnswer.name = "Answer" + (answerIndex + 1).ToString();
                 // The x offset is taken from the line start and y from the line count, so the
                 // overlay sits where this blank begins.
                 placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + LineProgress, QuestionText.transform.localPosition.y - LineCount * Dummy.preferredHeight, 0);
@@ -259,7 +259,7 @@ public class GameManager_DD_M : MonoBehaviour
 
                 AnswersTextList.Add(placeAnswer);
 
-                qIndex++;
+                answerIndex++;
             }
             Dummy.text = wordArray[i].Substring(wordArray[i].LastIndexOf('\n') + 1) + " ";
             LineProgress = LineProgress + Dummy.preferredWidth;

@@ -360,14 +360,14 @@ public class GameManager_Pyramid : MonoBehaviour
     public void DoorMovement()
     {
         float movement = 1.246f;
-        float ScaleMovement = 0.5833333f;
-        float getLightScale = FloorLightMask.GetComponent<Transform>().position.y;
+        float lightMovement = 0.5833333f;
+        float getLightPos = FloorLightMask.GetComponent<Transform>().position.y;
         float getPos = Door.GetComponent<Transform>().position.y;
 
         // Moves relative to the world y while tweening local y, which agree only if the parent
         // sits at the origin.
         Door.GetComponent<Transform>().DOLocalMoveY(getPos + movement, 1.200f).SetDelay(.50f);
-        FloorLightMask.GetComponent<Transform>().DOLocalMoveY(getLightScale - ScaleMovement, 1.200f).SetDelay(.50f);
+        FloorLightMask.GetComponent<Transform>().DOLocalMoveY(getLightPos - lightMovement, 1.200f).SetDelay(.50f);
 
         print(Counter_End);
         // Counter_End starts at the saved score and counts each right answer; the fifth opens
