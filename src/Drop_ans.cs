@@ -27,7 +27,7 @@ public class Drop_ans : MonoBehaviour,IDropHandler
         {
             print(GameManager_DD_M.MyVars.splitAnswersArray[0]);
             // Compares the displayed text exactly, so case or spacing differences count as wrong.
-            if (Draggable_ans.draggedItem.GetComponentInChildren<Text>().text.ToString() == GameManager_DD_M.MyVars.splitAnswersArray[0].ToString())
+            if (Draggable_ans.draggedItem.GetComponentInChildren<Text>().text == GameManager_DD_M.MyVars.splitAnswersArray[0])
             {
                 dragged.StartParent = this.transform;
                 // Score shows QIndex + 1 over a fixed 5.
@@ -59,7 +59,7 @@ public class Drop_ans : MonoBehaviour,IDropHandler
 
                 StartCoroutine(CorrectDelay());
             }
-            else if (Draggable_ans.draggedItem.GetComponentInChildren<Text>().text.ToString() != GameManager_DD_M.MyVars.splitAnswersArray[0].ToString())
+            else if (Draggable_ans.draggedItem.GetComponentInChildren<Text>().text != GameManager_DD_M.MyVars.splitAnswersArray[0])
             {
                 dragged.StartParent = this.transform;
                 Check_img.SetActive(true);
@@ -108,7 +108,7 @@ public class Drop_ans : MonoBehaviour,IDropHandler
        
         yield return new WaitForSeconds(1f);
         dragged.transform.SetParent(dragged.FirstParent);
-        dragged.GetComponent<RectTransform>().DOAnchorPos((Vector2)dragged.FirstPosition, 0.5f, false);
+        dragged.GetComponent<RectTransform>().DOAnchorPos(dragged.FirstPosition, 0.5f, false);
         Draggable_ans.draggedItem.GetComponent<Image>().color = NormalColor;
         GameManager_DD_M.MyVars.Check_img.SetActive(false);
         Draggable_ans.draggedItem.GetComponent<Button>().interactable = true;

@@ -349,7 +349,7 @@ public class DuckTheScript : MonoBehaviour
         foundedObjectContainersList[currentUI].GetComponent<Founded>().image.sprite = Data.MyItemUI[ObjectID];
         foundedObjectContainersList[currentUI].GetComponent<Founded>().text.text = Data.MyItemNames[ObjectID];
 
-        GameObject newFinalFounded = Instantiate(foundedFinalObjectPrefab, WinPanel.transform.GetChild(0).transform);
+        GameObject newFinalFounded = Instantiate(foundedFinalObjectPrefab, WinPanel.transform.GetChild(0));
         newFinalFounded.GetComponent<Founded>().image.sprite = Data.MyItemUI[ObjectID];
         newFinalFounded.GetComponent<Founded>().text.text = Data.MyItemNames[ObjectID];
 
@@ -444,7 +444,7 @@ public class DuckTheScript : MonoBehaviour
                 Destroy(child.gameObject);
             }
 
-            foreach (Transform child in WinPanel.transform.GetChild(0).transform)
+            foreach (Transform child in WinPanel.transform.GetChild(0))
             {
                 Destroy(child.gameObject);
             }

@@ -66,7 +66,7 @@ public class GameManager_DD_M : MonoBehaviour
             Answer_btns[i].transform.SetParent(Slot_Answers[i].transform);
             Answer_btns[i].GetComponentInChildren<Image>(true).color = NormalColor;
             Answer_btns[i].GetComponent<Button>().interactable = true;
-            Answer_btns[i].gameObject.GetComponent<CanvasGroup>().interactable = true;
+            Answer_btns[i].GetComponent<CanvasGroup>().interactable = true;
             Continue_btn.GetComponent<Button>().interactable = false;
         }
         DropZone.GetComponent<CanvasGroup>().blocksRaycasts = true;
@@ -283,7 +283,7 @@ public class GameManager_DD_M : MonoBehaviour
         if (Answers_txt[btn].text == splitAnswersArray[0])
         {
             print("correct");
-            Answer_btns[btn].gameObject.GetComponent<RectTransform>().DOAnchorPos(new Vector2 (-33f, 17f), 0.25f);
+            Answer_btns[btn].GetComponent<RectTransform>().DOAnchorPos(new Vector2 (-33f, 17f), 0.25f);
            
             //if True disable other buttons
             for (int i = 0; i < numOfAns; i++)
@@ -297,7 +297,7 @@ public class GameManager_DD_M : MonoBehaviour
         else if (Answers_txt[btn].text != splitAnswersArray[0])
         {
             print("wrong");
-            Answer_btns[btn].gameObject.GetComponent<RectTransform>().DOAnchorPos(new Vector2(-33f, 17f), 0.25f);
+            Answer_btns[btn].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-33f, 17f), 0.25f);
             //if False disable other buttons
             for (int i = 0; i < numOfAns; i++)
             {

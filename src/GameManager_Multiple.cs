@@ -213,7 +213,7 @@ public class GameManager_Multiple : MonoBehaviour
     public void CheckAnswer(int k)
     {
 
-        if (Answers_txt[k].text == splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text == splitAnswersArray[0])
         {
             for (int i = 0; i < AnswersTextList.Count; i++)
             {
@@ -231,7 +231,7 @@ public class GameManager_Multiple : MonoBehaviour
             Continue_btn.GetComponent<Button>().interactable = true;
         }
 
-        if (Answers_txt[k].text != splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text != splitAnswersArray[0])
         {
             print("wrong");
             Answers_txt[k].GetComponentInParent<Image>().color = RedColor;

@@ -314,7 +314,7 @@ public class GameManager_Pyramid : MonoBehaviour
     public void CheckAnswer(int k)
     {
         // Correctness is an exact text match against the first answer from the '#' list.
-        if (Answers_txt[k].text == splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text == splitAnswersArray[0])
         {
             for (int i = 0; i < AnswersTextList.Count; i++)
             {
@@ -342,7 +342,7 @@ public class GameManager_Pyramid : MonoBehaviour
 
         // A second check rather than else; after a correct pick both cannot hold, so only one
         // branch runs.
-        if (Answers_txt[k].text != splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text != splitAnswersArray[0])
         {
             print("wrong");
             Answers_txt[k].GetComponent<Text>().color = RedColor;
