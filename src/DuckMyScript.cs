@@ -38,8 +38,7 @@ public class DuckMyScript : MonoBehaviour
         // entries.
         for(int i = 0; i<4; i++)
         {
-            GameObject Instance = Instantiate(MyItems[i]);
-            MyItemsA[i] = Instance;
+            MyItemsA[i] = Instantiate(MyItems[i]);
             MyItemsA[i].transform.position = SpawnPosArray[i].transform.position;
             MyItemsA[i].GetComponent<ExampleClass2>().goal = EndPos.transform;
         }
