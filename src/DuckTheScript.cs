@@ -176,7 +176,7 @@ public class DuckTheScript : MonoBehaviour
     IEnumerator WaitingBeforeStartDuck()
     {
         // Zooms in only when no saved play is in progress.
-        StartCoroutine(startManager.ZoomInGame(Save.gamePlayState is false ? true : false));
+        StartCoroutine(startManager.ZoomInGame(!Save.gamePlayState));
         foundedObjectContainersList = new List<GameObject>();
         MyWordsList = new List<string>(Data.MyItemNames);
         ItemWaiting = new List<GameObject>(Data.MyItem3D);
@@ -235,7 +235,7 @@ public class DuckTheScript : MonoBehaviour
         }
         
         RandomDuck.MyVars.GenerateCustomRandom(howManyFit);
-        int currentlyAssigED = 0;
+        int currentlyAssigned = 0;
         for (int i = 0; i < MyList.Count; i++)
         {
             // Indices in the save already found are shown in the found bar instead of getting a
@@ -253,13 +253,13 @@ public class DuckTheScript : MonoBehaviour
                 FieldBoxes.GetComponent<NameID>().MyItemName = Data.MyItemNames[i];
                 // DuckfinishedList must hold at least howManyFit entries, and each entry must be a
                 // valid MyList index.
-                FieldBoxes.transform.SetParent(MyList[RandomDuck.MyVars.DuckfinishedList[currentlyAssigED]].transform);
+                FieldBoxes.transform.SetParent(MyList[RandomDuck.MyVars.DuckfinishedList[currentlyAssigned]].transform);
                 FieldBoxes.transform.localPosition = Vector3.zero;
                 FieldBoxes.transform.localScale = MyScale;
 
                 if (FieldBoxes.transform.childCount != 0)
                     FieldBoxes.GetComponent<SphereCollider>().radius = 0.008f;
-                currentlyAssigED++;
+                currentlyAssigned++;
             }
             else
             {
@@ -470,7 +470,7 @@ public class DuckTheScript : MonoBehaviour
             }
             LosePanel.SetActive(false);
             AsignWordText();
-            StartCoroutine(startManager.ZoomInGame(Save.gamePlayState is false ? true : false));
+            StartCoroutine(startManager.ZoomInGame(!Save.gamePlayState));
             ResetContainers();
         }
     }
