@@ -429,14 +429,14 @@ public class GameManager_Pyramid : MonoBehaviour
 
     IEnumerator ReenablePanel()
     {
-        Restart_btn.SetActive(false); ;
+        Restart_btn.SetActive(false);
 
         yield return new WaitForSeconds(2.5f);
         Ui_Move();
         SwitchPanel.SetActive(false);
         yield return new WaitForSeconds(3.75f);
         CompleteContainer.SetActive(true);
-        Restart_btn.SetActive(true); ;
+        Restart_btn.SetActive(true);
 
 
     }
