@@ -66,7 +66,7 @@ public class GameManager_DD_M : MonoBehaviour
             Answer_btns[i].transform.SetParent(Slot_Answers[i].transform);
             Answer_btns[i].GetComponentInChildren<Image>(true).color = NormalColor;
             Answer_btns[i].GetComponent<Button>().interactable = true;
-            Answer_btns[i].gameObject.GetComponent<CanvasGroup>().interactable = true;
+            Answer_btns[i].GetComponent<CanvasGroup>().interactable = true;
             Continue_btn.GetComponent<Button>().interactable = false;
         }
         DropZone.GetComponent<CanvasGroup>().blocksRaycasts = true;
@@ -204,7 +204,7 @@ public class GameManager_DD_M : MonoBehaviour
     void AdjustQuestion()
     {
         QuestionText.text = "";
-        int qIndex = 0;
+        int answerIndex = 0;
         float LineProgress = 0;
         int LineCount = 0;
         // A hidden copy with the same font settings, used only to measure word widths; it is
@@ -231,7 +231,7 @@ public class GameManager_DD_M : MonoBehaviour
             else
             {
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
-                placeAnswer.name = "Answer" + (qIndex + 1).ToString();
+                placeAnswer.name = "Answer" + (answerIndex + 1).ToString();
                 // The x offset is taken from the line start and y from the line count, so the
                 // overlay sits where this blank begins.
                 placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + LineProgress, QuestionText.transform.localPosition.y - LineCount * Dummy.preferredHeight, 0);
@@ -259,7 +259,7 @@ public class GameManager_DD_M : MonoBehaviour
 
                 AnswersTextList.Add(placeAnswer);
 
-                qIndex++;
+                answerIndex++;
             }
             Dummy.text = wordArray[i].Substring(wordArray[i].LastIndexOf('\n') + 1) + " ";
             LineProgress = LineProgress + Dummy.preferredWidth;
@@ -283,7 +283,7 @@ public class GameManager_DD_M : MonoBehaviour
         if (Answers_txt[btn].text == splitAnswersArray[0])
         {
             print("correct");
-            Answer_btns[btn].gameObject.GetComponent<RectTransform>().DOAnchorPos(new Vector2 (-33f, 17f), 0.25f);
+            Answer_btns[btn].GetComponent<RectTransform>().DOAnchorPos(new Vector2 (-33f, 17f), 0.25f);
            
             //if True disable other buttons
             for (int i = 0; i < numOfAns; i++)
@@ -297,7 +297,7 @@ public class GameManager_DD_M : MonoBehaviour
         else if (Answers_txt[btn].text != splitAnswersArray[0])
         {
             print("wrong");
-            Answer_btns[btn].gameObject.GetComponent<RectTransform>().DOAnchorPos(new Vector2(-33f, 17f), 0.25f);
+            Answer_btns[btn].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-33f, 17f), 0.25f);
             //if False disable other buttons
             for (int i = 0; i < numOfAns; i++)
             {

@@ -67,14 +67,12 @@ public class GameManager_Multiple : MonoBehaviour
         {
             if (wordArray[i].Contains("_"))
             {
-                // A local that hides the maxLineWidth field; the field, set in Awake, is what
-                // AdjustQuestion uses for wrapping.
-                float maxLineWidth = 0;
+                float largestAnswerWidth = 0;
                 foreach (string item in splitAnswersArray)
                 {
-                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > maxLineWidth)
+                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > largestAnswerWidth)
                     {
-                        maxLineWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
+                        largestAnswerWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
                     }
                 }
 
@@ -85,7 +83,7 @@ public class GameManager_Multiple : MonoBehaviour
                     characterAdd = wordArray[i][wordArray[i].Length - 1].ToString();
 
                 }
-                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < maxLineWidth + 20)
+                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < largestAnswerWidth + 20)
                 {
                     subAnswer += "_";
                 }
@@ -215,7 +213,7 @@ public class GameManager_Multiple : MonoBehaviour
     public void CheckAnswer(int k)
     {
 
-        if (Answers_txt[k].text == splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text == splitAnswersArray[0])
         {
             for (int i = 0; i < AnswersTextList.Count; i++)
             {
@@ -233,7 +231,7 @@ public class GameManager_Multiple : MonoBehaviour
             Continue_btn.GetComponent<Button>().interactable = true;
         }
 
-        if (Answers_txt[k].text != splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text != splitAnswersArray[0])
         {
             print("wrong");
             Answers_txt[k].GetComponentInParent<Image>().color = RedColor;

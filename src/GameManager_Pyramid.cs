@@ -137,14 +137,14 @@ public class GameManager_Pyramid : MonoBehaviour
             // to the " ... "-separated parts of each answer.
             if (wordArray[i].Contains("_"))
             {
-                float maxLineWidth = 0;
+                float largestAnswerWidth = 0;
                 foreach (string item in splitAnswersArray)
                 {
                     // Every answer in splitAnswersArray needs at least as many " ... " parts as
                     // the question has blanks, or the index lookup throws.
-                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > maxLineWidth)
+                    if (textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings) > largestAnswerWidth)
                     {
-                        maxLineWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
+                        largestAnswerWidth = textGen.GetPreferredWidth(item.Split(new string[] { " ... " }, System.StringSplitOptions.None)[index], generationSettings);
                     }
                 }
 
@@ -159,7 +159,7 @@ public class GameManager_Pyramid : MonoBehaviour
                 }
                 // Starts from three underscores, so a blank is never narrower than that even for
                 // an empty answer.
-                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < maxLineWidth + 20)
+                while (textGen.GetPreferredWidth(subAnswer, generationSettings) < largestAnswerWidth + 20)
                 {
                     subAnswer += "_";
                 }
@@ -314,7 +314,7 @@ public class GameManager_Pyramid : MonoBehaviour
     public void CheckAnswer(int k)
     {
         // Correctness is an exact text match against the first answer from the '#' list.
-        if (Answers_txt[k].text == splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text == splitAnswersArray[0])
         {
             for (int i = 0; i < AnswersTextList.Count; i++)
             {
@@ -342,7 +342,7 @@ public class GameManager_Pyramid : MonoBehaviour
 
         // A second check rather than else; after a correct pick both cannot hold, so only one
         // branch runs.
-        if (Answers_txt[k].text != splitAnswersArray[0].ToString())
+        if (Answers_txt[k].text != splitAnswersArray[0])
         {
             print("wrong");
             Answers_txt[k].GetComponent<Text>().color = RedColor;
@@ -360,14 +360,14 @@ public class GameManager_Pyramid : MonoBehaviour
     public void DoorMovement()
     {
         float movement = 1.246f;
-        float ScaleMovement = 0.5833333f;
-        float getLightScale = FloorLightMask.GetComponent<Transform>().position.y;
+        float lightMovement = 0.5833333f;
+        float getLightPos = FloorLightMask.GetComponent<Transform>().position.y;
         float getPos = Door.GetComponent<Transform>().position.y;
 
         // Moves relative to the world y while tweening local y, which agree only if the parent
         // sits at the origin.
         Door.GetComponent<Transform>().DOLocalMoveY(getPos + movement, 1.200f).SetDelay(.50f);
-        FloorLightMask.GetComponent<Transform>().DOLocalMoveY(getLightScale - ScaleMovement, 1.200f).SetDelay(.50f);
+        FloorLightMask.GetComponent<Transform>().DOLocalMoveY(getLightPos - lightMovement, 1.200f).SetDelay(.50f);
 
         print(Counter_End);
         // Counter_End starts at the saved score and counts each right answer; the fifth opens
@@ -429,14 +429,14 @@ public class GameManager_Pyramid : MonoBehaviour
 
     IEnumerator ReenablePanel()
     {
-        Restart_btn.SetActive(false); ;
+        Restart_btn.SetActive(false);
 
         yield return new WaitForSeconds(2.5f);
         Ui_Move();
         SwitchPanel.SetActive(false);
         yield return new WaitForSeconds(3.75f);
         CompleteContainer.SetActive(true);
-        Restart_btn.SetActive(true); ;
+        Restart_btn.SetActive(true);
 
 
     }
