@@ -22,7 +22,7 @@ public class PlaneController : MonoBehaviour {
     public GameObject TimerUI;
     private bool pressed;
     private bool pressedneg;
-    private float fired;
+    private float timeSinceShot;
 
     [Range(0.1f, 10)]
     public float tiltFactor = 2;
@@ -69,7 +69,7 @@ public class PlaneController : MonoBehaviour {
         maxFuel = fuel;
         pressed = false;
         pressedneg = false;
-        fired = 0;
+        timeSinceShot = 0;
         initialPosition = transform.position;
         initialRotation = transform.rotation;
     }
@@ -107,15 +107,15 @@ public class PlaneController : MonoBehaviour {
         else
             shot = true;
         
-        fired += Time.deltaTime;
+        timeSinceShot += Time.deltaTime;
         // fireRate is shots per second; at 4 a shot needs 0.25 s since the last one.
-        if (shot && fired >= (1/fireRate))
+        if (shot && timeSinceShot >= (1/fireRate))
         {
             GameObject bulletInstance = Instantiate(bullet, shootPoint.transform.position, bullet.transform.rotation);
             // Bullets angle by the ship's local x, so shots from off-centre turn inward; a larger
             // tiltFactor means less turn.
             bulletInstance.transform.Rotate(Vector3.up, -transform.localPosition.x/tiltFactor);
-            fired = 0;
+            timeSinceShot = 0;
             shootByMouse = false;
         }
     }
@@ -202,7 +202,7 @@ public class PlaneController : MonoBehaviour {
             fuel -= Time.deltaTime / fuelBurnAmount;
         }
         // Fill drops below 0.25, starting the alarm, once fuel is under a quarter of maxFuel.
-        fuelImage.fillAmount = (float)fuel / maxFuel;
+        fuelImage.fillAmount = fuel / maxFuel;
 
         // HandleFuel runs no more once ZeroFuel disables the component, so the game over happens
         // only once from here.
@@ -220,9 +220,9 @@ public class PlaneController : MonoBehaviour {
         }
     }
 
-    public void SetUseFuel(bool f)
+    public void SetUseFuel(bool use)
     {
-        useFuel = f;
+        useFuel = use;
     }
 
     public void AddFuel(float amount)
@@ -292,9 +292,9 @@ public class PlaneController : MonoBehaviour {
         weaponImage.sprite = bullet.GetComponent<BulletController>().icon;
     }
 
-    void ChangeWeapon(int num) {
+    void ChangeWeapon(int index) {
         // The modulo keeps the index within the owned weapons.
-        weaponCurrent = num % weaponsOwned;
+        weaponCurrent = index % weaponsOwned;
         bullet = weapons[weaponCurrent];
         fireRate = bullet.GetComponent<BulletController>().fireRate;
         weaponImage.sprite = bullet.GetComponent<BulletController>().icon;
