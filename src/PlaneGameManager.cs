@@ -90,7 +90,7 @@ public class PlaneGameManager : MonoBehaviour
         // Comma-separated question indexes that carry an image, compared as strings, so "3"
         // matches question index 3 only if written without spaces.
         imagesArray = Data.questionsWithImages.Split(',');
-        FillTmp();
+        FillQuestionsFromData();
 
         a = new string[answers.Count][];
         q = new string[questions.Count][];
@@ -163,7 +163,7 @@ public class PlaneGameManager : MonoBehaviour
                 loadFromSave = false;
                 currentLevel = Save.indexing;
                 plane.fuel = Save.availablePower;
-                // Starts at one because the plane presumably begins with a weapon; weaponsOwned 3
+                // Starts at one because the plane begins with one weapon; weaponsOwned 3
                 // adds two.
                 for (int i = 0; i < Save.weaponsOwned - 1; i++)
                 {
@@ -440,7 +440,7 @@ public class PlaneGameManager : MonoBehaviour
     /// <summary>
     /// Answer choices are '#'-separated; blanks inside one choice are separated by " ... ".
     /// </summary>
-    void FillTmp()
+    void FillQuestionsFromData()
     {
         for (int i = 0; i < Data.questions.Length; i++)
         {
@@ -526,17 +526,17 @@ public class PlaneGameManager : MonoBehaviour
     {
         QuestionText.text = "";
 
-        int i_ind = 0;
+        int blankIndex = 0;
         float currPos = 0;
         // Hidden copy used only to measure word widths with the same font settings.
         Text temp_question = Instantiate(QuestionText, QuestionText.transform.parent);
         temp_question.gameObject.SetActive(false);
-        float tmp_size = QuestionText.rectTransform.rect.width;
+        float lineWidth = QuestionText.rectTransform.rect.width;
 
         for (int i = 0; i < q[currentLevel].Length; i++)
         {
             temp_question.text = q[currentLevel][i];
-            if(q[currentLevel][i].Contains("\n") || currPos + temp_question.preferredWidth > tmp_size)
+            if(q[currentLevel][i].Contains("\n") || currPos + temp_question.preferredWidth > lineWidth)
             {
                 currPos = 0;
             }
@@ -548,7 +548,7 @@ public class PlaneGameManager : MonoBehaviour
             else
             {
                 Text ans_temp_question = Instantiate(QuestionText, QuestionText.transform.parent);
-                ans_temp_question.name = "Answer" + (i_ind + 1);
+                ans_temp_question.name = "Answer" + (blankIndex + 1);
 
                 ans_temp_question.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + currPos, QuestionText.transform.localPosition.y);
 
@@ -570,7 +570,7 @@ public class PlaneGameManager : MonoBehaviour
                 ans_temp_question.GetComponent<RectTransform>().sizeDelta = new Vector2(ans_temp_question.preferredWidth, QuestionText.preferredHeight);
                 ans_temp_question.text = "";
                 AnswersTextList.Add(ans_temp_question);
-                i_ind++;
+                blankIndex++;
             }
             temp_question.text = q[currentLevel][i] + " ";
             currPos += temp_question.preferredWidth;
@@ -611,7 +611,7 @@ public class PlaneGameManager : MonoBehaviour
         Text tmpAnswer;
         GameObject tmpQuestion = resultsEntry;
         Text tmpQuestionText = resultsEntry.GetComponent<QuestionContainer>().questionText;
-        float tmp_size = tmpQuestionText.rectTransform.rect.width;
+        float lineWidth = tmpQuestionText.rectTransform.rect.width;
         List<GameObject> finalList = new List<GameObject>();
         Text temp_question = Instantiate(tmpQuestionText, tmpQuestion.transform.parent);
         temp_question.gameObject.SetActive(false);
@@ -629,20 +629,20 @@ public class PlaneGameManager : MonoBehaviour
                 tmpQuestion.GetComponent<QuestionContainer>().number.text = (i + 1) + ".";
                 finalList.Add(tmpQuestion);
 
-                Text tmpAnswerText = tmpQuestion.GetComponent<QuestionContainer>().questionText;
+                Text entryQuestionText = tmpQuestion.GetComponent<QuestionContainer>().questionText;
 
                 for (int j = 0, k = 0; j < q[i].Length; j++)
                 {
                     temp_question.text = q[i][j];
-                    if (q[i][j].Contains("\n") || currPos + temp_question.preferredWidth > tmp_size)
+                    if (q[i][j].Contains("\n") || currPos + temp_question.preferredWidth > lineWidth)
                     {
                         currPos = 0;
                     }
-                    tmpAnswerText.text += q[i][j] + " ";
+                    entryQuestionText.text += q[i][j] + " ";
 
                     if (q[i][j].Contains("_"))
                     {
-                        tmpAnswer = Instantiate(tmpQuestionText, tmpAnswerText.transform);
+                        tmpAnswer = Instantiate(tmpQuestionText, entryQuestionText.transform);
                         tmpAnswer.name = "Answer" + (i + 1) + "_" + (k + 1);
                         tmpAnswer.alignment = TextAnchor.LowerCenter;
 
@@ -657,7 +657,7 @@ public class PlaneGameManager : MonoBehaviour
                             tmpAnswer.text = q[i][j];
                         }
                     
-                    tmpAnswer.transform.localPosition = new Vector3(currPos, (tmpAnswer.preferredHeight - tmpAnswerText.preferredHeight), 0);
+                    tmpAnswer.transform.localPosition = new Vector3(currPos, (tmpAnswer.preferredHeight - entryQuestionText.preferredHeight), 0);
 
                     tmpAnswer.rectTransform.sizeDelta = new Vector2(tmpAnswer.preferredWidth, tmpAnswer.preferredHeight);
                     // Choice 0 is taken as the correct one, part k going into blank k.
