@@ -9,7 +9,7 @@ using lib;
 /// </summary>
 public class MChoiceFrog : MChoice
 {
-    private GameObject tempRopeCutter;
+    private GameObject ropeCutter;
 
 
     void Awake()
@@ -18,7 +18,7 @@ public class MChoiceFrog : MChoice
         // Awake runs before Start, so the cutter reference exists before any answer is checked.
         // FindObjectOfType returns only active objects, so the RopeCutter must be active when the
         // scene loads.
-        tempRopeCutter = FindObjectOfType<RopeCutter>().gameObject;
+        ropeCutter = FindObjectOfType<RopeCutter>().gameObject;
     }
 
     public override void Start()
@@ -79,7 +79,7 @@ public class MChoiceFrog : MChoice
             {
                 if (child.GetComponent<Answer>().IsTrue)
                 {
-                    tempRopeCutter.SetActive(false);
+                    ropeCutter.SetActive(false);
 
                 }
             }

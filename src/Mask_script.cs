@@ -14,7 +14,7 @@ public class Mask_script : MonoBehaviour
         if (showInfo == false)
         {
             Cursor.visible = false;
-            StartCoroutine(Delata());
+            StartCoroutine(HintDelay());
         }
         else
         {
@@ -22,7 +22,7 @@ public class Mask_script : MonoBehaviour
             RopeCut.GetComponent<RopeCutter>().enabled = true;
         }
 
-        IEnumerator Delata()
+        IEnumerator HintDelay()
         {
             yield return new WaitForSeconds(4f);
             RopeCut.GetComponent<RopeCutter>().enabled = true;

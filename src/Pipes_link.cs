@@ -11,9 +11,9 @@ public class Pipes_link : DragDrop
         // pipes, plant at the last frame, water shown.
         if (activityData.isCompleted)
         {
-            foreach (var VARIABLE in GameManager_DD.MyVars.FillWater)
+            foreach (var water in GameManager_DD.MyVars.FillWater)
             {
-                VARIABLE.fillAmount = 1;
+                water.fillAmount = 1;
             }
 
             // Normalized time 1 starts the plant clip at its end.
