@@ -73,7 +73,7 @@ public class GameManager_Rope : MonoBehaviour
 
     IEnumerator StopScissorCoroutine()
     {
-        // The cursor is hidden while the scissor hint plays for 2 seconds per frame, and cutting
+        // The cursor is hidden while the scissor hint plays for 2 seconds per image, and cutting
         // is enabled only when it ends.
         Cursor.visible = false;
         yield return new WaitForSeconds(2);

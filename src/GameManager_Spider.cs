@@ -60,7 +60,7 @@ public class GameManager_Spider : MonoBehaviour
 
         // Each correct answer lowers the spider by Spidermove (8 gives target y = current y − 8)
         // over 1 s, then stops the Moving animation.
-        SpiderMan.GetComponent<Transform>().DOLocalMoveY(SpiderPos.y - Spidermove, 1f).OnComplete(SpiderAnimStop); ;
+        SpiderMan.GetComponent<Transform>().DOLocalMoveY(SpiderPos.y - Spidermove, 1f).OnComplete(SpiderAnimStop);
         SpiderPos = SpiderMan.GetComponent<Transform>().position;
 
 
