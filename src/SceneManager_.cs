@@ -254,19 +254,19 @@ using UnityEngine.UI;
             // the scene changes.
             CurrentLesson = "Revision" + MyCurrentLesson.text;
             Application.backgroundLoadingPriority = ThreadPriority.High;
-            AsyncOperation asyncLoadg = SceneManager.LoadSceneAsync(CurrentScene);
+            AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(CurrentScene);
             //Prevent the scene from loading automatically
-            asyncLoadg.allowSceneActivation = false;
+            asyncLoad.allowSceneActivation = false;
             // Keeps the loading panel up for at least one second.
             yield return new WaitForSeconds (1.0f);
 
-            while (!asyncLoadg.isDone)
+            while (!asyncLoad.isDone)
             {
                 // While activation is held back, progress stops at 0.9. Allowing activation there
                 // lets isDone become true.
-                if (asyncLoadg.progress == 0.9f)
+                if (asyncLoad.progress == 0.9f)
                 {
-                    asyncLoadg.allowSceneActivation = true;
+                    asyncLoad.allowSceneActivation = true;
                     GC.Collect ();
                 }
                 yield return null;

@@ -93,11 +93,11 @@ public class SpellingContainer : MonoBehaviour
         {
             for (int i = 0; i < starIndexes.Count; i++)
             {
-                string r = "";
+                string letter = "";
                 // When the list runs out the star gets an empty string.
                 if (spellingTrapsManager.extraLettersList.Count > 0)
                 {
-                    r = spellingTrapsManager.extraLettersList[0];
+                    letter = spellingTrapsManager.extraLettersList[0];
                     spellingTrapsManager.extraLettersList.RemoveAt(0);
                 }
                 else
@@ -106,8 +106,8 @@ public class SpellingContainer : MonoBehaviour
                 }
 
                 tmpStar = stars[starIndexes[i]].GetComponent<SpellingStar>();
-                tmpStar.SetCharacter(r);
-                Debug.Log(r, tmpStar.gameObject);
+                tmpStar.SetCharacter(letter);
+                Debug.Log(letter, tmpStar.gameObject);
             }
         }
 
