@@ -30,7 +30,7 @@ public class SpellingTrapsContainer : MonoBehaviour
         {
             if (answersList[i].GetComponent<InputField>().text == "")
             {
-                answersList[i].GetComponent<InputField>().Select(); ;
+                answersList[i].GetComponent<InputField>().Select();
                 break;
             }
 

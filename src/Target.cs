@@ -97,7 +97,7 @@ public class Target : MonoBehaviour
             TakeDamage(c.GetComponent<BulletController>().damage);
             // Health bar stays hidden until the first hit, then shows remaining life as a 0 to 1
             // fraction.
-            healthBar.fillAmount = (float)life / (float)maxLife;
+            healthBar.fillAmount = (float)life / maxLife;
 
             if(life <= 0)
             {
