@@ -54,7 +54,7 @@ namespace lib
             yield return AssetBundleLoader.Instance.loadAssetAsync("IrregularSounds", "Assets/assets");
             // The instantiated bundle prefab provides the named objects that PlaySound looks up
             // with GameObject.Find.
-            GameObject go = Instantiate(AssetBundleLoader.Instance.loadedAsset) as GameObject;
+            Instantiate(AssetBundleLoader.Instance.loadedAsset);
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace lib
                 }
             }
             else {
-                currentPair = (GameObject) Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 SetSingleIn(single);
             }
         }
@@ -123,7 +123,7 @@ namespace lib
                 currentPair.GetComponent<Pair>().CancelPair();
             }
             if( !currentPair ) {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
             }
         }
 
@@ -217,7 +217,7 @@ namespace lib
                 }
             }
             else {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 SetSingleIn(e.target);
             }
         }
@@ -290,7 +290,7 @@ namespace lib
         private void CreateNewPair(DestroyPairEvent e) {
             listOfPairs.Remove(e.target);
             if( !currentPair.activeSelf ) {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 currentPair.SetActive(true);
             }
 
