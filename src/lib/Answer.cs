@@ -28,11 +28,11 @@ namespace lib
             EventManager.Instance.Dispatch(clearAnswerEvent);
             IsPressed = true;
 
-            var anserClickEvent = new AnswerClickEvent
+            var answerClickEvent = new AnswerClickEvent
             {
                 item = eventData.pointerPress.gameObject
             };
-            EventManager.Instance.Dispatch(anserClickEvent);
+            EventManager.Instance.Dispatch(answerClickEvent);
 		}
 
         private void ClearAnswer(ClearAnswerEvent e)

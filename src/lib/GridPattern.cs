@@ -11,7 +11,7 @@ namespace lib
 		bool reverse = false;
 		
 		public List<GameObject> returnList = new List<GameObject>();
-		List<GameObject> xList;
+		List<GameObject> lastSelection;
 
 		public GridPattern()
 		{
@@ -45,15 +45,15 @@ namespace lib
             if (tempReturnList.Count > 0)
             {
                 // This is a separate copy, so later changes to returnList don't touch it.
-                xList = new List<GameObject>();
-                xList.AddRange(tempReturnList);
+                lastSelection = new List<GameObject>();
+                lastSelection.AddRange(tempReturnList);
 
                 return tempReturnList;
             }
 
             // When nothing matches, such as a diagonal drag, the last non-empty selection is
             // returned. Before any match it is null.
-            return xList;
+            return lastSelection;
 		}
 
 		bool Right(Vector2 startPos, Vector2 endPos, Vector2 letterPos)

@@ -28,9 +28,9 @@ namespace lib
 
 
             for( int i=0; i<words.Count; i++ ) {
-                GameObject code = Instantiate(panelPrefab, panelParent);
-                code.GetComponent<HangPanel>().Generate(words[i]);
-                ActivityObjects.Add(code);
+                GameObject panel = Instantiate(panelPrefab, panelParent);
+                panel.GetComponent<HangPanel>().Generate(words[i]);
+                ActivityObjects.Add(panel);
             }
             
 

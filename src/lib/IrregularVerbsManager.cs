@@ -114,16 +114,16 @@ namespace lib
         /// </summary>
         void Start()
         {
-            foreach (IrregularVerb vliq in IrregularVerbsList)
+            foreach (IrregularVerb verb in IrregularVerbsList)
             {
                 GameObject obj = Instantiate(prefabVerb);
-                obj.GetComponent<Verb>().greekText.text = vliq.greekText;
-                obj.GetComponent<Verb>().infinitive.text = vliq.infinitive;
+                obj.GetComponent<Verb>().greekText.text = verb.greekText;
+                obj.GetComponent<Verb>().infinitive.text = verb.infinitive;
                 // Each column's show-all toggle gets that column's text of every row.
                 showAllInfinitive.GetComponent<ToggleVisibleAll>().texts.Add(obj.GetComponent<Verb>().infinitive);
-                obj.GetComponent<Verb>().past.text = vliq.past;
+                obj.GetComponent<Verb>().past.text = verb.past;
                 showAllPast.GetComponent<ToggleVisibleAll>().texts.Add(obj.GetComponent<Verb>().past);
-                obj.GetComponent<Verb>().pastParticiple.text = vliq.pastParticiple;
+                obj.GetComponent<Verb>().pastParticiple.text = verb.pastParticiple;
                 showAllPastParticiple.GetComponent<ToggleVisibleAll>().texts.Add(obj.GetComponent<Verb>().pastParticiple);
                 obj.transform.SetParent(container);
                 // Reset scale after SetParent, which kept the world scale.
