@@ -127,7 +127,7 @@ namespace lib
         protected void SaveSentences(GameObject obj)
         {
             SentenceSave sentence = new SentenceSave();
-            sentence.isCorrect = (obj.GetComponent<McPanel>().state == ActivityObjectState.Correct) ? true : false;
+            sentence.isCorrect = obj.GetComponent<McPanel>().state == ActivityObjectState.Correct;
             Save.sentences.Add(sentence);
         }
 

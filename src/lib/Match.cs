@@ -324,7 +324,7 @@ namespace lib
         void InitPositions() {
             foreach( GameObject single in ActivityObjects ) {
                 // Tiles of saved correct pairs are left out of the move-in and stay disabled.
-                if( !Save.correctPairID.Contains(ActivityObjects[ActivityObjects.IndexOf(single)].GetComponent<Single>().pairId) ) {
+                if( !Save.correctPairID.Contains(single.GetComponent<Single>().pairId) ) {
                     single.transform.localPosition = new Vector3(0, 0, 0);
                     iTween.MoveTo(single, iTween.Hash("position", single.GetComponent<Single>().startPosition, "islocal", true, "time", 1, "onComplete", "OnCompleteSuffle", "onCompleteTarget", gameObject, "onCompleteParams", single));
                 }
