@@ -80,7 +80,7 @@ namespace lib
                 }
             }
             else {
-                currentPair = (GameObject) Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 SetSingleIn(single);
             }
         }
@@ -123,7 +123,7 @@ namespace lib
                 currentPair.GetComponent<Pair>().CancelPair();
             }
             if( !currentPair ) {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
             }
         }
 
@@ -217,7 +217,7 @@ namespace lib
                 }
             }
             else {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 SetSingleIn(e.target);
             }
         }
@@ -290,7 +290,7 @@ namespace lib
         private void CreateNewPair(DestroyPairEvent e) {
             listOfPairs.Remove(e.target);
             if( !currentPair.activeSelf ) {
-                currentPair = (GameObject)Instantiate(prefabPair);
+                currentPair = Instantiate(prefabPair);
                 currentPair.SetActive(true);
             }
 
@@ -324,7 +324,7 @@ namespace lib
         void InitPositions() {
             foreach( GameObject single in ActivityObjects ) {
                 // Tiles of saved correct pairs are left out of the move-in and stay disabled.
-                if( !Save.correctPairID.Contains(ActivityObjects[ActivityObjects.IndexOf(single)].GetComponent<Single>().pairId) ) {
+                if( !Save.correctPairID.Contains(single.GetComponent<Single>().pairId) ) {
                     single.transform.localPosition = new Vector3(0, 0, 0);
                     iTween.MoveTo(single, iTween.Hash("position", single.GetComponent<Single>().startPosition, "islocal", true, "time", 1, "onComplete", "OnCompleteSuffle", "onCompleteTarget", gameObject, "onCompleteParams", single));
                 }
