@@ -19,7 +19,7 @@ namespace lib {
 				if (go.name == prefabName)
 				{
 
-					newobj = GameObject.Instantiate(go) as GameObject;
+					newobj = GameObject.Instantiate(go);
 
 					break;
 				}

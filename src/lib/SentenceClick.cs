@@ -69,7 +69,7 @@ namespace lib
 
 		public void CreateClickWords(List<string> wordList, bool lowercaseFirst)
 		{
-			Transform parent = transform.GetChild(0).gameObject.transform;
+			Transform parent = transform.GetChild(0);
 
 			// The loop stops before the last entry, so punctuation never becomes a click word.
 			for (int i = 0; i < wordList.Count - 1; i++)

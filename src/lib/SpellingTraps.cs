@@ -49,7 +49,7 @@ namespace lib
             if (!string.IsNullOrEmpty(extraLetters))
             {
                 // extraLetters is comma separated, with no trimming, so "a, b" gives "a" and " b".
-                extraLettersList = new List<string>(extraLetters.Split(',').ToList());
+                extraLettersList = extraLetters.Split(',').ToList();
             }
             else
             {

@@ -270,9 +270,9 @@ namespace lib
         {
             // Each child gets a random sibling index. Moving children while iterating means the
             // result is not a uniform shuffle.
-            foreach (var t in sentence.transform) 
+            foreach (Transform t in sentence.transform) 
             {
-                ((Transform)t).SetSiblingIndex(UnityEngine.Random.Range(0, sentence.transform.childCount));
+                t.SetSiblingIndex(UnityEngine.Random.Range(0, sentence.transform.childCount));
             }
             
             string str = string.Empty;
