@@ -44,9 +44,9 @@ namespace lib
 				// lines up with click word i.
 				if (i < wordList.Count - 1)
 				{
-					GameObject tempObject = Instantiate(sentenceWordPrefab, textsContainer);
-					tempObject.GetComponentInChildren<TextMeshProUGUI>().text = wordList[i];
-					sentenceWordsList.Add(tempObject);
+					GameObject sentenceWord = Instantiate(sentenceWordPrefab, textsContainer);
+					sentenceWord.GetComponentInChildren<TextMeshProUGUI>().text = wordList[i];
+					sentenceWordsList.Add(sentenceWord);
 				}
 				else if (i == wordList.Count - 1)
 				{
@@ -78,20 +78,20 @@ namespace lib
 				string word = wordList[i];
 				if (wordList.IndexOf(word) != wordList.Count - 1)
 				{
-					GameObject tempObject = Instantiate(clickWordPrefab, parent);
+					GameObject clickWord = Instantiate(clickWordPrefab, parent);
 
 					// Only the first word is lowercased when requested, since a capital would give
 					// away the sentence start.
 					if (i == 0 & lowercaseFirst)
 					{
-						tempObject.GetComponentInChildren<TextMeshProUGUI>().text = ExtensionManager.LowercaseFirst(word);
+						clickWord.GetComponentInChildren<TextMeshProUGUI>().text = ExtensionManager.LowercaseFirst(word);
 					}
 					else
 					{
-						tempObject.GetComponentInChildren<TextMeshProUGUI>().text = word;
+						clickWord.GetComponentInChildren<TextMeshProUGUI>().text = word;
 					}
 
-					clickWordsList.Add(tempObject);
+					clickWordsList.Add(clickWord);
 				}
 			}
 			// Refreshing layoutgroups

@@ -18,7 +18,7 @@ namespace lib
 		{
 			foreach (string sentence in Data.listOfSentences) 
 			{
-				GameObject tempObject = Instantiate (sentencePrefab);
+				GameObject sentenceObject = Instantiate (sentencePrefab);
 				// Sentences are '#'-separated; the last piece is the punctuation.
 				List<string> wordsList = new List<string> (sentence.Split (new string[]{ "#" }, StringSplitOptions.None));
 
@@ -29,8 +29,8 @@ namespace lib
 					// tile.
 					if (i != wordsList.Count - 1) 
 					{
-						GameObject tempObject2 = Instantiate (wordPrefab);
-						tempObject2.transform.GetChild (0).GetComponent<Text> ().text = word;
+						GameObject wordObject = Instantiate (wordPrefab);
+						wordObject.transform.GetChild (0).GetComponent<Text> ().text = word;
 
 						// dontLowercaseFirst lists sentence indices whose first word keeps its
 						// capital.
@@ -38,28 +38,28 @@ namespace lib
 						{
 							if (word == wordsList [0]) 
 							{
-								tempObject2.transform.GetChild (0).GetComponent<Text> ().text = ExtensionManager.LowercaseFirst (tempObject2.transform.GetChild (0).GetComponent<Text> ().text);
+								wordObject.transform.GetChild (0).GetComponent<Text> ().text = ExtensionManager.LowercaseFirst (wordObject.transform.GetChild (0).GetComponent<Text> ().text);
 							}	
 						}
 
-						tempObject2.transform.SetParent (tempObject.transform.GetChild (1).transform, false);
-						tempObject2.GetComponent<WordClickOld> ().sentenceParent = tempObject2.transform.parent.gameObject;
+						wordObject.transform.SetParent (sentenceObject.transform.GetChild (1).transform, false);
+						wordObject.GetComponent<WordClickOld> ().sentenceParent = wordObject.transform.parent.gameObject;
 						// stringText is the words joined without separators, matching how
 						// CheckIfCorrect builds its comparison.
-						tempObject.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText += word;
+						sentenceObject.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText += word;
 					} else 
 					{
-						tempObject.transform.GetChild (0).GetChild (0).GetChild (0).GetComponent<Text> ().text = word;
+						sentenceObject.transform.GetChild (0).GetChild (0).GetChild (0).GetComponent<Text> ().text = word;
 					}
 				}
 
-				LayoutRebuilder.ForceRebuildLayoutImmediate (tempObject.transform.GetChild (0).GetChild (0).GetComponent<RectTransform> ());
+				LayoutRebuilder.ForceRebuildLayoutImmediate (sentenceObject.transform.GetChild (0).GetChild (0).GetComponent<RectTransform> ());
 
-				tempObject.transform.SetParent (mainContainer.transform, false);
+				sentenceObject.transform.SetParent (mainContainer.transform, false);
 				// Putting each new sentence first reverses the on-screen order relative to the
 				// data.
-				tempObject.transform.SetAsFirstSibling ();
-				ActivityObjects.Add (tempObject);
+				sentenceObject.transform.SetAsFirstSibling ();
+				ActivityObjects.Add (sentenceObject);
 			}
 
 			Canvas.ForceUpdateCanvases ();
@@ -67,10 +67,10 @@ namespace lib
 
 		public override void SaveSentences(GameObject obj)
 		{
-			SentenceSave tempSave = new SentenceSave ();
-			tempSave.stringText = obj.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText;
-			tempSave.isCorrect = obj.transform.GetChild (1).GetComponent<SentenceClickOld> ().isCorrect;
-			Save.sentences.Add (tempSave);
+			SentenceSave sentenceSave = new SentenceSave ();
+			sentenceSave.stringText = obj.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText;
+			sentenceSave.isCorrect = obj.transform.GetChild (1).GetComponent<SentenceClickOld> ().isCorrect;
+			Save.sentences.Add (sentenceSave);
 		}
 
 		public override void LoadSentencesSave(GameObject obj) 
@@ -127,26 +127,26 @@ namespace lib
 
 		void WordToReset(GameObject obj)
 		{
-			Transform tempParent = obj.transform.GetChild (0);
+			Transform answerPanel = obj.transform.GetChild (0);
 			List<string> wordsList = new List<string> (Data.listOfSentences [ActivityObjects.IndexOf (obj)].Split (new string[]{ "#" }, StringSplitOptions.None));
 
 			// The answer panel's first word is re-lowercased since DisableObjects capitalised it.
-			if (tempParent.GetChild (0).GetChild (0).GetComponent<Text> ().text == wordsList [0]) 
+			if (answerPanel.GetChild (0).GetChild (0).GetComponent<Text> ().text == wordsList [0]) 
 			{
 				if (!Data.dontLowercaseFirst.Contains (ActivityObjects.IndexOf (obj))) 
 				{
-					tempParent.GetChild (0).GetChild (0).GetComponent<Text> ().text = ExtensionManager.LowercaseFirst (tempParent.GetChild (0).GetChild (0).GetComponent<Text> ().text);
+					answerPanel.GetChild (0).GetChild (0).GetComponent<Text> ().text = ExtensionManager.LowercaseFirst (answerPanel.GetChild (0).GetChild (0).GetComponent<Text> ().text);
 				}
 			}
 
 			// Children are collected before moving, because reparenting during enumeration would
 			// skip some.
-			foreach (Transform child in tempParent) 
+			foreach (Transform child in answerPanel) 
 			{
 				ObjectsToReset.Add (child);
 			}
 
-			foreach (Transform child in tempParent) 
+			foreach (Transform child in answerPanel) 
 			{
 				if (child.GetSiblingIndex () == obj.transform.GetChild (0).childCount - 1) 
 				{
@@ -266,13 +266,13 @@ namespace lib
 				word.SetSiblingIndex (UnityEngine.Random.Range(0, sentence.transform.GetChild(1).transform.childCount));
 			}
 
-			string oldString = string.Empty;
+			string shuffledString = string.Empty;
 			foreach(Transform t in sentence.transform.GetChild(1))
 			{
-				oldString += t.GetChild (0).GetComponent<Text> ().text;
+				shuffledString += t.GetChild (0).GetComponent<Text> ().text;
 			}
 
-			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == ExtensionManager.UppercaseFirst (oldString) && sentence.transform.GetChild (1).Cast<Transform> ().Select (t => t.GetChild (0).GetComponent<Text> ().text).Distinct ().Count () > 1) 
+			if (sentence.transform.GetChild (1).GetComponent<SentenceClickOld> ().stringText == ExtensionManager.UppercaseFirst (shuffledString) && sentence.transform.GetChild (1).Cast<Transform> ().Select (t => t.GetChild (0).GetComponent<Text> ().text).Distinct ().Count () > 1) 
 			{
 				swapWords (sentence);
 			}

@@ -65,17 +65,17 @@ namespace lib
                     // segment still gets its tile.
                     if (i != words.Count - 1)
                     {
-                        var w = Instantiate(wordPrefab);
-                        w.transform.GetChild(0).GetComponent<Text>().text = word;
+                        var wordObject = Instantiate(wordPrefab);
+                        wordObject.transform.GetChild(0).GetComponent<Text>().text = word;
 
                         // The index comes from IndexOf on the text, so two identical sentences
                         // share the first one's dontLowercaseFirst entry.
                         if(!(Data.dontLowercaseFirst.Contains(Data.listOfSentences.IndexOf(line))) && word == words[0])
-                            w.transform.GetChild(0).GetComponent<Text>().text = w.transform.GetChild(0).GetComponent<Text>().text.LowercaseFirst();
+                            wordObject.transform.GetChild(0).GetComponent<Text>().text = wordObject.transform.GetChild(0).GetComponent<Text>().text.LowercaseFirst();
                         
                         // The word is parented under the sentence in source order, so the saved
                         // order is the split order with the last segment left out.
-                        w.transform.SetParent(sent.transform,false);
+                        wordObject.transform.SetParent(sent.transform,false);
                     }  
                     else
                     {
@@ -131,12 +131,12 @@ namespace lib
 
         public virtual void SaveSentences(GameObject obj)
         {
-            var x = new SentenceSave();
+            var sentenceSave = new SentenceSave();
             
-            x.stringText = obj.GetComponent<SentenceOld>().stringText;
-            x.isCorrect = obj.GetComponent<SentenceOld>().isCorrect;
+            sentenceSave.stringText = obj.GetComponent<SentenceOld>().stringText;
+            sentenceSave.isCorrect = obj.GetComponent<SentenceOld>().isCorrect;
             
-            Save.sentences.Add(x);
+            Save.sentences.Add(sentenceSave);
         }
 
 
