@@ -150,8 +150,8 @@ namespace lib
         {
             for (int i = 0; i < spellingTrapsWords.Count; i++)
             {
-                GameObject word = Instantiate(spellingContainerPrefab, spellingTrapPanel);
-                word.GetComponent<SpellingContainer>().GenerateWords(spellingTrapsWords[i]);
+                GameObject container = Instantiate(spellingContainerPrefab, spellingTrapPanel);
+                container.GetComponent<SpellingContainer>().GenerateWords(spellingTrapsWords[i]);
                 // Set from the active container's word's first trap on every pass. An index of 3
                 // gives character index 2.
                 activeCharacterIndex = spellingTrapsWords[activeContainerIndex].trapIndexes[0] - 1;
@@ -159,18 +159,18 @@ namespace lib
                 //activate the prefab in the loop that corresponds to the activeContainerIndex
                 if (i != activeContainerIndex)
                 {
-                    word.SetActive(false);
+                    container.SetActive(false);
                 }
                 else
                 {
 
-                    activeCharacter = word.GetComponent<SpellingContainer>().characters[0];
+                    activeCharacter = container.GetComponent<SpellingContainer>().characters[0];
 
 
                 }
 
 
-                spellingObjects.Add(word);
+                spellingObjects.Add(container);
             }
         }
     }
