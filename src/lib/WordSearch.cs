@@ -401,25 +401,25 @@ namespace lib
         {
             startPos = startLetter.GetComponent<LetterPress>().gridPos;
             endPos = currentLetter.GetComponent<LetterPress>().gridPos;
-            List<GameObject> list = gridPattern.ReturnObjects(LetterList, startPos, endPos);
-            if (list.Count != 0)
+            List<GameObject> cells = gridPattern.ReturnObjects(LetterList, startPos, endPos);
+            if (cells.Count != 0)
             {
                 selectedWordText.GetComponentInChildren<TextMeshProUGUI>().text = "";
                 LetterList.ForEach(ClearLetterColours);
             }
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < cells.Count; i++)
             {
-                if (!list[i].GetComponent<LetterPress>().colored)
+                if (!cells[i].GetComponent<LetterPress>().colored)
                 {
-                    ColorLetters(list[i]);
+                    ColorLetters(cells[i]);
                 }
             }
 
-            list.ForEach(createString);
+            cells.ForEach(createString);
             // The list replaces currentWord, so the check compares exactly the cells in the drag
             // path.
-            selectedWordText.GetComponent<WordText>().currentWord = list;
+            selectedWordText.GetComponent<WordText>().currentWord = cells;
         }
 
         IEnumerator animateGem()

@@ -19,12 +19,12 @@ namespace lib
 		public string wordString {
 			get 
 			{
-				string mystring = "";
+				string word = "";
 				foreach (var item in currentWord)
 				{
-					mystring +=item.transform.GetComponentInChildren<TextMeshProUGUI>().text;
+					word +=item.transform.GetComponentInChildren<TextMeshProUGUI>().text;
 				}
-				return mystring;
+				return word;
 			}
 		}
 		public string correct;
