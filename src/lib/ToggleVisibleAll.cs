@@ -13,21 +13,20 @@ namespace lib
         public List<Text> texts;
 
         /// <summary>
-        /// The first click hides all texts, since isVisible becomes true and that branch disables
-        /// them.
+        /// True while the texts are hidden, so the first click hides them all.
         /// </summary>
-        bool isVisible = false;
+        bool isHidden = false;
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            isVisible = !isVisible;
+            isHidden = !isHidden;
             foreach(Text text in texts)
             {
-                if(isVisible == true)
+                if(isHidden == true)
                 {
                     text.enabled = false;
                 }
-                if(isVisible == false)
+                if(isHidden == false)
                 {
                     text.enabled = true;
                 }
